@@ -19,6 +19,9 @@ namespace ManagedWrappers.GPIO
         PORT_5,
         PORT_6,
         PORT_7,
+
+        // Names used by USBReconn for the members above.
+        B = PORT_2,
     }
 
 
@@ -57,6 +60,9 @@ namespace ManagedWrappers.GPIO
         PIN_29,
         PIN_30,
         PIN_31,
+
+        // Names used by USBReconn for the members above.
+        B10 = PIN_10,
     }
 
     /// <summary>
@@ -138,7 +144,11 @@ namespace ManagedWrappers.GPIO
         /// <summary>
         /// Invalid drive type.
         /// </summary>  
-        DRIVE_INVALID
+        DRIVE_INVALID,
+
+        // Names used by USBReconn for the members above.
+        Normal = DRIVE_NORMAL,
+        Strong = DRIVE_HIGH,
     }; 
     
     /// <summary>
@@ -179,7 +189,11 @@ namespace ManagedWrappers.GPIO
         /// <summary>
         /// Invalid pull type.
         /// </summary>  
-        PULL_INVALID
+        PULL_INVALID,
+
+        // Names used by USBReconn for the members above.
+        Disable = PULL_NONE,
+        PullUp = PULL_UP_22K,
     };
  
     
@@ -201,7 +215,10 @@ namespace ManagedWrappers.GPIO
         /// <summary>
         /// Invalid slew rate.
         /// </summary>  
-        SLEW_INVALID
+        SLEW_INVALID,
+
+        // Names used by USBReconn for the members above.
+        Normal = SLEW_SLOW,
     };
 
     /// <summary>
@@ -223,7 +240,10 @@ namespace ManagedWrappers.GPIO
         /// <summary>
         /// Invalid open drain
         /// </summary>  
-        OPENDRAIN_INVALID
+        OPENDRAIN_INVALID,
+
+        // Names used by USBReconn for the members above.
+        Disable = OPENDRAIN_DISABLE,
     };
 
 
@@ -245,7 +265,10 @@ namespace ManagedWrappers.GPIO
         /// <summary>
         /// Invalid input hysteresis.
         /// </summary>  
-        HYSTERESIS_INVALID
+        HYSTERESIS_INVALID,
+
+        // Names used by USBReconn for the members above.
+        Normal = HYSTERESIS_DISABLE,
     };
 
 
@@ -263,6 +286,10 @@ namespace ManagedWrappers.GPIO
         /// GPIO pin as output.
         /// </summary>  
         DIR_OUT,
+
+        // Names used by USBReconn for the members above.
+        In = DIR_IN,
+        Out = DIR_OUT,
     }
     
     /// <summary>
@@ -284,6 +311,9 @@ namespace ManagedWrappers.GPIO
         /// Invalid pin voltage. 
         /// </summary>  
         VOLTAGE_INVALID,
+
+        // Names used by USBReconn for the members above.
+        Volts_1p8 = VOLTAGE_1V8,
     }
     
     /// <summary>
@@ -305,6 +335,9 @@ namespace ManagedWrappers.GPIO
         /// Invalid loopback mode. 
         /// </summary>  
         LOOPBACK_INVALID,
+
+        // Names used by USBReconn for the members above.
+        Disable = LOOPBACK_DISABLE,
     }
 
     public enum GpioIntr: uint
@@ -338,5 +371,8 @@ namespace ManagedWrappers.GPIO
         /// Interrupt none. 
         /// </summary>  
         INTR_NONE,
+
+        // Names used by USBReconn for the members above.
+        Disable = INTR_NONE,
     }
 }
