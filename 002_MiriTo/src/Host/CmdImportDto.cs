@@ -125,7 +125,7 @@ namespace MiriTo.Host
 
                 var equipments = dto.Items.Where(x => x.EquipType == equipmentTypeLocal).Select(x => x.Equipment).ToArray();
 
-                db.Equipment[etype].Insert(equipments);
+                db.Equipment.Item(etype).Insert(equipments);
             }
 
             {
@@ -165,7 +165,7 @@ namespace MiriTo.Host
                 {
                     var asset = new TableAsset
                     {
-                        id_equipment = db.Equipment[ast.EquipType].GetPrimaryKey(ast.Equipment),
+                        id_equipment = db.Equipment.Item(ast.EquipType).GetPrimaryKey(ast.Equipment),
                         id_location = db.Location.GetPrimaryKey(ast.Location),
                         id_samp_point = db.SampPoint.GetPrimaryKey(ast.SamplingPoint),
                         id_serial = db.Serial.GetPrimaryKey(ast.Serial),

@@ -16,7 +16,6 @@ namespace MiriTo.DAL.BusinessObjects
     using MiriTo.DAL.Interfaces;
     using MiriTo.DAL.SQLite;
     using MiriTo.Infrastructure.Calculations;
-    using MiriTo.Shell.BusinessObjects;
 
     /// <summary>
     /// Process-wide singleton that owns the data store and its caches. Open must run before any
@@ -591,11 +590,9 @@ namespace MiriTo.DAL.BusinessObjects
 
             if (tableEquipment == null)
             {
-                // The binder's type must be set before Insert so the equipment name is filed under
-                // the right type.
-                AssetBinder.Equipment.EquipType = type;
-
-                AssetBinder.Equipment.Insert(name);
+                // The name caches are filled directly, as the PC import does: the screens' list
+                // binders (Shell) read these same caches.
+                this.Equipment.Item(type).Insert(name);
                 tableEquipment = this.Equipment.Select(type, name);
             }
 
@@ -603,7 +600,7 @@ namespace MiriTo.DAL.BusinessObjects
 
             if (tableLocation == null)
             {
-                AssetBinder.Location.Insert(location);
+                this.Location.Insert(location);
                 tableLocation = this.Location.Find(location);
             }
 
@@ -611,7 +608,7 @@ namespace MiriTo.DAL.BusinessObjects
 
             if (tableSampPoint == null)
             {
-                AssetBinder.SampPoint.Insert(sampPoint);
+                this.SampPoint.Insert(sampPoint);
                 tableSampPoint = this.SampPoint.Find(sampPoint);
             }
 
@@ -619,15 +616,14 @@ namespace MiriTo.DAL.BusinessObjects
 
             if (tableMfrModel == null)
             {
-                // A manufacturer name is inserted only if unknown. Its model is then bound to that
-                // name through MfrModel.Name before insertion.
-                if (AssetBinder.MfrName.FindIndex(mfrName) == -1)
+                // A manufacturer name is inserted only if unknown. Its model then goes into that
+                // name's model cache.
+                if (this.Mfr.MfrName.FindIndex(mfrName) == -1)
                 {
-                    AssetBinder.MfrName.Insert(mfrName);
+                    this.Mfr.MfrName.Insert(mfrName);
                 }
 
-                AssetBinder.MfrModel.Name = mfrName;
-                AssetBinder.MfrModel.Insert(mfrModel);
+                this.Mfr.MfrModel(mfrName).Insert(mfrModel);
 
                 tableMfrModel = this.Mfr.FindModel(mfrName, mfrModel);
             }
@@ -636,7 +632,7 @@ namespace MiriTo.DAL.BusinessObjects
 
             if (tableSerial == null)
             {
-                AssetBinder.Serial.Insert(serial);
+                this.Serial.Insert(serial);
                 tableSerial = this.Serial.Find(serial);
             }
 

@@ -1,5 +1,4 @@
 using MiriTo.Common;
-using MiriTo.Common.BusinessObjects.AssetHierarchy;
 using MiriTo.DAL.Entities;
 using MiriTo.DAL.Interfaces;
 using MiriTo.Common.BusinessObjects;

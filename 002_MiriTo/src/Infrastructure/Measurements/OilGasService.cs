@@ -194,7 +194,7 @@ namespace MiriTo.Infrastructure.Measurements
                 {
                     meas.Initialize();
                     bool isRepaired = meas.RepairStickedMicrophone();
-                    appData.AddError(isRepaired ? ErrorCode.MIC_ERROR_REPAIRED : ErrorCode.MIC_ERROR);
+                    appData.AddError(isRepaired ? ErrorCode.MIC_REPAIR_SUCCESS : ErrorCode.MIC_REPAIR_FAIL);
                 }
                 return true;
             }

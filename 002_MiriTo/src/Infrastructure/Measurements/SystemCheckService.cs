@@ -131,7 +131,7 @@ namespace MiriTo.Infrastructure.Measurements
                 {
                     meas.Initialize();
                     bool isOk = meas.RepairStickedMicrophone();
-                    appData.AddError(isOk ? ErrorCode.CAN_RESTORE_MIC : ErrorCode.CAN_NOT_RESTORE_MIC);
+                    appData.AddError(isOk ? ErrorCode.MIC_REPAIR_SUCCESS : ErrorCode.MIC_REPAIR_FAIL);
                 }
 
                 

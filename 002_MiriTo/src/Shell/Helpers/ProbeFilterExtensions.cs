@@ -35,10 +35,10 @@ namespace MiriTo.Shell.Helpers
             if (!string.IsNullOrEmpty(filter.Serial))
                 items.Add(new TextPairItem(Res.TextSerial, filter.Serial));
             
-            if (filter.MeasType != MiriTo.Common.BusinessObjects.MeasType.Unknown)
+            if (filter.MeasType != MiriTo.Common.BusinessObjects.MeasType.None)
                 items.Add(new TextPairItem(Res.TextMeasType, filter.MeasType.ToString()));
             
-            if (filter.OilType != MiriTo.Common.BusinessObjects.OilType.Unknown)
+            if (filter.OilType != MiriTo.Common.BusinessObjects.OilType.None)
                 items.Add(new TextPairItem(Res.TextOilType, filter.OilType.ToString()));
             
             if (!string.IsNullOrEmpty(filter.Comment))

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using MiriTo.Common.BusinessObjects.AppConf;
+using static MiriTo.Common.BusinessObjects.AppConf;
 using MiriTo.Shell.Helpers;
 using MiriTo.UI;
 using MiriTo.Resources;

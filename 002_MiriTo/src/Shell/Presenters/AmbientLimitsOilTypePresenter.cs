@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using MiriTo.Common.BusinessObjects.AppConf;
+using static MiriTo.Common.BusinessObjects.AppConf;
 using MiriTo.UI;
 using MiriTo.UI.Wizard;
 using MiriTo.Shell.Helpers;

@@ -98,12 +98,12 @@ namespace MiriTo.Shell.Presenters
                     info.AppendLine(string.Format(Res.TextFilterSerial, filter.Serial));
                 }
 
-                if (filter.MeasType != MeasType.Unknown)
+                if (filter.MeasType != MeasType.None)
                 {
                     info.AppendLine(string.Format(Res.TextFilterMeasType, filter.MeasType));
                 }
 
-                if (filter.OilType != OilType.Blank)
+                if (filter.OilType != OilType.None)
                 {
                     info.AppendLine(string.Format(Res.TextFilterOilType, filter.OilType));
                 }

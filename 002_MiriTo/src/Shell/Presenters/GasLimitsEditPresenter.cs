@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using MiriTo.Common.BusinessObjects;
-using MiriTo.Common.BusinessObjects.AppConf;
+using static MiriTo.Common.BusinessObjects.AppConf;
 using MiriTo.Shell.Helpers;
 using MiriTo.Resources;
 

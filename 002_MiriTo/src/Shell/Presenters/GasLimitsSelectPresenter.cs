@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using NLog;
 using MiriTo.Common.BusinessObjects;
-using MiriTo.Common.BusinessObjects.AppConf;
+using static MiriTo.Common.BusinessObjects.AppConf;
 using MiriTo.UI;
 using MiriTo.Resources;
 using MiriTo.Shell.Helpers;

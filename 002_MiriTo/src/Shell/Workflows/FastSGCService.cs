@@ -358,8 +358,8 @@ namespace MiriTo.Shell.Workflows
                 meas.Initialize();
                 bool repairResult = meas.RepairStickedMicrophone();
                 appData.AddError(repairResult
-                    ? ErrorCode.ErrorRepairSuccessful
-                    : ErrorCode.ErrorRepairUnsuccessful);
+                    ? ErrorCode.MIC_REPAIR_SUCCESS
+                    : ErrorCode.MIC_REPAIR_FAIL);
                 return true;
             }
 
