@@ -314,7 +314,10 @@ namespace MiriTo.DAL.SQLite
                         $"PRAGMA encoding     = 'UTF-8';",
                         $"PRAGMA foreign_keys = OFF;    ",
                         $"PRAGMA journal_mode = WAL;    ",
-                        $"PRAGMA synchronous  = FULL;    " };
+                        $"PRAGMA synchronous  = FULL;    ",
+                        // Newer SQLite checks the triggers on ALTER TABLE RENAME; the Point rebuilds
+                        // (drop, then rename the copy) need the older rule the device's SQLite had.
+                        $"PRAGMA legacy_alter_table = ON;" };
         private static readonly IEnumerable<string> pragmaFinish = new[] {
                         $"PRAGMA foreign_keys = ON;    ",
                         $"PRAGMA journal_mode = DELETE;",
@@ -1037,8 +1040,10 @@ namespace MiriTo.DAL.SQLite
                     @"COMMIT;"
                 };
 
+            // ATTACH hands the path to the native library as it stands (full host path here), and
+            // SQLite3 Multiple Ciphers opens an attached encrypted file only with its KEY.
             var newQueriest2 = new[] {
-                    $"ATTACH '{db3Path}' AS 'db3';",
+                    $"ATTACH '{Path.GetFullPath(db3Path)}' AS 'db3' KEY '{dbPassword}';",
                     @"BEGIN TRANSACTION;",
                     @"INSERT INTO [db3].[Config]         SELECT * FROM [main].[Config];",
                     @"INSERT INTO [db3].[AssetEquipment] SELECT * FROM [main].[AssetEquipment];",
@@ -1728,7 +1733,7 @@ namespace MiriTo.DAL.SQLite
             {
                 // The path is put into the SQL text as a literal, so a single quote in the path
                 // would break the statement.
-                commands.Add($"ATTACH '{db2Path}' AS 'ext';");
+                commands.Add($"ATTACH '{Path.GetFullPath(db2Path)}' AS 'ext' KEY '{dbPassword}';");
             }
             
             commands.Add(@"BEGIN TRANSACTION;");
@@ -1847,7 +1852,7 @@ namespace MiriTo.DAL.SQLite
             ExecuteNonQuery(probeDelete, parameters);
             if (File.Exists(db2Path))
             {
-                ExecuteNonQuery($"ATTACH '{db2Path}' AS 'ext'");
+                ExecuteNonQuery($"ATTACH '{Path.GetFullPath(db2Path)}' AS 'ext' KEY '{dbPassword}'");
                 ExecuteNonQuery(pointsDelete, parameters);
                 ExecuteNonQuery("DETACH DATABASE 'ext'");
             }
@@ -2006,7 +2011,7 @@ namespace MiriTo.DAL.SQLite
 
             if (File.Exists(db2Path))
             {
-                ExecuteNonQuery($"ATTACH '{db2Path}' AS 'ext'");
+                ExecuteNonQuery($"ATTACH '{Path.GetFullPath(db2Path)}' AS 'ext' KEY '{dbPassword}'");
             }
             using (var cmd = Connection.CreateCommand())
             {
