@@ -8,7 +8,6 @@ namespace MiriTo.Common.BusinessObjects
     /// and blank last; ElementAt and Index use the same positions.
     /// </summary>
     [Serializable]
-    [XmlRoot("conc")]
     public class ConcData
     {
         /// <summary>
