@@ -5,6 +5,7 @@ using Xunit;
 
 namespace MiriTo.Tests
 {
+    [Collection("Device")]
     public class AppConfTests
     {
         [Fact]

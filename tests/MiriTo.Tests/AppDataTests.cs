@@ -6,6 +6,7 @@ using Xunit;
 
 namespace MiriTo.Tests
 {
+    [Collection("Device")]
     public class AppDataTests
     {
         [Fact]

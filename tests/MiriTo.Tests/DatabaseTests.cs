@@ -12,6 +12,7 @@ using Xunit;
 
 namespace MiriTo.Tests
 {
+    [Collection("Device")]
     public class DatabaseTests
     {
         [Fact]

@@ -1,15 +1,21 @@
+using System;
 using System.IO;
 using MiriTo.Common;
 using MiriTo.DAL.BusinessObjects;
 using MiriTo.Common.BusinessObjects;
+using Xunit;
 
 namespace MiriTo.Tests
 {
     /// <summary>
-    /// Starts the program's data layer the way the shell does, on a fresh device folder.
+    /// Starts the program's data layer the way the shell does, on a fresh data folder of the
+    /// device, and removes what the tests created when they are done.
     /// </summary>
-    internal static class Device
+    public sealed class Device : IDisposable
     {
+        private readonly bool disk = Directory.Exists(FlashFx.FlashFxDisk);
+        private readonly bool app = Directory.Exists(FlashFx.AppExecFolder);
+
         public static void Reset()
         {
             if (Database.Instance.Store != null)
@@ -24,5 +30,18 @@ namespace MiriTo.Tests
             Database.Instance.Open(checkCompatibility);
             AppConf.Load(Database.Instance);
         }
+
+        public void Dispose()
+        {
+            Database.Instance.Close();
+            Directory.Delete(app ? FlashFx.AppDataFolder : FlashFx.AppExecFolder, true);
+            if (!disk)
+                Directory.Delete(FlashFx.FlashFxDisk, true);
+        }
+    }
+
+    [CollectionDefinition("Device")]
+    public class DeviceCollection : ICollectionFixture<Device>
+    {
     }
 }
