@@ -21,7 +21,11 @@ namespace MiriTo.UI
             None,
             Lines,
             Columns,
-            Poligons
+            Poligons,
+            // Names the screens use: ETRA gas pattern lines, key gas column pairs, ETRA triangle.
+            AbsoluteDb = Lines,
+            Both = Columns,
+            Triangle = Poligons
         }
 
         public string TitleX { get; set;}

@@ -157,7 +157,9 @@ namespace MiriTo.UI
         {
             Left = 0,
             Right = 1,
-            Center = 2
+            Center = 2,
+            // The image alone, centred as with Center.
+            Image = 3
         }
 
         public Align ImageAlign
@@ -395,7 +397,7 @@ namespace MiriTo.UI
                         Rectangle rectSource = new Rectangle(0, 0, Image.Width, Image.Height);
                         Rectangle rectTarget = rectSource;
 
-                        if (ImageAlign == Align.Center)
+                        if (ImageAlign == Align.Center || ImageAlign == Align.Image)
                         {
                             rectTarget.X = (rect.Width - Image.Width) / 2;
                             rectTarget.Y = (rect.Height - Image.Height) / 2;
