@@ -44,6 +44,9 @@ namespace MiriTo.UI
 		{
 			MouseDown += Keyboard_MouseDown;
 			LayoutChanged += (o, e) => { };
+			// A touch on the keys must leave the focus in the text box the keys type into; on
+			// Windows CE the keyboard never took it.
+			SetStyle(ControlStyles.Selectable, false);
 		}
 
 		protected override void Dispose(bool disposing)
@@ -161,8 +164,10 @@ namespace MiriTo.UI
 			else
 			{
 				var c = button as KeyCharButton;
+				// A WM_CHAR posted to a native window cannot reach Mono's WinForms boxes, so the
+				// character goes through SendKeys like the command keys, braced to stay literal.
 				if (c != null)
-					PostMessage(GetFocus(), WM_CHAR, c.wParam, IntPtr.Zero);
+					OpenNETCF.Windows.Forms.SendKeys.Send("{" + c.Char + "}");
 				var c2 = button as KeyCommandButton;
 				if (c2 != null)
 					OpenNETCF.Windows.Forms.SendKeys.Send(c2.Command);

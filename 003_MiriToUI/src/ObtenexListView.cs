@@ -30,6 +30,9 @@ namespace MiriTo.UI {
 			ForeColor = ObtenexStyle.FieldForeColor;
 			HeaderStyle = ColumnHeaderStyle.Nonclickable;
             FullRowSelect = true;
+            // One row at a time: SelectedIndex reads the first selected row and its setter adds
+            // a row to the selection, so a second selected row would hide the new one.
+            MultiSelect = false;
 			ResumeLayout (false);
 		}
 

@@ -123,6 +123,8 @@ namespace MiriTo.UI
       this.MaximizeBox = false;
       this.MinimizeBox = false;
       this.Name = "ObtenexModalForm";
+      // The Location set in the constructor counts only with a manual start position.
+      this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
       this.Text = "ObtenexModalForm";
       this.TopMost = true;
       this.ResumeLayout(false);

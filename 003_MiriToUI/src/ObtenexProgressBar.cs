@@ -56,7 +56,9 @@ namespace MiriTo.UI {
             g.FillRectangle (Brush, 2, 2, chunk - 3, height - 3);
             // Maximum and Value are treated as seconds.
             var ts = new TimeSpan (0, 0, timeTotal - timeNow);
-            labTime.Text = String.Format ("{0:HH:mm:ss}", ts);
+            // A TimeSpan format names hours hh and escapes the colons; the Compact Framework ignored
+            // the format and printed hh:mm:ss.
+            labTime.Text = String.Format ("{0:hh\\:mm\\:ss}", ts);
         }
 
         public int Maximum {

@@ -83,7 +83,10 @@ namespace MiriTo.UI
       {
         var assembly = typeof(int).Assembly;
         // Returns true when the loaded core library is signed with the suffix tested here.
-        if (assembly != null && assembly.FullName.ToUpper().EndsWith("B77A5C561934E089"))
+        // The desktop framework that this program now runs on has that key too, so a designer is
+        // also asked for.
+        if (assembly != null && assembly.FullName.ToUpper().EndsWith("B77A5C561934E089")
+            && System.ComponentModel.LicenseManager.UsageMode == System.ComponentModel.LicenseUsageMode.Designtime)
           return true;
         return false;
       }

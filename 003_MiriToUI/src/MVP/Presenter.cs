@@ -10,12 +10,22 @@ namespace MiriTo.UI.MVP
 
         internal abstract void AssignView();
 
-        protected internal virtual void OnStart()
+        protected virtual void OnStart()
         {
         }
 
-        protected internal virtual void OnStop()
+        protected virtual void OnStop()
         {
+        }
+
+        internal void Start()
+        {
+            OnStart();
+        }
+
+        internal void Stop()
+        {
+            OnStop();
         }
     }
 }

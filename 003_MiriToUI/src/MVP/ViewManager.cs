@@ -59,7 +59,7 @@ namespace MiriTo.UI.MVP
             activePresenter = presenter;
             workspace.Show(presenter.View);
             presenter.AssignView();
-            presenter.OnStart();
+            presenter.Start();
         }
 
         /// <summary>
@@ -70,7 +70,7 @@ namespace MiriTo.UI.MVP
             var presenter = activePresenter;
             activePresenter = null;
             if (presenter != null)
-                presenter.OnStop();
+                presenter.Stop();
         }
     }
 }

@@ -26,19 +26,19 @@ namespace MiriTo.UI.Wizard
         protected void WizardBack()
         {
             if (owner != null)
-                owner.PrevWizard();
+                owner.WizardBack();
         }
 
         protected void WizardNext()
         {
             if (owner != null)
-                owner.NextWizard();
+                owner.WizardNext();
         }
 
         protected void WizardHome()
         {
             if (owner != null)
-                owner.GoHome();
+                owner.WizardHome();
         }
     }
 }

@@ -19,11 +19,26 @@ namespace MiriTo.UI.Wizard
         /// <summary>
         /// The current wizard left by its Back, Next or Home.
         /// </summary>
-        protected internal abstract void PrevWizard();
+        protected abstract void PrevWizard();
 
-        protected internal abstract void NextWizard();
+        protected abstract void NextWizard();
 
-        protected internal abstract void GoHome();
+        protected abstract void GoHome();
+
+        internal void WizardBack()
+        {
+            PrevWizard();
+        }
+
+        internal void WizardNext()
+        {
+            NextWizard();
+        }
+
+        internal void WizardHome()
+        {
+            GoHome();
+        }
 
         protected void AddWizard(Wizard w)
         {

@@ -18,17 +18,17 @@ namespace MiriTo.UI.Wizard
             wizard.FirstView();
         }
 
-        protected internal override void PrevWizard()
+        protected override void PrevWizard()
         {
             FlowCompleted();
         }
 
-        protected internal override void NextWizard()
+        protected override void NextWizard()
         {
             FlowCompleted();
         }
 
-        protected internal override void GoHome()
+        protected override void GoHome()
         {
             FlowCompleted();
         }
