@@ -1,7 +1,6 @@
 using MiriTo.Common.BusinessObjects;
 using MiriTo.DAL.BusinessObjects;
 using MiriTo.Infrastructure.Calculations;
-using MiriTo.Infrastructure.Implementations;
 using MiriTo.Resources;
 using MiriTo.Shell.Helpers;
 

@@ -2,8 +2,6 @@ using MiriTo.Common.BusinessObjects;
 using MiriTo.Infrastructure.Calculations;
 using MiriTo.Infrastructure.Constants;
 using MiriTo.Resources;
-using MiriTo.Infrastructure.Implementations;
-using MiriTo.Shell.BusinessObjects;
 
 namespace MiriTo.Infrastructure.Measurements
 {

@@ -3,8 +3,6 @@ using MiriTo.Common.BusinessObjects;
 using MiriTo.Infrastructure.Calculations;
 using MiriTo.Resources;
 using MiriTo.Infrastructure.Constants;
-using MiriTo.Infrastructure.Implementations;
-using MiriTo.Shell.BusinessObjects;
 
 namespace MiriTo.Infrastructure.Measurements
 {

@@ -1,8 +1,6 @@
 using MiriTo.Common.BusinessObjects;
 using MiriTo.DAL.BusinessObjects;
 using MiriTo.Infrastructure.Calculations;
-using MiriTo.Shell.BusinessObjects;
-using MiriTo.Infrastructure.Implementations;
 using MiriTo.Shell.Helpers;
 
 namespace MiriTo.Infrastructure.Measurements

@@ -2,9 +2,7 @@ using MiriTo.Common.BusinessObjects;
 using MiriTo.Infrastructure.Calculations;
 using MiriTo.Resources;
 using MiriTo.Infrastructure.Constants;
-using MiriTo.Infrastructure.Implementations;
 using MiriTo.Infrastructure.Interfaces;
-using MiriTo.Shell.BusinessObjects;
 using NLog;
 
 namespace MiriTo.Infrastructure.Measurements

@@ -5,7 +5,6 @@ using MiriTo.DAL.BusinessObjects;
 using MiriTo.Infrastructure.Calculations;
 using MiriTo.Resources;
 using MiriTo.Infrastructure.Constants;
-using MiriTo.Infrastructure.Implementations;
 using MiriTo.Infrastructure.Interfaces;
 using MiriTo.Shell.Helpers;
 using NLog;

@@ -1,6 +1,5 @@
 using MiriTo.Common.BusinessObjects;
 using MiriTo.DAL.BusinessObjects;
-using MiriTo.Infrastructure.Implementations;
 using MiriTo.Resources;
 using MiriTo.Shell.Helpers;
 

@@ -1,4 +1,3 @@
-using MiriTo.Infrastructure.BusinessObjects;
 
 namespace MiriTo.Infrastructure.Services
 {
