@@ -562,6 +562,16 @@ namespace MiriTo.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] NorvoBexReg {
+            get {
+                object obj = ResourceManager.GetObject("NorvoBexReg", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to PPM.
         /// </summary>
         internal static string Ppm {
