@@ -18,7 +18,7 @@ namespace MiriTo.Host
             Mode = AppConf.PCSyncMode;
             logger.Debug("Start|Mode|" + Mode);
 
-            if (host is UdpHost && Mode == PCSyncMode.None)
+            if (host is UdpHost && Mode == PCSyncMode.Udp)
             {
                 return;
             }
@@ -41,7 +41,7 @@ namespace MiriTo.Host
             // Close connection and start again
             Stop();
 
-            host = (Mode != PCSyncMode.None) ? (IHost)new TcpHost() : new UdpHost();
+            host = (Mode != PCSyncMode.Udp) ? (IHost)new TcpHost() : new UdpHost();
 
             try
             {

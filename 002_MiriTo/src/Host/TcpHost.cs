@@ -207,7 +207,7 @@ namespace MiriTo.Host
                 }
 
                 int protocol = cmd.GetIntOrDefault("Protocol");
-                logger.Debug(String.Format("HandleClient|Protocol {0}|Command {1}|TaskId {2}", protocol, cmd["TaskId"], cmd["Get"]));
+                logger.Debug(String.Format("HandleClient|Protocol {0}|Command {1}|TaskId {2}", protocol, cmd.Method, cmd.TaskId));
                 
                 if (protocol == 2)
                 {
@@ -247,7 +247,7 @@ namespace MiriTo.Host
 
             // Отправка ответа на команду
             stream.Send(ack.ToByteArray());
-            logger.Debug(String.Format("Handle_v2|Execute|TaskId {0}|Command {1}|Ack {2}", cmd.TaskId, cmd["Get"], ack["Ack"]));
+            logger.Debug(String.Format("Handle_v2|Execute|TaskId {0}|Command {1}|Ack {2}", cmd.TaskId, cmd.Method, ack["Ack"]));
         }
     }
 }

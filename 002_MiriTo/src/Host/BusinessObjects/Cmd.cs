@@ -4,10 +4,12 @@ namespace MiriTo.Host.BusinessObjects
     /// Key strings exchanged with the PC during sync; both sides must use identical text, so
     /// renaming a value breaks the protocol.
     /// </summary>
-    public static class Cmd
+    public static class FieldNames
     {
         public const string Get = "Get";
         public const string Ack = "Ack";
+        public const string Success = CmdResult.Success;
+        public const string Failure = CmdResult.Failure;
         public const string Msg = "Msg";
         public const string Error = "Error";
 

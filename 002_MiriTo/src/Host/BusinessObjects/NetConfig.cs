@@ -1,7 +1,18 @@
+using System.Configuration;
+
 namespace MiriTo.Host.BusinessObjects
 {
 	public static class NetConfig
 	{
+		/// <summary>
+		/// The program's .config file may set the broadcast address (appSettings key
+		/// "NetConfig.BroadcastIP"); on this machine it points at 127.0.0.1.
+		/// </summary>
+		static NetConfig()
+		{
+			BroadcastIP = ConfigurationManager.AppSettings["NetConfig.BroadcastIP"] ?? BroadcastIP;
+		}
+
 		public static int UdpTXIn       = 10111;
 		public static int UdpTXOut      = 10112;
 		public static int UdpTXSync     = 10113;
