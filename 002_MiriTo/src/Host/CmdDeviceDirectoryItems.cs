@@ -29,18 +29,20 @@ namespace MiriTo.Host
                     { FieldNames.Ack, FieldNames.Success }
                 };
 
+                // The paths go to the PC in the device's form, with backslashes also where this
+                // host's file system joins them with '/'.
                 int num = 0;
 
                 foreach (string subDir in subDirs)
                 {
-                    ackCmd.Add(FieldNames.Directory + (++num), subDir);
+                    ackCmd.Add(FieldNames.Directory + (++num), subDir.Replace('/', '\\'));
                 }
 
                 num = 0;
 
                 foreach (string file in files)
                 {
-                    ackCmd.Add(FieldNames.File + (++num), file);
+                    ackCmd.Add(FieldNames.File + (++num), file.Replace('/', '\\'));
                 }
 
                 return ackCmd;
