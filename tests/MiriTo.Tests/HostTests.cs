@@ -180,6 +180,7 @@ namespace MiriTo.Tests
         public async Task UdpModeOpensNoCommandPortAndBroadcastsTheStatus()
         {
             NetConfig.BroadcastIP = "127.0.0.1";
+            Assert.True(Ask("DeviceStatus").IsSuccess);
             AppConf.PCSyncMode = PCSyncMode.Udp;
             PCSyncHost.Start();
             Assert.True(PCSyncHost.IsReady);
