@@ -37,6 +37,7 @@ namespace MiriTo.Tests
             Directory.Delete(app ? FlashFx.AppDataFolder : FlashFx.AppExecFolder, true);
             if (!disk)
                 Directory.Delete(FlashFx.FlashFxDisk, true);
+            Instrument.Remove();
         }
     }
 

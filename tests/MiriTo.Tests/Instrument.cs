@@ -11,7 +11,7 @@ namespace MiriTo.Tests
     /// </summary>
     internal static class Instrument
     {
-        public static readonly string Folder = NewFolder();
+        private static string folder;
 
         /// <summary>
         /// One test cycle, as in the sample file: H2 H2O CO2 CO C2H4 C2H6 CH4 C2H2.
@@ -23,12 +23,24 @@ namespace MiriTo.Tests
             "ambient 22\ncell 32\nheater 15 300\nfan 4\ncase 30\noil 21.5\nmoisture 21 80 60\n" +
             "reg 53 85\nreg 348 0.3\nreg 349 0.25\ncycle 2 4500 380 3 1.5 0.5 2.5 0.25\n";
 
-        private static string NewFolder()
+        public static string Folder
         {
-            string dir = Path.Combine(Path.GetTempPath(), "instrument-test-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Environment.SetEnvironmentVariable("STUBS_STATE_DIR", dir);
-            return dir;
+            get
+            {
+                if (folder == null)
+                {
+                    folder = Path.Combine(Path.GetTempPath(), "instrument-test-" + Guid.NewGuid().ToString("N"));
+                    Directory.CreateDirectory(folder);
+                    Environment.SetEnvironmentVariable("STUBS_STATE_DIR", folder);
+                }
+                return folder;
+            }
+        }
+
+        public static void Remove()
+        {
+            if (folder != null)
+                Directory.Delete(folder, true);
         }
 
         /// <summary>
