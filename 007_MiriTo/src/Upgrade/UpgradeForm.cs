@@ -60,7 +60,8 @@ namespace Upgrade
             {
                 // Home is only acted on when the launcher executable exists; otherwise the press
                 // does nothing and this tool keeps running.
-                var psi = new ProcessStartInfo { FileName = Path.Combine(FlashFx.StartupFolder, "Startup.exe") };
+                // Mono finds a program's libraries and config only when it is started by its full host path.
+                var psi = new ProcessStartInfo { FileName = Path.GetFullPath(Path.Combine(FlashFx.StartupFolder, "Startup.exe")) };
                 if (File.Exists(psi.FileName))
                 {
                     Process.Start(psi);

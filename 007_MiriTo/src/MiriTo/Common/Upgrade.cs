@@ -58,7 +58,7 @@ namespace MiriTo.Common
             if (!Directory.Exists(FlashFx.UpgradeFolder))
                 return null;
 
-            var lastZipFile = Directory.GetFiles(FlashFx.UpgradeFolder).Where(f => f.Contains(@"\upgrade_") && f.EndsWith(".zip"))
+            var lastZipFile = Directory.GetFiles(FlashFx.UpgradeFolder).Where(f => f.Contains(@"upgrade_") && f.EndsWith(".zip"))
                                .ToArray<string>().OrderBy(f => f, new NaturalSortComparer()).LastOrDefault<string>();
 
             if (lastZipFile == null)
@@ -392,7 +392,8 @@ namespace MiriTo.Common
                     ProgressReportLog(progress, log, 15, ">> Database downgrade started (schema 4 to 3).");
                     try
                     {
-                        Process.Start(new ProcessStartInfo { FileName = Path.Combine(FlashFx.StartupFolder, "Startup.exe"), Arguments = "db-downgrade-4-3" }).WaitForExit();
+                        // Mono finds a program's libraries and config only when it is started by its full host path.
+                        Process.Start(new ProcessStartInfo { FileName = Path.GetFullPath(Path.Combine(FlashFx.StartupFolder, "Startup.exe")), Arguments = "db-downgrade-4-3" }).WaitForExit();
                         ProgressReportLog(progress, log, 20, ">> Database downgrade completed.");
                         newDatabase = File.Exists(FlashFx.DatabasePath);
                     }
