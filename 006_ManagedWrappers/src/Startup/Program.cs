@@ -59,10 +59,10 @@ namespace Startup
 				// from outside the shell's folder while that folder is replaced.
 				string programFilesFolder = Path.GetDirectoryName(Shell);
 				string upgradeApp = Path.Combine(programFilesFolder, "Upgrade.exe");
-				string libZip = Path.Combine(programFilesFolder, "Ionic.Zip.CF.dll");
+				string libZip = Path.Combine(programFilesFolder, "DotNetZip.dll");
 
 				if (File.Exists(libZip))
-					File.Copy(libZip, @"\Temp\Ionic.Zip.CF.dll", true);
+					File.Copy(libZip, @"\Temp\DotNetZip.dll", true);
 				
 				if (File.Exists(upgradeApp))
 				{
@@ -91,7 +91,8 @@ namespace Startup
 
 			try
 			{
-				Process.Start(new ProcessStartInfo() { FileName = Shell });
+				// Mono finds a program's libraries and config only when it is started by its full host path.
+				Process.Start(new ProcessStartInfo() { FileName = Path.GetFullPath(Shell) });
 			}
 			catch (Exception e)
 			{
@@ -108,7 +109,8 @@ namespace Startup
 			{
 				Process.Start(new ProcessStartInfo() 
 				{ 
-					FileName = @"\Temp\Upgrade.exe",
+					// By its full host path, for Mono (see StartMiriTo).
+					FileName = Path.GetFullPath(@"\Temp\Upgrade.exe"),
 					Arguments = silent? "silent": string.Empty
 				});
 			}
@@ -128,7 +130,8 @@ namespace Startup
 				// it completes.
 				Process.Start(new ProcessStartInfo() 
 				{ 
-					FileName = Shell,
+					// By its full host path, for Mono (see StartMiriTo).
+					FileName = Path.GetFullPath(Shell),
 					Arguments = "db-downgrade-4-3"
 				}).WaitForExit();
 			}
