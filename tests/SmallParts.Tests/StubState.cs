@@ -20,17 +20,35 @@ namespace SmallParts.Tests
 
         public static int RunExe(string exeName, string arguments, out string output)
         {
-            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, exeName);
-            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + exe + "\" " + arguments);
-            info.UseShellExecute = false;
-            info.RedirectStandardOutput = true;
-            info.EnvironmentVariables["MONO_IOMAP"] = "all";
-            using (Process process = Process.Start(info))
+            using (Process process = Process.Start(Mono(exeName, arguments)))
             {
                 output = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
                 return process.ExitCode;
             }
+        }
+
+        /// <summary>
+        /// Runs a program that starts others: waits for it alone, not for the programs it
+        /// started, which keep its output open.
+        /// </summary>
+        public static int Start(string exeName, string arguments)
+        {
+            using (Process process = Process.Start(Mono(exeName, arguments)))
+            {
+                process.WaitForExit(60000);
+                return process.ExitCode;
+            }
+        }
+
+        private static ProcessStartInfo Mono(string exeName, string arguments)
+        {
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, exeName);
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + exe + "\" " + arguments);
+            info.UseShellExecute = false;
+            info.RedirectStandardOutput = true;
+            info.EnvironmentVariables["MONO_IOMAP"] = "all";
+            return info;
         }
     }
 }
