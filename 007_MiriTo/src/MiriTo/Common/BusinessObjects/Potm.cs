@@ -57,13 +57,13 @@ namespace MiriTo.Common.BusinessObjects
                 return null;
             }
 
-            if (ZipFile.CheckZipPassword(zipFile, String.Empty))
+            if (CheckZipPassword(zipFile, String.Empty))
             {
                 return String.Empty;
             }
 
             string master = "99201804201576";
-            if (ZipFile.CheckZipPassword(zipFile, master))
+            if (CheckZipPassword(zipFile, master))
             {
                 return master;
             }
@@ -121,6 +121,22 @@ namespace MiriTo.Common.BusinessObjects
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// A wrong password passes the one-byte check of a zip's encryption header about once in
+        /// 256 zips; ZipFile.CheckZipPassword then throws on the garbled data instead of saying false.
+        /// </summary>
+        private static bool CheckZipPassword(string zipFile, string password)
+        {
+            try
+            {
+                return ZipFile.CheckZipPassword(zipFile, password);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
         private static string GetPassword(DateTime dt)
