@@ -44,6 +44,7 @@ namespace SmallParts.Tests
         /// </summary>
         public void Install(string target, params string[] files)
         {
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
             for (int i = 0; i < files.Length; i++)
             {
                 string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, files[i]);
@@ -63,10 +64,23 @@ namespace SmallParts.Tests
             Write(folder + "/Startup/version.txt", version);
             string zip = "/USBDisk/MiriTo2/Upgrade/upgrade_" + version + ".zip";
             Directory.CreateDirectory(Path.GetDirectoryName(zip));
-            ZipHelper.PackZip(folder, zip, new Potm("801234"));
+            Potm potm = new Potm("801234");
+            ZipHelper.PackZip(folder, zip, potm);
+            GC.SuppressFinalize(potm);
+            File.Delete(potm.Filestamp);
             File.WriteAllText(Path.ChangeExtension(zip, "md5"), MD5Helper.GetMD5Hash(zip) + "\n");
             Directory.Delete(folder, true);
             return zip;
+        }
+
+        /// <summary>
+        /// A Potm deletes its stamp file, named to the second, when it is finalized: one of a test
+        /// before must not take the file of a Potm made in the same second.
+        /// </summary>
+        private static void CollectPotms()
+        {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
         }
 
         public static void Write(string path, string text)
@@ -77,6 +91,7 @@ namespace SmallParts.Tests
 
         public void Dispose()
         {
+            CollectPotms();
             foreach (string folder in Folders)
             {
                 if (Directory.Exists(folder))

@@ -1,4 +1,3 @@
-using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -10,6 +9,9 @@ namespace SmallParts.Tests
 {
     public class StartupTests
     {
+        private const string Shell = @"\eMMC3\MiriTo\MiriTo.exe";
+        private const string Upgrader = @"\Temp\Upgrade.exe";
+
         [Fact]
         public void NoArgumentStopsOnTheProgrammingRigElseStartsTheShell()
         {
@@ -21,12 +23,12 @@ namespace SmallParts.Tests
                 File.WriteAllText(Path.Combine(device.StateFolder, "gpio.inputs"), "PORT_3 PIN_09 0\n");
                 Assert.Equal(0, StubState.RunExe("Startup.exe", "", out output));
                 Assert.Contains("Programming Rig detected - Stopping", output);
-                Assert.Empty(Shells());
+                Assert.Empty(Running(Shell));
 
                 File.WriteAllText(Path.Combine(device.StateFolder, "gpio.inputs"), "PORT_3 PIN_09 1\n");
                 Assert.Equal(0, StubState.Start("Startup.exe", ""));
-                Assert.Equal(1, WaitForShells(1));
-                KillShells();
+                Assert.Equal(1, WaitFor(Shell, 1));
+                Kill(Shell);
             }
         }
 
@@ -39,16 +41,38 @@ namespace SmallParts.Tests
                 try
                 {
                     Assert.Equal(0, StubState.Start("Startup.exe", ""));
-                    Assert.Equal(1, WaitForShells(1));
+                    Assert.Equal(1, WaitFor(Shell, 1));
 
                     Stopwatch watch = Stopwatch.StartNew();
                     Assert.Equal(0, StubState.Start("Startup.exe", "restart"));
                     Assert.InRange(watch.ElapsedMilliseconds, 1000, 3000);
-                    Assert.Equal(2, WaitForShells(2));
+                    Assert.Equal(2, WaitFor(Shell, 2));
                 }
                 finally
                 {
-                    KillShells();
+                    Kill(Shell);
+                }
+            }
+        }
+
+        [Fact]
+        public void UsbUpgradeSilentClosesTheShellAndStartsTheUpgraderFromTemp()
+        {
+            using (Device device = new Device())
+            {
+                device.Install("/eMMC3/MiriTo/Upgrade.exe", "Upgrade.exe", "DotNetZip.dll");
+                try
+                {
+                    Assert.Equal(0, StubState.Start("Startup.exe", "usb-upgrade-silent"));
+
+                    // WM_CLOSE_SHELL (WM_APP + 1) to every window.
+                    Assert.Contains("65535 32769 0 0", File.ReadAllText(Path.Combine(device.StateFolder, "messages")));
+                    Assert.True(File.Exists("/Temp/DotNetZip.dll"));
+                    Assert.Equal(1, WaitFor(Upgrader, 1));
+                }
+                finally
+                {
+                    Kill(Upgrader);
                 }
             }
         }
@@ -58,29 +82,31 @@ namespace SmallParts.Tests
         /// </summary>
         private static void InstallShell(Device device)
         {
-            Directory.CreateDirectory("/eMMC3/MiriTo");
             device.Install("/eMMC3/MiriTo/MiriTo.exe", "USBReconn.exe", "ManagedWrappers.dll", "ManagedWrappers.dll.config", "libgpiosdk.so");
         }
 
-        private static ProcessCE[] Shells()
+        private static ProcessCE[] Running(string program)
         {
-            return ProcessCE.GetProcesses().Where(p => p.FullPath.EndsWith(@"\eMMC3\MiriTo\MiriTo.exe")).ToArray();
+            return ProcessCE.GetProcesses().Where(p => p.FullPath.EndsWith(program)).ToArray();
         }
 
-        private static int WaitForShells(int count)
+        /// <summary>
+        /// A program started a moment ago may not yet run its own executable.
+        /// </summary>
+        private static int WaitFor(string program, int count)
         {
-            for (int i = 0; i < 20 && Shells().Length < count; i++)
+            for (int i = 0; i < 20 && Running(program).Length < count; i++)
             {
                 Thread.Sleep(100);
             }
-            return Shells().Length;
+            return Running(program).Length;
         }
 
-        private static void KillShells()
+        private static void Kill(string program)
         {
-            foreach (ProcessCE shell in Shells())
+            foreach (ProcessCE process in Running(program))
             {
-                shell.Kill();
+                process.Kill();
             }
         }
     }

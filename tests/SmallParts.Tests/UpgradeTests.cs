@@ -1,8 +1,6 @@
 using System.IO;
-using System.Linq;
 using System.Threading;
 using MiriTo.Common;
-using MiriTo.ThirdParty;
 using Xunit;
 
 namespace SmallParts.Tests
@@ -10,34 +8,16 @@ namespace SmallParts.Tests
     public class UpgradeTests
     {
         [Fact]
-        public void UsbUpgradeSilentClosesTheShellAndInstallsTheNewestPackage()
+        public void SilentUpgradeInstallsTheNewestPackageAndKeepsTheUserData()
         {
             using (Device device = new Device())
             {
                 device.InstallFirmware();
-                device.Install("/eMMC3/MiriTo/Upgrade.exe", "Upgrade.exe", "DotNetZip.dll");
                 device.MakePackage("2.6.0.0");
                 device.MakePackage("2.10.0.0");
 
-                try
-                {
-                    Assert.Equal(0, StubState.Start("Startup.exe", "usb-upgrade-silent"));
-                    for (int i = 0; i < 600 && !Directory.Exists("/USBDisk/MiriTo2/Upgrade Logs"); i++)
-                    {
-                        Thread.Sleep(100);
-                    }
-                    Thread.Sleep(500);
-                }
-                finally
-                {
-                    foreach (ProcessCE upgrade in ProcessCE.GetProcesses().Where(p => p.FullPath.EndsWith(@"\Temp\Upgrade.exe")))
-                    {
-                        upgrade.Kill();
-                    }
-                }
+                Assert.True(MiriTo.Common.Upgrade.SilentUpgrade(null));
 
-                // WM_CLOSE_SHELL (WM_APP + 1) to every window.
-                Assert.Contains("65535 32769 0 0", File.ReadAllText(Path.Combine(device.StateFolder, "messages")));
                 Assert.Equal("2.10.0.0", File.ReadAllText("/eMMC3/MiriTo/version.txt"));
                 Assert.Equal("2.10.0.0", File.ReadAllText("/eMMC3/Startup/version.txt"));
                 Assert.Equal("user data", File.ReadAllText("/eMMC3/MiriTo/AppData/Config/AppData.xml"));
