@@ -613,9 +613,9 @@ namespace ManagedWrappers.FlexCAN
                             case MCR_ID_Formats.FORMAT_B: //Table_B:                  
                             case MCR_ID_Formats.FORMAT_C: //Table_C:
                                 internalIDTableEntry _table_C = new internalIDTableEntry();
-                                // Offsets are computed as 32-bit integers, one 24-byte entry after
-                                // another.
-                                int offset = _table.pIdTable.ToInt32();
+                                // Offsets are computed as 64-bit integers, one 24-byte entry after
+                                // another: ToInt32 would cut an 8-byte pointer of a 64-bit runtime.
+                                long offset = _table.pIdTable.ToInt64();
                                 for(int index = 0; index < _table.count; index++)
                                 {
                                     _table_C = (internalIDTableEntry)Marshal.PtrToStructure((IntPtr)offset, typeof(internalIDTableEntry));
@@ -647,7 +647,7 @@ namespace ManagedWrappers.FlexCAN
                 // This block holds count times 24 bytes and is handed to the driver through
                 // pIdTable.
                 _table.pIdTable = Marshal.AllocHGlobal((Marshal.SizeOf(typeof(internalIDTableEntry))) * _table.count);
-                int offset      = _table.pIdTable.ToInt32();
+                long offset     = _table.pIdTable.ToInt64();
 
                 internalIDTableEntry _table_C = new internalIDTableEntry();
 
@@ -794,7 +794,7 @@ namespace ManagedWrappers.FlexCAN
             canTransferBlock.pCANPackets    = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(internalCANPacket)) * _packets.Length);
             canTransferBlock.dwNumPackets   = (uint)_packets.Length;
 
-            var offset = canTransferBlock.pCANPackets.ToInt32();
+            var offset = canTransferBlock.pCANPackets.ToInt64();
             for (int index = 0; index < _packets.Length; index++)
             {
                 _packets[index].dwIndex = canPackets[index].mbIndex;
@@ -823,7 +823,7 @@ namespace ManagedWrappers.FlexCAN
             //Marshal the result back to our _packet array
             if (rcvdFrame)
             {
-                offset = canTransferBlock.pCANPackets.ToInt32();
+                offset = canTransferBlock.pCANPackets.ToInt64();
                 for (int index = 0; index < _packets.Length; index++)
                 {
                     _packets[index] = (internalCANPacket)Marshal.PtrToStructure((IntPtr)offset, typeof(internalCANPacket));
@@ -894,7 +894,7 @@ namespace ManagedWrappers.FlexCAN
 
                     if (retValue == ReturnValues.ERROR_SUCCESS)
                     {
-                        var offset = pCanFrameBuff.ToInt32();
+                        var offset = pCanFrameBuff.ToInt64();
 
                         for (int index = 0; index < buffSize; index++)
                         {
@@ -951,7 +951,7 @@ namespace ManagedWrappers.FlexCAN
                     
                 if (retValue == ReturnValues.ERROR_SUCCESS)
                 {
-                    var offset = pCanFrameBuff.ToInt32();
+                    var offset = pCanFrameBuff.ToInt64();
 
                     // Only the first buffSize entries of the preallocated buffer are refreshed.
                     // Entries past that point keep frames from earlier reads.

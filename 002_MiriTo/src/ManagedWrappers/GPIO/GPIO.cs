@@ -139,22 +139,18 @@ namespace ManagedWrappers.GPIO
         }
 
         /// <summary>
-        /// Offsets assume a 4-byte IntPtr, as on 32-bit Windows CE: EventName takes bytes 8 to 11
-        /// and Priority256 starts at 12. A wider pointer would overlap the two fields.
+        /// Sequential, so EventName takes a pointer's size (bytes 8 to 11 on 32-bit Windows CE) and
+        /// Priority256 follows it: fixed offsets put Priority256 inside an 8-byte pointer.
         /// </summary>
-        [StructLayout(LayoutKind.Explicit, CharSet=CharSet.Unicode)]
+        [StructLayout(LayoutKind.Sequential, CharSet=CharSet.Unicode)]
         private struct internalGpioEvent
         {
-            [FieldOffset(0)]
             public uint Port;
 
-            [FieldOffset(4)]
             public uint Pin;
 
-            [FieldOffset(8)]
             public System.IntPtr EventName;
             
-            [FieldOffset(12)]
             public uint Priority256;
         }
 

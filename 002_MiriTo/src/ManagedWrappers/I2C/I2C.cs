@@ -282,7 +282,8 @@ namespace ManagedWrappers.I2C
             // One unmanaged block, sized as the packet size times the count, holds the packets.
             // The loop below copies them back to back.
             transfer.packets = Marshal.AllocHGlobal(Marshal.SizeOf(transactions[0]) * transactions.Length);
-            int marshalPtr = transfer.packets.ToInt32();
+            // ToInt32 would cut an 8-byte pointer of a 64-bit runtime.
+            long marshalPtr = transfer.packets.ToInt64();
             for (int i = 0; i < transactions.Length; i++)
             {
                 Marshal.StructureToPtr(transactions[i], (IntPtr)marshalPtr, false);
@@ -338,7 +339,7 @@ namespace ManagedWrappers.I2C
 
             internalI2CTransferBlock transfer = new internalI2CTransferBlock();
             transfer.packets = Marshal.AllocHGlobal(Marshal.SizeOf(transactions[0]) * transactions.Length);
-            int marshalPtr = transfer.packets.ToInt32();
+            long marshalPtr = transfer.packets.ToInt64();
             for (int i = 0; i < transactions.Length; i++)
             {
                 Marshal.StructureToPtr(transactions[i], (IntPtr)marshalPtr, false);
@@ -390,7 +391,7 @@ namespace ManagedWrappers.I2C
 
             internalI2CTransferBlock transfer = new internalI2CTransferBlock();
             transfer.packets = Marshal.AllocHGlobal(Marshal.SizeOf(transactions[0]) * transactions.Length);
-            int marshalPtr = transfer.packets.ToInt32();
+            long marshalPtr = transfer.packets.ToInt64();
             for (int i = 0; i < transactions.Length; i++)
             {
                 Marshal.StructureToPtr(transactions[i], (IntPtr)marshalPtr, false);
@@ -439,7 +440,7 @@ namespace ManagedWrappers.I2C
 
             internalI2CTransferBlock transfer = new internalI2CTransferBlock();
             transfer.packets = Marshal.AllocHGlobal(Marshal.SizeOf(transactions[0]) * transactions.Length);
-            int marshalPtr = transfer.packets.ToInt32();
+            long marshalPtr = transfer.packets.ToInt64();
             for (int i = 0; i < transactions.Length; i++)
             {
                 Marshal.StructureToPtr(transactions[i], (IntPtr)marshalPtr, false);
@@ -484,7 +485,7 @@ namespace ManagedWrappers.I2C
 
             internalI2CTransferBlock transfer = new internalI2CTransferBlock();
             transfer.packets = Marshal.AllocHGlobal(Marshal.SizeOf(transactions[0]) * transactions.Length);
-            int marshalPtr = transfer.packets.ToInt32();
+            long marshalPtr = transfer.packets.ToInt64();
             for (int i = 0; i < transactions.Length; i++)
             {
                 Marshal.StructureToPtr(transactions[i], (IntPtr)marshalPtr, false);
@@ -522,7 +523,7 @@ namespace ManagedWrappers.I2C
 
             internalI2CTransferBlock transfer = new internalI2CTransferBlock();
             transfer.packets = Marshal.AllocHGlobal(Marshal.SizeOf(transactions[0]) * transactions.Length);
-            int marshalPtr = transfer.packets.ToInt32();
+            long marshalPtr = transfer.packets.ToInt64();
             for (int i = 0; i < transactions.Length; i++)
             {
                 Marshal.StructureToPtr(transactions[i], (IntPtr)marshalPtr, false);
