@@ -100,7 +100,13 @@ namespace SerialPrinter
         public void LineFeed()
         {
             // The strip is one text line high and is stacked like any other strip.
-            _page.Insert(0, new Bitmap(_properties.PageWidth, _properties.FontHeight));
+            Bitmap bitmap = new Bitmap(_properties.PageWidth, _properties.FontHeight);
+            using (Graphics gb = Graphics.FromImage(bitmap))
+            {
+                // fill white background like A4 paper (a new bitmap is transparent black)
+                gb.FillRectangle(new SolidBrush(Color.White), 0, 0, _properties.PageWidth, _properties.FontHeight);
+            }
+            _page.Insert(0, bitmap);
         }
 
         public void DrawImage(string path)
@@ -231,30 +237,36 @@ namespace SerialPrinter
 		{
 			using (SerialPort port = new SerialPort(_comPort, 57600, Parity.None, 8, StopBits.One))
 			{
+				Stream line = null;
 				try
 				{
-					port.Open();
+					line = OpenLine(port);
 
 					// Initialize printer.
-					port.Write(INITIALIZE_PRINTER, 0, INITIALIZE_PRINTER.Length);
+					line.Write(INITIALIZE_PRINTER, 0, INITIALIZE_PRINTER.Length);
 					// The short pauses give the printer time to act on each setup command before
 					// more data arrives.
 					Thread.Sleep(10);
 
 					// Set line spacing.
-					port.Write(SET_LINE_SPACING_24, 0, SET_LINE_SPACING_24.Length);
+					line.Write(SET_LINE_SPACING_24, 0, SET_LINE_SPACING_24.Length);
 					Thread.Sleep(10);
 
 					// Page is null when nothing has been drawn. The exception this raises is
 					// swallowed by the catch below, so nothing is printed.
 					byte[] buffer = GetPrinterData(Page);
-					port.Write(buffer, 0, buffer.Length);
+					line.Write(buffer, 0, buffer.Length);
 				}
 				catch (Exception)
 				{
 				}
 				finally
 				{
+					// The file of the port name; the serial port closes its own stream below.
+					if (line != null && !port.IsOpen)
+					{
+						line.Dispose();
+					}
 					if (port != null)
 					{
 						if (port.IsOpen)
@@ -265,6 +277,23 @@ namespace SerialPrinter
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// Mono opens a port name as a path, relative to the working folder, and then sets the
+		/// line's speed and modem lines (DTR, RTS), which only a serial line takes: a
+		/// pseudo-terminal refuses the modem lines, a pipe both. So on Unix the port name's path is
+		/// opened as a file, the line the printer stand-in reads (README); elsewhere the serial
+		/// port is opened.
+		/// </summary>
+		private static Stream OpenLine(SerialPort port)
+		{
+			if (Environment.OSVersion.Platform == PlatformID.Unix)
+			{
+				return new FileStream(port.PortName, FileMode.Open, FileAccess.Write);
+			}
+			port.Open();
+			return port.BaseStream;
 		}
 
 		public byte[] GetPrinterData(Bitmap bmp)
