@@ -1,4 +1,8 @@
+using System;
+using System.Diagnostics;
 using System.Drawing;
+using System.IO;
+using System.Threading;
 using SerialPrinter;
 using Xunit;
 
@@ -33,6 +37,70 @@ namespace SmallParts.Tests
                 Assert.Equal(new byte[] { 0, 0x30, 0 }, Sub(data, 2 * band + 5 + 383 * 3, 3));
                 Assert.Equal(new byte[] { 0x1B, 0x33, 30 }, Sub(data, 3 * band, 3));
             }
+        }
+
+        [Fact]
+        public void PrintedPageHasItsTextRowsAndNoBlackBandWhereTheLineFeedIs()
+        {
+            string dir = StubState.NewFolder();
+            string folder = Environment.CurrentDirectory;
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinterDevice.exe") + "\"");
+            info.UseShellExecute = false;
+            info.RedirectStandardOutput = true;
+            info.WorkingDirectory = dir;
+            Process device = Process.Start(info);
+            try
+            {
+                // The printer's port COM3: is opened in the working folder, where the stand-in made it.
+                Environment.CurrentDirectory = dir;
+                string page = Path.Combine(dir, "printer", "page1.png");
+                Until(() => File.Exists("COM3:"));
+                Printer printer = new Printer(PrinterModel.MPP5800);
+                printer.DrawStrings("Left", "Right");
+                printer.LineFeed();
+                printer.DrawString("Text");
+                printer.PrintPage();
+                Until(() => File.Exists(page));
+
+                using (Bitmap picture = new Bitmap(page))
+                {
+                    // From the top: the text, the line feed, the columns, 33 dots each, in 24-dot bands.
+                    Assert.Equal(120, picture.Height);
+                    Assert.InRange(Black(picture, 0, 33, 0, 384), 1, 3000);
+                    Assert.Equal(0, Black(picture, 33, 66, 0, 384));
+                    Assert.InRange(Black(picture, 66, 99, 0, 280), 1, 3000);
+                    Assert.InRange(Black(picture, 66, 99, 280, 384), 1, 3000);
+                    Assert.Equal(0, Black(picture, 99, 120, 0, 384));
+                }
+            }
+            finally
+            {
+                Environment.CurrentDirectory = folder;
+                device.Kill();
+                device.WaitForExit();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        private static void Until(Func<bool> condition)
+        {
+            for (int wait = 0; wait < 100 && !condition(); wait++)
+            {
+                Thread.Sleep(100);
+            }
+        }
+
+        private static int Black(Bitmap picture, int top, int bottom, int left, int right)
+        {
+            int count = 0;
+            for (int y = top; y < bottom; y++)
+            {
+                for (int x = left; x < right; x++)
+                {
+                    count += picture.GetPixel(x, y).R < 128 ? 1 : 0;
+                }
+            }
+            return count;
         }
 
         private static byte[] Sub(byte[] data, int start, int length)
