@@ -10,7 +10,6 @@ using NLog.Targets;
 using OpenNETCF.WindowsCE;
 using MiriTo.Common;
 using MiriTo.Common.BusinessObjects;
-using MiriTo.Common.Configuration.FileParser;
 using MiriTo.DAL.SQLite;
 
 namespace MiriTo
@@ -62,7 +61,8 @@ namespace MiriTo
                     // restart through the startup application
                     var processStartInfo = new System.Diagnostics.ProcessStartInfo
                     {
-                        FileName = Path.Combine(FlashFx.StartupFolder, "Startup.exe"),
+                        // Mono finds a program's libraries and config only when it is started by its full host path.
+                        FileName = Path.GetFullPath(Path.Combine(FlashFx.StartupFolder, "Startup.exe")),
                         Arguments = "restart"
                     };
                     // Main returns even when Startup.exe is missing, so in that case the program

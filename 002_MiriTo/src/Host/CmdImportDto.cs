@@ -193,10 +193,7 @@ namespace MiriTo.Host
             }
 
             // Rebinds the asset view after the import so it shows the new assets.
-            // The screens' lists (Shell) join the build with the screens: SHELL is defined then.
-#if SHELL
             MiriTo.Shell.BusinessObjects.AssetBinder.Rebind();
-#endif
         }
 
         /// <summary>
@@ -308,9 +305,7 @@ namespace MiriTo.Host
             // Marks the probes as modified after the import.
             db.Probes.PgaCsvModified = true;
 
-#if SHELL
             MiriTo.Shell.BusinessObjects.ProbePages.Instance.Rebind();
-#endif
         }
     }
 }

@@ -16,6 +16,7 @@ namespace MiriTo.DAL.BusinessObjects
     using MiriTo.DAL.Interfaces;
     using MiriTo.DAL.SQLite;
     using MiriTo.Infrastructure.Calculations;
+    using MiriTo.Shell.BusinessObjects;
 
     /// <summary>
     /// Process-wide singleton that owns the data store and its caches. Open must run before any
@@ -590,9 +591,11 @@ namespace MiriTo.DAL.BusinessObjects
 
             if (tableEquipment == null)
             {
-                // The name caches are filled directly, as the PC import does: the screens' list
-                // binders (Shell) read these same caches.
-                this.Equipment.Item(type).Insert(name);
+                // The binder's type must be set before Insert so the equipment name is filed under
+                // the right type.
+                AssetBinder.Equipment.EquipType = type;
+
+                AssetBinder.Equipment.Insert(name);
                 tableEquipment = this.Equipment.Select(type, name);
             }
 
@@ -600,7 +603,7 @@ namespace MiriTo.DAL.BusinessObjects
 
             if (tableLocation == null)
             {
-                this.Location.Insert(location);
+                AssetBinder.Location.Insert(location);
                 tableLocation = this.Location.Find(location);
             }
 
@@ -608,7 +611,7 @@ namespace MiriTo.DAL.BusinessObjects
 
             if (tableSampPoint == null)
             {
-                this.SampPoint.Insert(sampPoint);
+                AssetBinder.SampPoint.Insert(sampPoint);
                 tableSampPoint = this.SampPoint.Find(sampPoint);
             }
 
@@ -616,14 +619,15 @@ namespace MiriTo.DAL.BusinessObjects
 
             if (tableMfrModel == null)
             {
-                // A manufacturer name is inserted only if unknown. Its model then goes into that
-                // name's model cache.
-                if (this.Mfr.MfrName.FindIndex(mfrName) == -1)
+                // A manufacturer name is inserted only if unknown. Its model is then bound to that
+                // name through MfrModel.Name before insertion.
+                if (AssetBinder.MfrName.FindIndex(mfrName) == -1)
                 {
-                    this.Mfr.MfrName.Insert(mfrName);
+                    AssetBinder.MfrName.Insert(mfrName);
                 }
 
-                this.Mfr.MfrModel(mfrName).Insert(mfrModel);
+                AssetBinder.MfrModel.Name = mfrName;
+                AssetBinder.MfrModel.Insert(mfrModel);
 
                 tableMfrModel = this.Mfr.FindModel(mfrName, mfrModel);
             }
@@ -632,7 +636,7 @@ namespace MiriTo.DAL.BusinessObjects
 
             if (tableSerial == null)
             {
-                this.Serial.Insert(serial);
+                AssetBinder.Serial.Insert(serial);
                 tableSerial = this.Serial.Find(serial);
             }
 

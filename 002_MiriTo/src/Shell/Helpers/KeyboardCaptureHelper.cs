@@ -59,6 +59,11 @@ namespace MiriTo.Shell.Helpers
             CaptureFormHelper.ShowPopUp(kbText);
         }
 
+        public static void TypeSensor(string caption, KeyboardMoistSensor.Sensor sensor)
+        {
+            TypeSensor(caption, sensor, LayoutName.English);
+        }
+
         public static void TypeSensor(string caption, KeyboardMoistSensor.Sensor sensor, LayoutName layoutName)
         {
             KeyboardMoistSensor kb = new KeyboardMoistSensor(sensor);

@@ -92,7 +92,7 @@ namespace MiriTo.Shell.Presenters
 		/// </summary>
 		public void OnViewLimits()
 		{
-			MeasResultWizard wiz = Wizard.Workflow.wizard as MeasResultWizard;
+			MeasResultWizard wiz = UI.Wizard.Workflow.wizard as MeasResultWizard;
 			if ( wiz != null )
 				wiz.GasLimits();
 		}

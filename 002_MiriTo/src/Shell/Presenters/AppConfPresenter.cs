@@ -491,7 +491,8 @@ namespace MiriTo.Shell.Presenters
 			MsgBox.ShowModal(message, Res.BtnOK);
 			// The unit restarts even when the copy failed; if Startup.exe is missing the app keeps
 			// running with the database closed.
-			var psi = new ProcessStartInfo { FileName = Path.Combine(FlashFx.StartupFolder, "Startup.exe") };
+			// Mono finds a program's libraries and config only when it is started by its full host path.
+			var psi = new ProcessStartInfo { FileName = Path.GetFullPath(Path.Combine(FlashFx.StartupFolder, "Startup.exe")) };
 			if( File.Exists(psi.FileName) )
 			{
 				Process.Start(psi);

@@ -4,10 +4,9 @@ using System.Linq;
 using System.Windows.Forms;
 using MiriTo.Common.BusinessObjects;
 using MiriTo.Resources;
-using MiriTo.Shell.Constants;
 using MiriTo.Shell.Views;
-using WizardBase;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using MiriTo.Shell.BusinessObjects;
 
 namespace MiriTo.Shell.Presenters

@@ -1,10 +1,8 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using MiriTo.Shell.Constants;
 using MiriTo.Shell.Helpers;
 using MiriTo.Shell.Views;
-using WizardBase;
     using R = MiriTo.Resources.R;
     using Res = MiriTo.Resources.Res;
 using MiriTo.Shell.Workflows;

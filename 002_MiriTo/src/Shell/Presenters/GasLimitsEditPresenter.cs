@@ -105,10 +105,10 @@ namespace MiriTo.Shell.Presenters
             {
                 var i = view.SelectedIndex;
                 KeyboardCaptureHelper.TypeGasLimits((int) Caution[i], (int) Warning[i]);
-                ScreenCapture.Save(prefix, n1, CaptureName + "_Change");
+                MiriTo.Shell.Helpers.ScreenCapture.Save(prefix, n1, CaptureName + "_Change");
                 KeyboardCaptureHelper.ClosePopUp();
                 KeyboardCaptureHelper.TypeGasLimits((int)Caution[i], (int)Warning[i], true);
-                ScreenCapture.Save(prefix, n1, CaptureName + "_Change_OK");
+                MiriTo.Shell.Helpers.ScreenCapture.Save(prefix, n1, CaptureName + "_Change_OK");
                 KeyboardCaptureHelper.ClosePopUp();
             }
         }

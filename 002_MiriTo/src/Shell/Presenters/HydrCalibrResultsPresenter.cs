@@ -5,7 +5,6 @@ namespace MiriTo.Shell.Presenters
     using MiriTo.Infrastructure.Calculations;
     using MiriTo.Resources;
     using MiriTo.Shell.Views;
-    using MiriTo.UI.Controls;
 
     /// <summary>
     /// Calibr results presenter class.

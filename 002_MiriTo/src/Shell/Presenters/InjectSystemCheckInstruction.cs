@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using MiriTo.Resources;
-using MiriTo.UI.Helpers;
 
 namespace MiriTo.Shell.Presenters
 {

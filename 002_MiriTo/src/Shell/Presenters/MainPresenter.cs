@@ -54,7 +54,7 @@ namespace MiriTo.Shell.Presenters
                 view.BetaColorRed = true;
                 view.BetaText = Res.TextUnitService;
             }
-            else if (AppConf.DebugBeta || AppConf.MeasMode != MeasMode.Normal)
+            else if (AppConf.DebugBeta || AppConf.MeasMode != MeasMode.Default)
             {
                 view.BetaColorRed = false;
                 view.BetaText = "THIS IS A BETA VERSION - DO NOT TO DISTRIBUTE TO CUSTOMERS";

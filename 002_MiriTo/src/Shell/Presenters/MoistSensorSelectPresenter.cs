@@ -6,7 +6,7 @@ using MiriTo.Common.BusinessObjects;
 
 using MiriTo.DAL.Entities;
 
-using MiriTo.Shell.ViewsModal.KeyboardMoistSensor;
+using static MiriTo.Shell.ViewsModal.KeyboardMoistSensor;
 using MiriTo.Shell.Helpers;
 
 using MiriTo.UI;

@@ -111,7 +111,7 @@ namespace MiriTo.Shell.Presenters
 
 		public void OnChangeFilter()
 		{
-			var resultsWizard = Wizard.Workflow.wizard as ViewResultsWizard;
+			var resultsWizard = UI.Wizard.Workflow.wizard as ViewResultsWizard;
 			if (resultsWizard != null)
 				resultsWizard.ChangeResultsFilter();
 		}

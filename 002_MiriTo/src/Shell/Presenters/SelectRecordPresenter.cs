@@ -67,7 +67,7 @@ namespace MiriTo.Shell.Presenters
 		{
 			// Loads the selected record into app data before the next screen reads it.
 			UpdateAppData();
-			var resultsWizard = Wizard.Workflow.wizard as ViewResultsWizard;
+			var resultsWizard = UI.Wizard.Workflow.wizard as ViewResultsWizard;
 			if (resultsWizard != null)
 				resultsWizard.ShowErrors();
 		}

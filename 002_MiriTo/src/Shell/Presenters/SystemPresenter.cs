@@ -124,7 +124,8 @@ namespace MiriTo.Shell.Presenters
 		{
 			var startup = new ProcessStartInfo()
 			{
-				FileName = Path.Combine(FlashFx.StartupFolder, "Startup.exe"),
+				// Mono finds a program's libraries and config only when it is started by its full host path.
+				FileName = Path.GetFullPath(Path.Combine(FlashFx.StartupFolder, "Startup.exe")),
 				Arguments = "usb-upgrade"
 			};
 			TokenFileHelper.CreateToken();

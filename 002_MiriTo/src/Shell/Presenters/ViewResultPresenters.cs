@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using MiriTo.Common.BusinessObjects;
 using MiriTo.Common.Helpers;
 using MiriTo.DAL.BusinessObjects;
-using MiriTo.Infrastructure.Measurement;
 using MiriTo.Resources;
 using MiriTo.Shell.Helpers;
 using MiriTo.UI;

@@ -4,7 +4,6 @@ namespace MiriTo.Shell.Views
 {
     using System.ComponentModel;    
 
-    [DesignTimeVisible(false)]
     partial class ViewAppConf : MiriTo.Shell.Views.ViewWizard<MiriTo.Shell.Presenters.AppConfPresenter>
     {
         /// <summary> 

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using MiriTo.UI;
-using MiriTo.Shell.Client;
 namespace MiriTo.Shell.Views
 {
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.Windows.Forms;
 using MiriTo.Common.BusinessObjects;
 using MiriTo.Resources;

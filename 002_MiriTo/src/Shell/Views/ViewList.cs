@@ -1,9 +1,9 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.Windows.Forms;
 using MiriTo.Common.BusinessObjects;
-using MiriTo.Common.Managers;
 using MiriTo.Shell.Presenters;
 using MiriTo.UI;
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 
 using System.Windows.Forms;
-using MiriTo.Business;
-using MiriTo.Shell.Models;
 using MiriTo.Shell.Presenters;
 using MiriTo.UI;
 

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Drawing;
 
 using System.Windows.Forms;
-using MiriTo.Shell.Models;
 using MiriTo.Shell.Presenters;
 using MiriTo.UI;
 

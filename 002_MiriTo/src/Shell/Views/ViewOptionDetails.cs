@@ -1,13 +1,11 @@
 using System.ComponentModel;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.Windows.Forms;
 
 using MiriTo.Common;
-using MiriTo.Common.Configuration;
-using MiriTo.Common.Localization;
 using MiriTo.Common.BusinessObjects;
 using MiriTo.UI;
-using MiriTo.UI.Lab;
 
 using MiriTo.Shell.Presenters;
 

@@ -1,16 +1,11 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
+using Point = System.Drawing.Point;
 
 using MiriTo.Common;
-using MiriTo.Common.Configuration;
 using MiriTo.Common.BusinessObjects;
-using MiriTo.Common.Services;
-using MiriTo.Common.Snapshots;
-using MiriTo.Kernel;
 using MiriTo.UI;
-using MiriTo.UI.Controls;
-using MiriTo.UI.Core;
 
 using MiriTo.Shell.Presenters;
 

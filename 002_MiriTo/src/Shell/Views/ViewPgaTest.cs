@@ -1,14 +1,11 @@
 using System.ComponentModel;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.Windows.Forms;
 
 using MiriTo.Common;
 using MiriTo.Common.BusinessObjects;
-using MiriTo.Common.Configuration;
-using MiriTo.Common.Devices;
-using MiriTo.Common.Services;
 using MiriTo.UI;
-using MiriTo.UI.Lab;
 
 using MiriTo.Shell.Presenters;
 

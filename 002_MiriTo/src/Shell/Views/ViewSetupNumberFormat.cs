@@ -2,12 +2,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using MiriTo;
-using MiriTo.Batches;
 using MiriTo.Shell.Presenters;
-using MiriTo.Tasks;
 using MiriTo.UI;
-using MiriTo.Interpreters;
-using MiriTo.Ports;
 using NLog;
 
 

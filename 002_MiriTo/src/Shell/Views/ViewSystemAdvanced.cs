@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using MiriTo.Interpreters;
 using MiriTo.Shell.Presenters;
 using MiriTo.UI;
 
