@@ -89,11 +89,14 @@ namespace MiriTo
 
         #region Override
 
-        /// <summary>Raises the <see cref="E:System.Windows.Forms.Form.Load"/> event.</summary>
+        /// <summary>Raises the <see cref="E:System.Windows.Forms.Form.Shown"/> event.</summary>
         /// <param name="e">An <see cref="T:System.EventArgs"/> that contains the event data.</param>
-        protected override void OnLoad(EventArgs e)
+        /// <remarks>Mono raises Load before the form is on the screen and Shown once it is: the
+        /// start runs here, so that the welcome screen is seen while the database opens, as on the
+        /// device.</remarks>
+        protected override void OnShown(EventArgs e)
         {
-            base.OnLoad(e);
+            base.OnShown(e);
 
             // close the on-screen keyboard if it is running
             foreach (var p in ProcessCE.GetProcesses())
@@ -123,6 +126,8 @@ namespace MiriTo
             // Started before ConfigureApp, so a screen is shown while the database opens and the
             // presenters are built.
             ViewManager.StartPresenter(welcomePresenter);
+            // Paints the welcome screen before the start goes on.
+            Application.DoEvents();
 
             // Configure app, including db and layout, etc.
             ConfigureApp();
@@ -190,6 +195,8 @@ namespace MiriTo
             MaximizeBox = false;
             MinimizeBox = false;
             Name = "ContainerForm";
+            // The form fills the screen from its top left corner, as on the device.
+            StartPosition = FormStartPosition.Manual;
             Text = "ContainerForm";
             ResumeLayout(false);
         }

@@ -11,9 +11,13 @@ namespace OpenNETCF.Globalization
             return CultureInfo.GetCultures(CultureTypes.InstalledWin32Cultures);
         }
 
+        /// <summary>
+        /// The locales the system supports, as Windows CE lists them: specific cultures ("en-US"),
+        /// no neutral ones ("en").
+        /// </summary>
         public static CultureInfo[] GetSupportedCultures()
         {
-            return CultureInfo.GetCultures(CultureTypes.AllCultures);
+            return CultureInfo.GetCultures(CultureTypes.SpecificCultures);
         }
     }
 }

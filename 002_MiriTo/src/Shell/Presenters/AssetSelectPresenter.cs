@@ -177,7 +177,7 @@ namespace MiriTo.Shell.Presenters
         }
 
         /// <summary>
-        /// The asset as picked so far, this screen's item included.
+        /// The asset's names as picked so far, this screen's item included.
         /// </summary>
         protected override List<TextPairItem> Details
         {
@@ -186,7 +186,6 @@ namespace MiriTo.Shell.Presenters
                 var asset = appData.asset;
                 return new List<TextPairItem>
                 {
-                    new TextPairItem(Res.TextType, asset.EquipType.ToString()),
                     new TextPairItem(Res.TextLocation, asset.Location),
                     new TextPairItem(Res.TextEquipment, asset.Equipment),
                     new TextPairItem(Res.TextSampPoint, asset.SamplingPoint),

@@ -22,6 +22,11 @@ namespace MiriTo.Shell.Views
             InitializeComponent();
             // The start-up screen turns ShowBars off and shows just the logo and wait text.
             ShowBars = false;
+            // A tap anywhere on the screen is the presenter's button: on the goodbye screen it
+            // closes the program.
+            MouseDown += (b, c) => presenter.OnButton();
+            pictureBox.MouseDown += (b, c) => presenter.OnButton();
+            labWait.MouseDown += (b, c) => presenter.OnButton();
         }
 
         #endregion Constructors 
