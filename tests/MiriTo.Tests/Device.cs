@@ -25,10 +25,15 @@ namespace MiriTo.Tests
             FlashFx.CheckFolders();
         }
 
+        /// <summary>
+        /// A program opens its database once: the screens' asset lists (AssetBinder), which the
+        /// saving of a run fills, are made anew for each database opened here.
+        /// </summary>
         public static void Open(bool checkCompatibility)
         {
             Database.Instance.Open(checkCompatibility);
             AppConf.Load(Database.Instance);
+            MiriTo.Shell.BusinessObjects.AssetBinder.Rebind();
         }
 
         public void Dispose()

@@ -1,18 +1,20 @@
 using System;
 using System.IO;
+using Microsoft.Win32;
 using MiriTo.Common.BusinessObjects;
 using MiriTo.Common.Helpers;
 
 namespace SmallParts.Tests
 {
     /// <summary>
-    /// The device folders that Startup and Upgrade use, as MONO_IOMAP maps their CE paths: /eMMC3,
-    /// /USBDisk, /Temp and the token file /.mirito. Made anew for a test, with a stand-in state
-    /// folder of its own, and removed after it.
+    /// The device folders that Startup, Upgrade and the shell use, as MONO_IOMAP maps their CE
+    /// paths: /eMMC3, /USBDisk, /Temp, /Windows (the shell's font) and the token file /.mirito.
+    /// Made anew for a test, with a stand-in state folder of its own, and removed after it.
     /// </summary>
     internal sealed class Device : IDisposable
     {
-        private static readonly string[] Folders = { "/eMMC3", "/USBDisk", "/Temp" };
+        private static readonly string[] Folders = { "/eMMC3", "/USBDisk", "/Temp", "/Windows" };
+        private bool ident;
 
         public Device()
         {
@@ -49,6 +51,26 @@ namespace SmallParts.Tests
             {
                 string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, files[i]);
                 File.Copy(file, i == 0 ? target : Path.Combine(Path.GetDirectoryName(target), files[i]), true);
+            }
+        }
+
+        /// <summary>
+        /// Puts every program built beside the tests into a device folder, MiriTo.exe with the
+        /// libraries it loads among them, and gives the device's registry the key Ident that the
+        /// shell's start reads.
+        /// </summary>
+        public void InstallAll(string folder)
+        {
+            Directory.CreateDirectory(folder);
+            foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
+            {
+                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)), true);
+            }
+            if (Registry.LocalMachine.OpenSubKey("Ident") == null)
+            {
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey("Ident"))
+                    key.SetValue("Name", "TS-4900");
+                ident = true;
             }
         }
 
@@ -100,6 +122,10 @@ namespace SmallParts.Tests
                 }
             }
             File.Delete("/.mirito");
+            if (ident)
+            {
+                Registry.LocalMachine.DeleteSubKey("Ident");
+            }
         }
     }
 }

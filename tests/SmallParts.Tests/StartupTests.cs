@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -17,7 +18,7 @@ namespace SmallParts.Tests
         {
             using (Device device = new Device())
             {
-                InstallShell(device);
+                device.InstallAll(@"/eMMC3/MiriTo");
                 string output;
 
                 File.WriteAllText(Path.Combine(device.StateFolder, "gpio.inputs"), "PORT_3 PIN_09 0\n");
@@ -37,7 +38,9 @@ namespace SmallParts.Tests
         {
             using (Device device = new Device())
             {
-                InstallShell(device);
+                // USBReconn.exe, which runs for about 4 s, stands at the shell's place: a second
+                // shell would start on the same device while the first runs.
+                device.Install(Shell, "USBReconn.exe", "ManagedWrappers.dll", "ManagedWrappers.dll.config", "libgpiosdk.so");
                 try
                 {
                     Assert.Equal(0, StubState.Start("Startup.exe", ""));
@@ -56,33 +59,57 @@ namespace SmallParts.Tests
         }
 
         [Fact]
+        public void RestartStartsTheShellAgainAfterItSwitchedAResetClockToGmt()
+        {
+            using (Device device = new Device())
+            {
+                device.InstallAll(@"/eMMC3/MiriTo");
+                device.InstallAll(@"/eMMC3/Startup");
+                string clock = Path.Combine(device.StateFolder, "clock");
+                File.WriteAllText(clock, "offset -800000000\nzone Pacific Standard Time\n");
+                try
+                {
+                    Assert.Equal(0, StubState.Start("Startup.exe", ""));
+
+                    // The first shell ends at once; only the one restarted on the new clock gets
+                    // through its start and writes the unit's info.
+                    Assert.True(Until(() => File.Exists(@"/eMMC3/MiriTo/AppData/Logs/get-info.log"), 30));
+                    Assert.Contains("zone GMT Standard Time", File.ReadAllText(clock));
+                    Assert.Single(Running(Shell));
+                }
+                finally
+                {
+                    Kill(Shell);
+                }
+            }
+        }
+
+        [Fact]
         public void UsbUpgradeSilentClosesTheShellAndStartsTheUpgraderFromTemp()
         {
             using (Device device = new Device())
             {
-                device.Install("/eMMC3/MiriTo/Upgrade.exe", "Upgrade.exe", "DotNetZip.dll");
+                device.InstallAll(@"/eMMC3/MiriTo");
                 try
                 {
+                    Assert.Equal(0, StubState.Start("Startup.exe", ""));
+                    // The shell's message window listens once its start has written the unit's info.
+                    Assert.True(Until(() => File.Exists(@"/eMMC3/MiriTo/AppData/Logs/get-info.log"), 30));
+
                     Assert.Equal(0, StubState.Start("Startup.exe", "usb-upgrade-silent"));
 
                     // WM_CLOSE_SHELL (WM_APP + 1) to every window.
                     Assert.Contains("65535 32769 0 0", File.ReadAllText(Path.Combine(device.StateFolder, "messages")));
+                    Assert.True(Until(() => Running(Shell).Length == 0, 10));
                     Assert.True(File.Exists("/Temp/DotNetZip.dll"));
                     Assert.Equal(1, WaitFor(Upgrader, 1));
                 }
                 finally
                 {
+                    Kill(Shell);
                     Kill(Upgrader);
                 }
             }
-        }
-
-        /// <summary>
-        /// USBReconn.exe, which runs for about 4 s, stands at the shell's place until MiriTo.exe builds.
-        /// </summary>
-        private static void InstallShell(Device device)
-        {
-            device.Install("/eMMC3/MiriTo/MiriTo.exe", "USBReconn.exe", "ManagedWrappers.dll", "ManagedWrappers.dll.config", "libgpiosdk.so");
         }
 
         private static ProcessCE[] Running(string program)
@@ -100,6 +127,15 @@ namespace SmallParts.Tests
                 Thread.Sleep(100);
             }
             return Running(program).Length;
+        }
+
+        private static bool Until(Func<bool> condition, int seconds)
+        {
+            for (int i = 0; i < seconds * 10 && !condition(); i++)
+            {
+                Thread.Sleep(100);
+            }
+            return condition();
         }
 
         private static void Kill(string program)
