@@ -136,7 +136,8 @@ namespace MiriTo.Shell.Presenters
             KeyboardHelper.Time Time = new KeyboardHelper.Time(DateTimeHelper.LocalTime);
             if (KeyboardHelper.TypeTime(ref Time))
             {
-                DateTime Now = DateTime.Now;
+                // DateTime.Now is the device clock on Windows CE; here the clock stand-in's.
+                DateTime Now = DateTimeHelper.LocalTime;
                 DateTimeHelper.LocalTime = new DateTime(Now.Year, Now.Month, Now.Day, Time.Hour, Time.Minute, Time.Second);
             }
         }
@@ -144,7 +145,7 @@ namespace MiriTo.Shell.Presenters
         public void OnChangeDate()
         {
             KeyboardHelper.Date Date = new KeyboardHelper.Date(DateTimeHelper.LocalTime);
-            DateTime Now = DateTime.Now;
+            DateTime Now = DateTimeHelper.LocalTime;
             if (KeyboardHelper.TypeDate(ref Date))
                 if (ConfirmNewDate(Date, new KeyboardHelper.Date(Now)))
                     DateTimeHelper.LocalTime = new DateTime(Date.Year, Date.Month, Date.Day, DateTimeHelper.LocalTime.Hour, DateTimeHelper.LocalTime.Minute, DateTimeHelper.LocalTime.Second);
