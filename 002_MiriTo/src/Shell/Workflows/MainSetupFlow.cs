@@ -91,6 +91,8 @@ namespace MiriTo.Shell.Workflows
             switch (state)
             {
                 case State.GasLimitsSelect:
+                    // The selection is stored when its page stops, before the editor reads it.
+                    RemoveWizard();
                     CreateWizard(State.GasLimitsEdit);
                     wizard.FirstView();
                     break;
