@@ -71,10 +71,10 @@ namespace MiriTo.Shell.Presenters
                 // When the default was removed, the regional built-in set becomes default, or id 0
                 // when no set with that name exists.
                 var limit = limits.FirstOrDefault(x => x.Name.Equals(AppConf.Region.IsJapan() ? "Japan" : "Standard"));
-                limits.SetDefault(limit?.Id ?? 0); 
+                limits.SetDefault(limit != null ? limits.FindIndex(limit) : -1);
                 id = limits.Default.Id;
             }
-            limits.SetCurrent(id);
+            limits.SetCurrent(limits.FindIndex(limits.Default));
             FillList(limits.FindIndex(limits.Current));
             // Oil types that pointed to the removed set are moved to the default set so none keeps
             // a dangling id.
