@@ -327,7 +327,8 @@ namespace MiriTo.Shell.Presenters
 			// The flag is set to true so that the toggle, if confirmed, flips it to false; if the
 			// user declines, it stays true and the reset stops here.
 			RegistryHelper.LaunchCEShell = true;
-			ToggleExitToShell(pages[0][BtnMap.B4x1]);
+			// No page has a shell button (B4x1 is Copy Config), so its state text goes nowhere.
+			ToggleExitToShell(new BtnInfo());
 			if( RegistryHelper.LaunchCEShell ) return;
 
 			// Each flag is set to the opposite of its default and then toggled, so the handler
