@@ -376,6 +376,8 @@ namespace Upgrade
             this.ForeColor = System.Drawing.Color.White;
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Name = "UpgradeForm";
+            // The form fills the screen from its top left corner, as on the device.
+            this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Text = "UpgradeForm";
             this.TopMost = true;
             this.ResumeLayout(false);

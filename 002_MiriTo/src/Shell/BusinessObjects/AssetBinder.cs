@@ -52,7 +52,8 @@ namespace MiriTo.Shell.BusinessObjects
 
         public int FindIndex(string name)
         {
-            return cacheTable.FindIndex(name);
+            // A maker that the database lacks has no model list (MfrModelBinder): an empty one.
+            return cacheTable == null ? -1 : cacheTable.FindIndex(name);
         }
 
         public string ItemName(int index)
@@ -112,7 +113,7 @@ namespace MiriTo.Shell.BusinessObjects
         {
             get
             {
-                return cacheTable.Count;
+                return cacheTable == null ? 0 : cacheTable.Count;
             }
         }
 

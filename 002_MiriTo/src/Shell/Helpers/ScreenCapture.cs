@@ -51,6 +51,9 @@ namespace MiriTo.Shell.Helpers
         /// </summary>
         public static void Save(string prefix, int group, string name)
         {
+            // Mono's WinForms paints from its message loop, which the capture's caller holds: what
+            // was shown is painted first.
+            System.Windows.Forms.Application.DoEvents();
             IntPtr dc = GetDC(IntPtr.Zero);
 
             Bitmap bmp = new Bitmap(Width, Height);
@@ -76,7 +79,9 @@ namespace MiriTo.Shell.Helpers
             string fname = String.Format(@"{0:D2}{1:D2}_{2}.png", group, subgroups[group], name);
             string fpath = Path.Combine(ScreensFolder, fname);
 
-            bmp.Save(fpath, System.Drawing.Imaging.ImageFormat.Png);
+            // Mono's Bitmap.Save hands the name to the native library, which knows no CE path: its
+            // full host path.
+            bmp.Save(Path.GetFullPath(fpath), System.Drawing.Imaging.ImageFormat.Png);
 
             bmp.Dispose();
         }
