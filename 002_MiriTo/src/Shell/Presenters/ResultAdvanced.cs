@@ -77,8 +77,11 @@ namespace MiriTo.Shell.Presenters
         {
             // The logo is written to \Temp once, and later prints reuse the file. AddImage takes a
             // path, not an image.
-            if (!File.Exists(@"\Temp\logo.jpg"))
-                R.GELogo.Save(@"\Temp\logo.jpg", ImageFormat.Bmp);
+            // Mono's Bitmap.Save and new Bitmap take no CE path (the file landed, named \Temp\logo.jpg,
+            // in the working folder and was never found): its full host path.
+            string logo = Path.GetFullPath(@"\Temp\logo.jpg");
+            if (!File.Exists(logo))
+                R.GELogo.Save(logo, ImageFormat.Bmp);
 
             // Formats every gas value in the configured format. For gas measurements it uses the
             // gas-sample layout.
@@ -92,7 +95,7 @@ namespace MiriTo.Shell.Presenters
             // output.
             Printer.AddText(string.Empty);
             Printer.Flush();
-            Printer.AddImage(@"\Temp\logo.jpg");
+            Printer.AddImage(logo);
             Printer.AddText(string.Empty);
             Printer.AddText(string.Format(Res.TextAppSerial, @"    ", AppConf.AppSerial));
             Printer.AddText(string.Format(Res.TextAppVersion, @"    ", AppConf.AppVersion));
