@@ -181,7 +181,7 @@ namespace MiriTo.Tests
         /// <summary>
         /// Opens a page of Advanced, the service password taken.
         /// </summary>
-        private static void Advanced(string button)
+        internal static void Advanced(string button)
         {
             WorkflowService.OnSystem();
             ((MainSystemFlow)WorkflowService.workflow).OnAdvanced();
