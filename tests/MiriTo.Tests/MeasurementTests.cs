@@ -90,6 +90,29 @@ namespace MiriTo.Tests
             }
         }
 
+        [Fact]
+        public void MainMenuStatusIconsFollowTheTemperatureControl()
+        {
+            Instrument.WriteSample("cell 36\n");
+            try
+            {
+                Run(() =>
+                {
+                    // Leaving a flow shows the main menu and starts the temperature control.
+                    WorkflowService.OnSetup();
+                    Touch(Res.BtnHome);
+                    var menu = (ViewMain)Page;
+                    Until(() => menu.ShowFanIcon && !menu.ShowIrIcon);
+                    Instrument.WriteSample("cell 30\n");
+                    Until(() => menu.ShowIrIcon && !menu.ShowFanIcon);
+                });
+            }
+            finally
+            {
+                TempControl.Stop();
+            }
+        }
+
         /// <summary>
         /// A saved transformer result, opened from View Results; the hub shows its record.
         /// </summary>
