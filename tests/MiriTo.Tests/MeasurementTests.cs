@@ -44,6 +44,8 @@ namespace MiriTo.Tests
             Directory.CreateDirectory(FlashFx.MeasModeFolder);
             File.Copy("MeasurementMode.xml", FlashFx.MockDataPath, true);
             AppData data = AppData.Instance;
+            int id = 0;
+            float hydrogen = 0;
             try
             {
                 Run(() =>
@@ -67,11 +69,13 @@ namespace MiriTo.Tests
                         Touch(Res.BtnNext);
                         Until(() => Page != page && (Page is ViewResultAdvanced || Next != null));
                     }
+                    id = data.id;
+                    hydrogen = data.resultData.conc.hydrogen;
+                    Touch(Res.BtnHome);
                 });
 
-                Assert.NotEqual(0, data.id);
-                float hydrogen = data.resultData.conc.hydrogen;
-                Database.Instance.SelectAppData(data.id);
+                Assert.NotEqual(0, id);
+                Database.Instance.SelectAppData(id);
                 Assert.Equal(MeasType.Oil, data.measType);
                 Assert.Equal("new " + Res.TextAddNewSerial, data.asset.Serial);
                 Assert.Contains(ErrorCode.CO2_UPPER_T0, data.errorData.code_list);
