@@ -20,6 +20,7 @@
 #include <string.h>
 #include <sys/stat.h>
 #include <unistd.h>
+#include "../state.h"
 
 #define ERROR_INVALID_PARAMETER 87
 #define SYSMEM_CHANGED 0
@@ -27,17 +28,6 @@
 #define SW_HIDE 0
 #define POWER_STATE_RESET 0x00800000
 #define TASKBAR_HWND ((void *)0x7A5B)
-
-static void state_path(char *buf, size_t size, const char *name)
-{
-    const char *dir = getenv("STUBS_STATE_DIR");
-    if (dir == NULL || *dir == 0)
-    {
-        dir = "/tmp/stubs-state";
-    }
-    mkdir(dir, 0777);
-    snprintf(buf, size, "%s/%s", dir, name);
-}
 
 static int read_state(const char *name, const char *format, void *value)
 {

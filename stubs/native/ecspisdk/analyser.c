@@ -42,6 +42,7 @@
 #include <sys/stat.h>
 #include <time.h>
 #include <unistd.h>
+#include "../state.h"
 
 #define REGS 4096
 #define QUEUE 8192
@@ -134,17 +135,6 @@ static double now_seconds(void)
     struct timespec ts;
     clock_gettime(CLOCK_MONOTONIC, &ts);
     return ts.tv_sec + ts.tv_nsec / 1e9;
-}
-
-static void state_path(char *buf, size_t size, const char *name)
-{
-    const char *dir = getenv("STUBS_STATE_DIR");
-    if (dir == NULL || *dir == 0)
-    {
-        dir = "/tmp/stubs-state";
-    }
-    mkdir(dir, 0777);
-    snprintf(buf, size, "%s/%s", dir, name);
 }
 
 static float get_float(int reg)

@@ -24,6 +24,7 @@
 #include <sys/stat.h>
 #include <time.h>
 #include <unistd.h>
+#include "../state.h"
 
 #define MODULES 2
 #define MAX_FRAMES 256
@@ -59,17 +60,6 @@ typedef struct
     int count;
     CANFrame frames[MAX_FRAMES];
 } Module;
-
-static void state_path(char *buf, size_t size, const char *name)
-{
-    const char *dir = getenv("STUBS_STATE_DIR");
-    if (dir == NULL || *dir == 0)
-    {
-        dir = "/tmp/stubs-state";
-    }
-    mkdir(dir, 0777);
-    snprintf(buf, size, "%s/%s", dir, name);
-}
 
 static void module_path(char *buf, size_t size, unsigned int index, const char *suffix)
 {

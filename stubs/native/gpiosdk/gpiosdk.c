@@ -21,6 +21,7 @@
 #include <sys/stat.h>
 #include <time.h>
 #include <unistd.h>
+#include "../state.h"
 
 #define PORTS 7
 #define PINS 32
@@ -45,17 +46,6 @@ typedef struct
 } PinState;
 
 static PinState pins[PORTS][PINS];
-
-static void state_path(char *buf, size_t size, const char *name)
-{
-    const char *dir = getenv("STUBS_STATE_DIR");
-    if (dir == NULL || *dir == 0)
-    {
-        dir = "/tmp/stubs-state";
-    }
-    mkdir(dir, 0777);
-    snprintf(buf, size, "%s/%s", dir, name);
-}
 
 static int lock_state(void)
 {

@@ -23,6 +23,7 @@
 #include <sys/file.h>
 #include <sys/stat.h>
 #include <unistd.h>
+#include "../state.h"
 
 #define ERROR_FILE_NOT_FOUND 2
 #define ERROR_INVALID_HANDLE 6
@@ -61,17 +62,6 @@ typedef struct
 
 static Register registers[MAX_REGISTERS];
 static int register_count;
-
-static void state_path(char *buf, size_t size, const char *name)
-{
-    const char *dir = getenv("STUBS_STATE_DIR");
-    if (dir == NULL || *dir == 0)
-    {
-        dir = "/tmp/stubs-state";
-    }
-    mkdir(dir, 0777);
-    snprintf(buf, size, "%s/%s", dir, name);
-}
 
 static void load_registers(void)
 {
