@@ -1,3 +1,4 @@
+using System.IO;
 using MiriTo.Common.BusinessObjects;
 using MiriTo.Infrastructure.Constants;
 using MiriTo.Infrastructure.Measurements;
@@ -111,6 +112,17 @@ namespace MiriTo.Tests
 
                 Instrument.WriteSample("cell 30\n");
                 Assert.True(Instrument.WaitFor(() => hw.GetIRSource() && Fan == 0, 12));
+
+                // A board above its maximum keeps the fan on while the cell is below its minimum,
+                // until the board is below its own minimum.
+                File.WriteAllText(Path.Combine(Instrument.Folder, "analyser.txt"), Instrument.Sample.Replace("case 30", "case 75") + "cell 30\n");
+                Assert.True(Instrument.WaitFor(() => Fan == 1, 12));
+                seen = ticks;
+                Assert.True(Instrument.WaitFor(() => ticks >= seen + 2, 25));
+                Assert.Equal(1, Fan);
+
+                Instrument.WriteSample("cell 30\n");
+                Assert.True(Instrument.WaitFor(() => Fan == 0, 12));
             }
             finally
             {

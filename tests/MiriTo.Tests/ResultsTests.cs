@@ -82,6 +82,7 @@ namespace MiriTo.Tests
                 Touch(Res.BtnFilterResults);
                 Touch(Res.BtnFilterProbe);
                 Touch("btnSet1");
+                Assert.Equal(new[] { MeasType.Oil.GetTypeName(), MeasType.Gas.GetTypeName() }, Rows());
                 Select(MeasType.Gas.GetTypeName());
                 Touch(Res.BtnBack);
                 Touch(Res.BtnBack);

@@ -270,15 +270,15 @@ namespace MiriTo.Infrastructure.Services
                 }
             }
             // Two-point hysteresis: heat below StartIrHeat and stop above StopIrHeat. The fan
-            // turns on above the board or cell maximum and off only when the cell falls below its
-            // minimum. While ColdInWarm and still below the stop level, the outputs stay as Start
-            // set them.
+            // turns on above the board or cell maximum and off when the cell and the board are both
+            // below their minimum. While ColdInWarm and still below the stop level, the outputs stay
+            // as Start set them.
             if (mode == Mode.Normal || mode == Mode.Ambient || (mode == Mode.ColdInWarm && T_Cell >= T_CellStopIrHeat))
             {
                 if (T_Cell < T_CellStartIrHeat) { hw.SetIRSource(true); }
                 if (T_Cell > T_CellStopIrHeat) { hw.SetIRSource(false); }
                 if (T_Board > T_BoardFanMax || T_Cell > T_CellFanMax) { hw.SetCaseFan(true); }
-                if (T_Cell < T_CellFanMin) { hw.SetCaseFan(false); }
+                if (T_Cell < T_CellFanMin && T_Board < T_BoardFanMin) { hw.SetCaseFan(false); }
             }
 
             if (modeOld != mode)  { Log(string.Format("Timer|Mode {0}", mode)); }

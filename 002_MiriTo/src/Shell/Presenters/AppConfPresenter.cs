@@ -420,9 +420,7 @@ namespace MiriTo.Shell.Presenters
 
 		private static void ChangeSerial(BtnInfo btnInfo)
 		{
-			// The lower bound checked below is 80000 while the messages quote 800000; numbers such
-			// as 80000 to 799999 are accepted.
-			var newSerial = KeyboardHelper.TypeNumeric("Type a new serial (80000 to 809999)", AppConf.AppSerial);
+			var newSerial = KeyboardHelper.TypeNumeric("Type a new serial (800000 to 809999)", AppConf.AppSerial);
 			if( string.IsNullOrEmpty(newSerial) )
 				return;
 
@@ -431,7 +429,7 @@ namespace MiriTo.Shell.Presenters
 				// A non-numeric entry or an int overflow throws and takes the same out-of-range
 				// message.
 				var serialN = int.Parse(newSerial);
-				if( serialN < 80000 || serialN > 809999 )
+				if( serialN < 800000 || serialN > 809999 )
 				{
 					MsgBox.ShowModal("Serial number has to be between 800000 and 809999", "OK");
 				}

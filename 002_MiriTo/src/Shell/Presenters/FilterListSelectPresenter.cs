@@ -6,13 +6,13 @@ using MiriTo.Resources;
 namespace MiriTo.Shell.Presenters
 {
     /// <summary>
-    /// Results filter by measurement type. As the other filter fields, the choice goes to AppData
-    /// and leaving with Back applies it (ViewResultsWizard).
+    /// Results filter by measurement type, Oil or Gas, the types a saved result has. As the other
+    /// filter fields, the choice goes to AppData and leaving with Back applies it (ViewResultsWizard).
     /// </summary>
     internal class FilterMeasTypeListSelectPresenter : ListSelectPresenter
     {
         private readonly AppData appData = AppData.Instance;
-        private readonly MeasType[] types = Enum.GetValues(typeof(MeasType)).Cast<MeasType>().Where(x => x != MeasType.None).ToArray();
+        private readonly MeasType[] types = { MeasType.Oil, MeasType.Gas };
 
         protected override string StatusText { get { return Res.TitleResultMeasType; } }
         protected override bool VisibleNext { get { return false; } }

@@ -53,7 +53,7 @@ namespace MiriTo.Shell.Presenters
 
         public override void AddNew()
         {
-            string name = KeyboardHelper.TypeText(Res.AddNewOilType);
+            string name = KeyboardHelper.TypeText(Res.AddNewGasLimits);
             // An empty string from the keyboard means the user cancelled.
             if (name == string.Empty) return;
             // Names act as keys for lookup and selection, so duplicates are refused.

@@ -90,12 +90,11 @@ namespace MiriTo.Shell.ViewsModal
                 int m = Month;
                 int y = Year;
 
-                // Each field is checked on its own range. The day is not compared against the
-                // month, and zero passes for day and month.
+                // Only a date that exists passes: the day is checked against its month's last day.
                 ButtonOKEnabled =
-                    d >= 0 && d <= 31 &&
-                    m >= 0 && m <= 12 &&
-                    y >= 2000 && y <= 2099;
+                    m >= 1 && m <= 12 &&
+                    y >= 2000 && y <= 2099 &&
+                    d >= 1 && d <= DateTime.DaysInMonth(y, m);
             }
             catch (Exception)
             {
