@@ -128,6 +128,7 @@ namespace ManagedWrappers.ECSPI
             exchange.BufferSize = (uint)(arraySize * (dataWidth / 8));
             exchange.BurstLength = (uint)(bitCount);
             exchange.ChipSelect = chipSelect;
+            exchange.Timeout = (uint)(timeOut);
             // NumBursts is the element count divided by the words per burst, where words per burst
             // is bitCount/dataWidth rounded up. For example, 12 bits in 16-bit words with 10
             // elements gives 10 bursts, and 40 bits in 32-bit words with 10 elements gives 5
