@@ -232,7 +232,7 @@ namespace ManagedWrappers.GPIO
         }
 
         /// <summary>
-        /// DriveHigh is always sent as 0, whatever the caller set; on success the caller's struct
+        /// DriveHigh is sent as 1 or 0 from the caller's setting; on success the caller's struct
         /// is refreshed with the values the native side returned.
         /// </summary>
         public int SetConfig(ref GpioConfig gpioConfig)
@@ -242,7 +242,7 @@ namespace ManagedWrappers.GPIO
 
             winGpioConfig.Direction = (uint)gpioConfig.Direction;
             winGpioConfig.Drive = (uint)gpioConfig.Drive;
-            winGpioConfig.DriveHigh = 0;
+            winGpioConfig.DriveHigh = gpioConfig.DriveHigh ? 1u : 0u;
             winGpioConfig.Function = (uint)gpioConfig.Function;
             winGpioConfig.Hysteresis = (uint)gpioConfig.Hysteresis;
             winGpioConfig.Interrupt = (uint)gpioConfig.Interrupt;
