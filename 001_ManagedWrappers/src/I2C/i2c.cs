@@ -194,8 +194,8 @@ namespace ManagedWrappers.I2C
             // back in unmanaged memory. The managed array itself is never passed.
             i2cTransferBlock.packets = Marshal.AllocHGlobal(
                     Marshal.SizeOf(i2cPacket[0]) * i2cPacket.Length);
-            // Pointer arithmetic through ToInt32 relies on 32-bit addresses.
-            int ptr = i2cTransferBlock.packets.ToInt32();
+            // Pointer arithmetic through ToInt64 holds both 32-bit and 64-bit addresses.
+            long ptr = i2cTransferBlock.packets.ToInt64();
             for (int i = 0; i < i2cPacket.Length; i++)
             {
                 Marshal.StructureToPtr(i2cPacket[i], (IntPtr)ptr, false);
@@ -257,7 +257,7 @@ namespace ManagedWrappers.I2C
             internalI2CTransferBlock i2cTransferBlock = new internalI2CTransferBlock();
             i2cTransferBlock.packets = Marshal.AllocHGlobal(
                 Marshal.SizeOf(i2cPacket[0]) * i2cPacket.Length);
-            int ptr = i2cTransferBlock.packets.ToInt32();
+            long ptr = i2cTransferBlock.packets.ToInt64();
             for (int i = 0; i < i2cPacket.Length; i++)
             {
                 Marshal.StructureToPtr(i2cPacket[i], (IntPtr)ptr, false);
@@ -313,7 +313,7 @@ namespace ManagedWrappers.I2C
             internalI2CTransferBlock i2cTransferBlock = new internalI2CTransferBlock();
             i2cTransferBlock.packets = Marshal.AllocHGlobal(
                     Marshal.SizeOf(i2cPacket[0]) * i2cPacket.Length);
-            int ptr = i2cTransferBlock.packets.ToInt32();
+            long ptr = i2cTransferBlock.packets.ToInt64();
             for (int i = 0; i < i2cPacket.Length; i++)
             {
                 Marshal.StructureToPtr(i2cPacket[i], (IntPtr)ptr, false);
@@ -371,7 +371,7 @@ namespace ManagedWrappers.I2C
             internalI2CTransferBlock i2cTransferBlock = new internalI2CTransferBlock();
             i2cTransferBlock.packets = Marshal.AllocHGlobal(
                 Marshal.SizeOf(i2cPacket[0]) * i2cPacket.Length);
-            int ptr = i2cTransferBlock.packets.ToInt32();
+            long ptr = i2cTransferBlock.packets.ToInt64();
             for (int i = 0; i < i2cPacket.Length; i++)
             {
                 Marshal.StructureToPtr(i2cPacket[i], (IntPtr)ptr, false);
@@ -419,7 +419,7 @@ namespace ManagedWrappers.I2C
             internalI2CTransferBlock i2cTransferBlock = new internalI2CTransferBlock();
             i2cTransferBlock.packets = Marshal.AllocHGlobal(
                     Marshal.SizeOf(i2cPacket[0]) * i2cPacket.Length);
-            int ptr = i2cTransferBlock.packets.ToInt32();
+            long ptr = i2cTransferBlock.packets.ToInt64();
             for (int i = 0; i < i2cPacket.Length; i++)
             {
                 Marshal.StructureToPtr(i2cPacket[i], (IntPtr)ptr, false);
@@ -464,7 +464,7 @@ namespace ManagedWrappers.I2C
             internalI2CTransferBlock i2cTransferBlock = new internalI2CTransferBlock();
             i2cTransferBlock.packets = Marshal.AllocHGlobal(
                 Marshal.SizeOf(i2cPacket[0]) * i2cPacket.Length);
-            int ptr = i2cTransferBlock.packets.ToInt32();
+            long ptr = i2cTransferBlock.packets.ToInt64();
             for (int i = 0; i < i2cPacket.Length; i++)
             {
                 Marshal.StructureToPtr(i2cPacket[i], (IntPtr)ptr, false);
