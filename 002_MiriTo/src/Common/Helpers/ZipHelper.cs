@@ -86,9 +86,9 @@ namespace MiriTo.Common.Helpers
                         }
                         catch (ZipException)
                         {
-                            // One bad entry is skipped and the rest still extract; only failures
-                            // outside the loop make the method return false.
-                            continue;
+                            // An entry that cannot be extracted, for example with a wrong or
+                            // missing password, fails the whole archive.
+                            return false;
                         }
                     }
                    
