@@ -66,7 +66,7 @@ namespace MiriTo.DAL.BusinessObjects
             private void RemoveOldProbes(IList<TableProbe> probes)
             {
                 //remove probes with error flag
-                if (probes.Count < 3)
+                if (probes.Count == 0)
                 {
                     return;
                 }
