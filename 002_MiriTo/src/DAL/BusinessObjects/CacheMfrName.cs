@@ -43,7 +43,7 @@ namespace MiriTo.DAL.BusinessObjects
         /// </summary>
         public override void Delete(int index)
         {
-            RaiseEvent(ChangeType.ItemDeleting, index);
+            if (index >= 0 && index < Count) RaiseEvent(ChangeType.ItemDeleting, index);
             base.Delete(index);
         }
         private void RaiseEvent(ChangeType change, int index)
