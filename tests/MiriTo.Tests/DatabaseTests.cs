@@ -1,8 +1,10 @@
 using System;
 using System.Data.SQLite;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using MiriTo.Common;
 using MiriTo.Common.BusinessObjects;
 using MiriTo.DAL.BusinessObjects;
@@ -101,6 +103,38 @@ namespace MiriTo.Tests
             Assert.Equal(saved, Points());
             Assert.Equal(GasLimits.DefaultCaution.GetHashCode(), AppData.Instance.caution.GetHashCode());
             Assert.Equal(GasLimits.DefaultWarning.GetHashCode(), AppData.Instance.warning.GetHashCode());
+        }
+
+        [Fact]
+        public void DowngradeOnACommaCultureKeepsFractionalLimitsAndHydrogenFactors()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Device.Reset();
+                Device.Open(false);
+                AppConf.H2ConsFactory = 1.5f;
+                Samples.OilRun();
+                Calc.Oil();
+                AppData.Instance.caution.hydrogen = 50.5f;
+                Database.Instance.SaveAppData();
+                int id = AppData.Instance.id;
+                Database.Instance.Close();
+
+                DataStore.Downgrade_4_3();
+
+                using (SQLiteConnection db = new SQLiteConnection("Data Source=" + FlashFx.DatabasePath + ";Password=<database-password>"))
+                {
+                    db.Open();
+                    Assert.Equal("50.5", Scalar(db, "SELECT [Value] FROM [Point] WHERE [Path] = 'limits|caution' AND [Name] = 'hydrogen' AND [ProbeId] = " + id));
+                    Assert.Equal("1.5", Scalar(db, "SELECT [Value] FROM [Config] WHERE [Name] = 'HydrImprove.Oil'"));
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         private static string[] Points()

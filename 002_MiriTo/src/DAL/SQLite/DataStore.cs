@@ -8,6 +8,7 @@ namespace MiriTo.DAL.SQLite
     using System.Text;
     using System.Data;
     using System.Data.SQLite;
+    using System.Globalization;
     using System.Xml.Serialization;
 
     using NLog;
@@ -1150,8 +1151,8 @@ namespace MiriTo.DAL.SQLite
                     var txtWarning = $"ProbeLimit.{point.value:F0}.Warning.";
                     var caution    = cfgList.Where(x => x.name.StartsWith(txtCaution)).Select(x => new TablePoint { id_probe = point.id_probe, path = "limits|caution", name = x.name.Replace(txtCaution, "").Replace("Carbon", "carbon_").ToLower(), value = Convert.ToSingle(x.value) }).ToArray();
                     var warning    = cfgList.Where(x => x.name.StartsWith(txtWarning)).Select(x => new TablePoint { id_probe = point.id_probe, path = "limits|warning", name = x.name.Replace(txtWarning, "").Replace("Carbon", "carbon_").ToLower(), value = Convert.ToSingle(x.value) }).ToArray();
-                    finalQueries.AddRange(caution.Select(p => string.Format(@"INSERT INTO [Point] ([ProbeId], [Name], [Path], [Value]) VALUES({0}, '{1}', '{2}', {3});", p.id_probe, p.name, p.path, p.value)));
-                    finalQueries.AddRange(warning.Select(p => string.Format(@"INSERT INTO [Point] ([ProbeId], [Name], [Path], [Value]) VALUES({0}, '{1}', '{2}', {3});", p.id_probe, p.name, p.path, p.value)));
+                    finalQueries.AddRange(caution.Select(p => string.Format(CultureInfo.InvariantCulture, @"INSERT INTO [Point] ([ProbeId], [Name], [Path], [Value]) VALUES({0}, '{1}', '{2}', {3});", p.id_probe, p.name, p.path, p.value)));
+                    finalQueries.AddRange(warning.Select(p => string.Format(CultureInfo.InvariantCulture, @"INSERT INTO [Point] ([ProbeId], [Name], [Path], [Value]) VALUES({0}, '{1}', '{2}', {3});", p.id_probe, p.name, p.path, p.value)));
                 }
 
                 finalQueries.Add("COMMIT;");
@@ -1173,13 +1174,13 @@ namespace MiriTo.DAL.SQLite
                 if (h2 != null)
                 {
                     var h   = Convert.ToSingle(h2.value);
-                    finalQueries.Add($"INSERT INTO [Config] ([Name], [Value]) VALUES('HydrImprove.Oil', {h});");
+                    finalQueries.Add(string.Format(CultureInfo.InvariantCulture, "INSERT INTO [Config] ([Name], [Value]) VALUES('HydrImprove.Oil', {0});", h));
                 }
                 if (sgc != null)
                 {
                     var gas = Convert.ToSingle(sgc.value);
-                    finalQueries.Add($"INSERT INTO [Config] ([Name], [Value]) VALUES('HydrImprove.Gas', {gas});");
-                    finalQueries.Add($"INSERT INTO [Config] ([Name], [Value]) VALUES('HydrImprove.SystemCheck', {gas});");
+                    finalQueries.Add(string.Format(CultureInfo.InvariantCulture, "INSERT INTO [Config] ([Name], [Value]) VALUES('HydrImprove.Gas', {0});", gas));
+                    finalQueries.Add(string.Format(CultureInfo.InvariantCulture, "INSERT INTO [Config] ([Name], [Value]) VALUES('HydrImprove.SystemCheck', {0});", gas));
                 }
 
                 finalQueries.Add("COMMIT;");
@@ -2543,7 +2544,7 @@ namespace MiriTo.DAL.SQLite
                 //
                 // Check whether it needs to be upgraded
                 //
-                ExecuteScalar(connString, @"SELECT [Timestamp] FROM [Point] LIMIT 1;"); //it just checks whether SQLiteException is thrown or not
+                ExecuteScalar(connString, @"SELECT [Timestamp] IS NULL FROM [Point] LIMIT 1;"); //it just checks whether SQLiteException is thrown or not
 
                 //
                 // Upgrade
