@@ -132,7 +132,19 @@ namespace MiriTo.Host
 			string path = args[0];
 			string md5 = args[1];
 
-			using (FileStream file = File.Create(path))
+			bool corrupt = false;
+			FileStream file;
+			try
+			{
+				file = File.Create(path);
+			}
+			catch (Exception)
+			{
+				PCSync.StartedRNDIS = false;
+				return;
+			}
+
+			using (file)
 			{
 				try
 				{
@@ -141,13 +153,16 @@ namespace MiriTo.Host
 					client = listener.AcceptTcpClient();
 					client.GetStream().Receive(file);
 
-					if (!string.IsNullOrEmpty(md5))
-						MD5Helper.GetMD5Hash(file).Equals(md5);
+					if (!string.IsNullOrEmpty(md5) && !MD5Helper.GetMD5Hash(file).Equals(md5))
+						corrupt = true;
 
 					file.Flush();
 
-					byte[] ack = BitConverter.GetBytes(100);
-					client.GetStream().Write(ack, 0, ack.Length);
+					if (!corrupt)
+					{
+						byte[] ack = BitConverter.GetBytes(100);
+						client.GetStream().Write(ack, 0, ack.Length);
+					}
 					client.GetStream().Close();
 				}
 				catch (Exception)
@@ -161,6 +176,9 @@ namespace MiriTo.Host
 						listener.Stop();
 				}
 			}
+
+			if (corrupt)
+				File.Delete(path);
 
 			PCSync.StartedRNDIS = false;
 		}
