@@ -47,8 +47,11 @@ namespace MiriTo.Host
             {
                 host.Start();
             }
-            catch
+            catch (System.Exception ex)
             {
+                logger.Error("Start|Failed|" + ex);
+                // Whatever the host started before it failed is stopped, and the next Start tries again.
+                Stop();
             }
         }
 
