@@ -26,6 +26,7 @@ namespace MiriTo.Infrastructure.Helpers
         // Estimate of remaining time in seconds
         private float t_Remaining;
         private DateTime start;
+        private DateTime slopeStart;
 
         // slope of oil temperature
         private float T_Oil_slope;
@@ -48,9 +49,10 @@ namespace MiriTo.Infrastructure.Helpers
             // NaN marks "no estimate yet"; EstimateRemainingTime then recalculates at once and
             // rounds the first result to 30 s.
             this.t_Remaining = Single.NaN;
-            // One timestamp serves two clocks: the 10 s slope warm-up here and the 60 s
-            // recalibration in EstimateRemainingTime, which resets it.
+            // start times the 60 s recalibration in EstimateRemainingTime, which resets it;
+            // slopeStart times the 10 s slope warm-up and is never reset.
             this.start = DateTime.UtcNow;
+            this.slopeStart = this.start;
             // NaN until the buffer has filled for T_Oil_slope_delay seconds; IsColdEnviroment
             // treats NaN as cold and IsOilHeating as not heating.
             this.T_Oil_slope = Single.NaN;
@@ -74,7 +76,7 @@ namespace MiriTo.Infrastructure.Helpers
             this.T_Oil_buf.Add(this.T_Oil);
             // For the first 10 s samples only accumulate. After that each call adds one and drops
             // the oldest, so the buffer length stays fixed at the count reached then.
-            if ((DateTime.UtcNow - start).TotalSeconds > T_Oil_slope_delay)
+            if ((DateTime.UtcNow - slopeStart).TotalSeconds > T_Oil_slope_delay)
             {
                 this.T_Oil_buf.RemoveAt(0);
                 // Oldest minus newest, so a rising oil temperature gives a negative slope.
