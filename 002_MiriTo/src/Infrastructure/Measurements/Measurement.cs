@@ -452,6 +452,9 @@ namespace MiriTo.Infrastructure.Measurements
 
         public EventWaitState WaitAnyEvent(int msTimeout)
         {
+            if (cancelEvent == null || userEvent == null)
+                return EventWaitState.Canceled;
+
             // When both events are signalled, WaitAny reports the lower index, so cancellation
             // takes priority over the user event.
             int index = EventWaitHandle.WaitAny(
