@@ -275,6 +275,7 @@ namespace MiriTo.Infrastructure.Services
             // as Start set them.
             if (mode == Mode.Normal || mode == Mode.Ambient || (mode == Mode.ColdInWarm && T_Cell >= T_CellStopIrHeat))
             {
+                if (mode == Mode.ColdInWarm) { mode = Mode.Normal; }
                 if (T_Cell < T_CellStartIrHeat) { hw.SetIRSource(true); }
                 if (T_Cell > T_CellStopIrHeat) { hw.SetIRSource(false); }
                 if (T_Board > T_BoardFanMax || T_Cell > T_CellFanMax) { hw.SetCaseFan(true); }
