@@ -212,6 +212,7 @@ namespace ManagedWrappers.ECSPI
             // = 20.
             ecspiExchange.BufferSize = (uint)(arraySize * (dataWidth / 8));
             ecspiExchange.BurstLength = (uint)bitCount;
+            ecspiExchange.Timeout = (uint)timeOut;
             ecspiExchange.ChipSelect = chipSelect;
             // Words per burst is ceil(bitCount / dataWidth). For example, 4 uint elements with
             // bitCount 40 give 2 words per burst, so 2 bursts. 10 bytes with bitCount 8 give 10
