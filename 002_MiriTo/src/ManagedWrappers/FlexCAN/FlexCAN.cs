@@ -839,7 +839,7 @@ namespace ManagedWrappers.FlexCAN
                     canPackets[index].canFrame.RemoteRequest = _packets[index].canFrame.bRemote != 0;
                     canPackets[index].canFrame.ID = _packets[index].canFrame.ui32ID;
                     canPackets[index].canFrame.Data = new byte[_packets[index].canFrame.ui16DataLen];
-                    canPackets[index].canFrame.Data = (byte[])_packets[index].canFrame.btData.Clone();
+                    Array.Copy(_packets[index].canFrame.btData, canPackets[index].canFrame.Data, canPackets[index].canFrame.Data.Length);
                     canPackets[index].retValue = (ReturnValues)_packets[index].dwError;
                 }
             }
@@ -941,9 +941,9 @@ namespace ManagedWrappers.FlexCAN
                     buffSize = (uint)intFrameBuffer.Length;
                     retValue = (ReturnValues)FlexCANReadFIFO(canIndex, pCanFrameBuff, ref buffSize);
 
-                    // The loop stops on success, on timeout, or on any error other than
+                    // The loop stops once frames are returned, on timeout, or on any error other than
                     // ERROR_INSUFFICIENT_BUFFER. A zero timeout therefore means a single attempt.
-                    if (retValue == ReturnValues.ERROR_SUCCESS || (uint)(Environment.TickCount - (int)timeStamp) >= timeout || (retValue != ReturnValues.ERROR_SUCCESS && retValue != ReturnValues.ERROR_INSUFFICIENT_BUFFER))
+                    if ((uint)(Environment.TickCount - (int)timeStamp) >= timeout || (retValue != ReturnValues.ERROR_SUCCESS && retValue != ReturnValues.ERROR_INSUFFICIENT_BUFFER))
                         break;
 
                     System.Threading.Thread.Sleep(1);
