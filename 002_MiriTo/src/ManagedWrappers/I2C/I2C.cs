@@ -8,7 +8,7 @@ namespace ManagedWrappers.I2C
     /// Wraps one I2C channel opened by device name. Every member forwards to the native SDK using
     /// the handle opened in the constructor.
     /// </summary>
-    public sealed class I2C
+    public sealed class I2C : IDisposable
     {
         /// <summary>
         /// Values stored in the packet's readwrite byte: WRITE is 1, and READ follows as 2.
@@ -127,8 +127,21 @@ namespace ManagedWrappers.I2C
         /// </summary>
         ~I2C()
         {
-            // Runs only when the object is collected, so the handle stays open until then.
+            // Runs when the object is collected if Dispose was not called first.
             I2CCloseHandle(i2cHandle);
+        }
+
+        /// <summary>
+        ///     Closes the channel handle
+        /// </summary>
+        public void Dispose()
+        {
+            if (IntPtr.Zero != i2cHandle)
+            {
+                I2CCloseHandle(i2cHandle);
+                i2cHandle = IntPtr.Zero;
+            }
+            GC.SuppressFinalize(this);
         }
 
         /// <summary>
