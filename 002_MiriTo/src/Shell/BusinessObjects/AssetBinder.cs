@@ -96,6 +96,7 @@ namespace MiriTo.Shell.BusinessObjects
             if (n < 0 || n >= Count)
             {
                 logger.Error(string.Format("Update|old name '{0}' not found", oldName));
+                return;
             }
 
             // A rename is reported as a delete at the old index followed by an add at the new
