@@ -1,6 +1,8 @@
 using System.Linq;
 using MiriTo.Common.BusinessObjects;
 using MiriTo.Infrastructure.Calculations;
+using MiriTo.Resources;
+using MiriTo.Shell.BusinessObjects;
 using Xunit;
 
 namespace MiriTo.Tests
@@ -111,6 +113,14 @@ namespace MiriTo.Tests
             ErrorCheck.Check(stuck, 2);
             Assert.True(data.errorData.mic_error);
             Assert.False(data.IsMeasSucceed);
+
+            // A supply voltage below its lower limit is shown as too low.
+            data.errorData.Clear();
+            CycleData low = Samples.Cycle(Samples.OilCycles[0], 1);
+            low.misc.spv = 0;
+            ErrorCheck.Check(low, 0);
+            ErrorCheckInfo.NotifyLanguageChanged();
+            Assert.Equal(new[] { Res.ErrorVoltageToLow }, ErrorCheckInfo.DisplayText.Select(row => row.Text[1]));
         }
 
         private static void SetPressures(LeakData leak, float[] p)

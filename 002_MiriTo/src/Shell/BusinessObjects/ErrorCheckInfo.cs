@@ -446,7 +446,7 @@ namespace MiriTo.Shell.BusinessObjects
                         new ErrorInfo
                         { 
                             cond = ErrorCondition.HardwareWarning, 
-                            text = Res.ErrorVoltageToHigh, 
+                            text = Res.ErrorVoltageToLow, 
                             resp_first = Res.ErrorRespRebootAndRetry, 
                             resp_secong = Res.ErrorRespSendForFeedback
                         } 
@@ -456,7 +456,7 @@ namespace MiriTo.Shell.BusinessObjects
                         new ErrorInfo
                         { 
                             cond = ErrorCondition.HardwareWarning, 
-                            text = Res.ErrorVoltageToLow, 
+                            text = Res.ErrorVoltageToHigh, 
                             resp_first = Res.ErrorRespRebootAndRetry, 
                             resp_secong = Res.ErrorRespSendForFeedback
                         } 
