@@ -57,9 +57,10 @@ void *GetDC(void *hWnd)
     return api.XOpenDisplay(NULL);
 }
 
-/* The caller passes the device context alone. */
-int ReleaseDC(void *hdc)
+/* The window is the screen's (NULL), as asked for from GetDC. */
+int ReleaseDC(void *hWnd, void *hdc)
 {
+    (void)hWnd;
     if (!hdc)
         return 0;
     api.XCloseDisplay((Display *)hdc);

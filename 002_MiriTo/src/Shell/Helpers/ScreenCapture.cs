@@ -15,7 +15,7 @@ namespace MiriTo.Shell.Helpers
         private static extern IntPtr GetDC(IntPtr hwnd);
 
         [DllImport("coredll.dll")]
-        private static extern IntPtr ReleaseDC(IntPtr HDC);
+        private static extern IntPtr ReleaseDC(IntPtr hwnd, IntPtr HDC);
 
         const int SRCCOPY = 0x00CC0020;
         const int Width = 640;
@@ -67,7 +67,7 @@ namespace MiriTo.Shell.Helpers
                 gfx.ReleaseHdc(bmpHandle);
             }
 
-            ReleaseDC(dc);
+            ReleaseDC(IntPtr.Zero, dc);
 
             // The first capture of a group gets index 0, then 1, 2 and so on until Init clears the
             // counters.
