@@ -401,9 +401,9 @@ namespace MiriTo.Shell.Helpers
             {
                 return text;
             }
-            // This uses the raw display name, still in "UTC" form. A key matches only if it
+            // This uses the shown name, already in "GMT" form. A key matches only if it
             // contains this text, and the keys use "GMT".
-            var name = zones[CurrentIndex].DisplayName.TrimEnd(new char[1]);
+            var name = zoneNames[CurrentIndex];
 
             var region = (from x in dictRegions where x.Key.Contains(name) select x.Value ).FirstOrDefault();
             if (!string.IsNullOrEmpty(region))
