@@ -280,6 +280,8 @@ namespace MiriTo.Shell.Presenters
 
         public override void Home()
         {
+            if (!info.ContainsKey(pattern))
+                return;
             // Raised before saving so the diagnosis is marked changed even when the same pattern
             // is saved again.
             DiagnosisChangedFlag.Set();
@@ -293,11 +295,15 @@ namespace MiriTo.Shell.Presenters
         }
         public void OnPrevDiagnosis()
         {
+            if (!info.ContainsKey(pattern))
+                return;
             pattern = info[pattern].prev;
             DrawPatternGas();
         }
         public void OnNextDiagnosis()
         {
+            if (!info.ContainsKey(pattern))
+                return;
             pattern = info[pattern].next;
             DrawPatternGas();
         }
