@@ -34,7 +34,7 @@ namespace MiriTo.Shell.Presenters
             view.ProgressTotalTimeRemainingText = R.FastSGCSTimeRemainingTotal;
 
             // Service is null when the current wizard is not a FastSGCWizard; UpdateUIText below
-            // still reads service and throws then.
+            // then leaves the texts empty.
             var currentWorkFlow = UI.Wizard.Workflow.wizard as FastSGCWizard;
             if (currentWorkFlow != null)
             {
@@ -98,6 +98,10 @@ namespace MiriTo.Shell.Presenters
 
         private void UpdateUIText()
         {
+            if (service == null)
+            {
+                return;
+            }
             view.InfoText = string.Format(R.FastSGCInfo, service.LogPath);
             view.StateText = string.Format(
                 R.FastSGCState, service.Current, service.Total > 0 ? service.Total.ToString() : "-");
