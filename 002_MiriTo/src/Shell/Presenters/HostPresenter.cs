@@ -120,9 +120,9 @@ namespace MiriTo.Shell.Presenters
                     }
                     catch (Exception)
                     {
-                        // The error is shown only when the stored values differ from the saved
+                        // The error is shown only when the typed values differ from the saved
                         // ones.
-                        if (AppConf.PCSyncLocalIP != ip || AppConf.PCSyncSubnet != subnet)
+                        if (base.view.LocalIPValue != ip || base.view.SubnetValue != subnet)
                         {
                             MsgBox.ShowModal(Res.MsgHostLocalIPError, Res.BtnOK);
                         }
