@@ -113,12 +113,11 @@ namespace MiriTo.Shell.Presenters
 				conc.ethylene,
 				conc.acetylene,
 			};
-			// If every concentration is zero, sum is 0 and the shares become NaN. Casting NaN to
-			// int gives an unspecified value.
+			// If every concentration is zero, sum is 0 and every share is shown as zero.
 			float sum = data.Sum();
 			for (int i = 0; i < data.Length; i++)
 			{
-				data[i] = 100f * data[i] / sum;
+				data[i] = sum > 0f ? 100f * data[i] / sum : 0f;
 				// Truncation means the shares can add up to less than 100. For example, 33.9 +
 				// 33.9 + 32.2 becomes 33 + 33 + 32 = 98.
 				RelatResult[i] = (int)data[i];
