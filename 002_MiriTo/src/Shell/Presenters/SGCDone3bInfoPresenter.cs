@@ -110,6 +110,7 @@ namespace MiriTo.Shell.Presenters
 					view.ButtonText = string.Empty;
 					// Auto mode saves straight away, so no button is offered and Next does not
 					// warn.
+					Database.Instance.UpdateSGCRealigh();
 					UpdateAppConf();
 					break;
 			}
