@@ -68,12 +68,13 @@ namespace MiriTo.Shell.Presenters
         public override string CaptureName { get { return "Goodbye"; } }
 
         /// <summary>
-        /// Captures both the stopping and the stopped state; the text is not changed between the
-        /// two saves.
+        /// Captures both the stopping and the stopped state; the text is switched to the second
+        /// message between the two saves.
         /// </summary>
         public override void CaptureScreen(string prefix, int n1)
         {
             ScreenCapture.Save(prefix, n1, CaptureName + "_Stopping");
+            view.WaitText = Res.TextGoodbye2;
             view.Refresh();
             ScreenCapture.Save(prefix, n1, CaptureName + "_Stopped");
         }
