@@ -96,6 +96,10 @@ namespace MiriTo.Shell.ViewsModal
             {
                 return false;
             }
+            catch (OverflowException)
+            {
+                return false;
+            }
         }
 
         #endregion
