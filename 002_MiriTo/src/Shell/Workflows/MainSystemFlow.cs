@@ -97,6 +97,7 @@ namespace MiriTo.Shell.Workflows
                 // Back from the hydrogen sample returns to sensor setup, the screen the
                 // calibration is started from.
                 case State.HydrMeasSample:
+                case State.HydrResult:
                     CreateWizard(State.H2SetupSensor);
                     wizard.FirstView();
                     break;
