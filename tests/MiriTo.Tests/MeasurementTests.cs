@@ -63,6 +63,11 @@ namespace MiriTo.Tests
                     Touch(Res.BtnNext);
                     Touch(Res.BtnNext);
                     Touch(Res.BtnNext);
+                    // Cancelled at the purge time, the run goes back to the bottle and starts again.
+                    while (!(Page is ViewTypeValue))
+                        Touch(Res.BtnNext);
+                    Modal(() => Touch(Res.BtnHome), Tap(Res.BtnYes));
+                    Assert.False(Page is ViewTypeValue);
                     while (!(Page is ViewResultAdvanced))
                     {
                         Control page = Page;

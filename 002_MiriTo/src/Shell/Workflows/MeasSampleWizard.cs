@@ -345,6 +345,7 @@ namespace MiriTo.Shell.Workflows
 					ShowView(State.CleanUpAndFlush);
 					break;
 				default:
+					canceled = false;
 					ShowView(State.InstallBottle);
 					break;
 			}
@@ -352,8 +353,8 @@ namespace MiriTo.Shell.Workflows
 		#endregion
 
 		/// <summary>
-		/// Asks at most once; after a Yes the flag stays set for the life of the wizard, and a No
-		/// lets the question be asked again.
+		/// Asks at most once; after a Yes the flag stays set until the wizard returns to the bottle
+		/// screen for a new start, and a No lets the question be asked again.
 		/// </summary>
 		private bool IsCancelConfirmed {
 			get {
