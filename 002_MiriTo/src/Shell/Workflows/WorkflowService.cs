@@ -60,8 +60,9 @@ namespace MiriTo.Shell.Workflows
             ViewManager.StartPresenter(new MainPresenter());
             AppData.Instance.Cleanup();
 
-            // This handler is added on every call, including each return from a flow, while only
-            // OnShutdown removes it.
+            // This handler is re-added on every call, including each return from a flow, so any
+            // earlier subscription is removed first; OnShutdown removes it for good.
+            Infrastructure.Services.TempControl.Notification -= TempControlOnNotification;
             Infrastructure.Services.TempControl.Notification += TempControlOnNotification;
             Infrastructure.Services.TempControl.Start();
         }
