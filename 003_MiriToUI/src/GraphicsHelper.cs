@@ -87,7 +87,6 @@ namespace MiriTo.UI {
             // The HDC must be released before this Graphics is used for drawing again.
             g.ReleaseHdc (hdc);
 
-            DeleteObject (oldFont);
             DeleteObject (hfont);
 
             return new SizeF (width, height);
