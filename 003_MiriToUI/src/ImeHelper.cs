@@ -219,11 +219,10 @@ namespace MiriTo.UI
         /// </summary>
         public static void Button1Click(IntPtr hWnd)
         {
-            // Both checks run, so if Chinese and Japanese layouts are both installed, one click
-            // toggles twice.
+            // If Chinese and Japanese layouts are both installed, only the Chinese toggle runs.
             if (IsChineseOS)
                 ToggleBtn1Chinese(hWnd);
-            if (IsJapaneseOS)
+            else if (IsJapaneseOS)
                 ToggleBtn1Japanese(hWnd);
         }
 
@@ -372,8 +371,9 @@ namespace MiriTo.UI
         {
             var hkl = LoadKeyboardLayout(dictKbdLayout[KbdLayout.English], 0);
             SendMessage(handle, WM_INPUTLANGCHANGEREQUEST, IntPtr.Zero, hkl);
-            // Unlike ChangeConvMode, this does not check for a zero context and does not update
-            // the cached state.
+            currentKbdLayout = KbdLayout.English;
+            currentConvMode = ConvMode.None;
+            // Unlike ChangeConvMode, this does not check for a zero context.
             var hImc = ImmGetContext(handle);
             ImmSetConversionStatus(hImc, 0, IME_SMODE_NONE);
             ImmReleaseContext(handle, hImc);
