@@ -120,8 +120,8 @@ namespace MiriTo.UI
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);
-            // The cached bitmaps keep their old size. Callers must run ResetAxies after a resize,
-            // or stale images are drawn.
+            // The cached bitmaps match the old size, so they are dropped and rebuilt on the next paint.
+            ResetAxies();
             Invalidate();
         }
 
