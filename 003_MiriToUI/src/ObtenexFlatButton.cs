@@ -358,11 +358,17 @@ namespace MiriTo.UI
         
         protected override void OnPaint(PaintEventArgs e)
         {
-            if (bmpOffscreen == null)
+            int bmpWidth = Math.Max(1, ClientSize.Width);
+            int bmpHeight = Math.Max(1, ClientSize.Height);
+            if (bmpOffscreen == null || bmpOffscreen.Width != bmpWidth || bmpOffscreen.Height != bmpHeight)
             {
-                // Created at the client size of the first paint. Resizing marks the image dirty
-                // but keeps the bitmap size.
-                bmpOffscreen = new Bitmap(ClientSize.Width, ClientSize.Height);
+                // Created at the current client size, and created again whenever the client
+                // size changes.
+                if (bmpOffscreen != null)
+                {
+                    bmpOffscreen.Dispose();
+                }
+                bmpOffscreen = new Bitmap(bmpWidth, bmpHeight);
                 redraw = true;
             }
             if (redraw)
