@@ -19,7 +19,7 @@ namespace USBReconn
 
             // The In branch builds a full config with pull-up and strong drive, while the Out
             // branch starts from the current config.
-            InitialisePin(ref pin, GpioDir.In);
+            InitialisePin(ref pin, GpioDir.Out);
 
             pin.Value = 0;
             GPIO.Instance.WritePin(pin);

@@ -21,6 +21,11 @@ namespace SmallParts.Tests
             Assert.Equal(new[] { "PORT_2", "PIN_10", "1" }, writes[1].Skip(1));
             long gap = long.Parse(writes[1][0]) - long.Parse(writes[0][0]);
             Assert.InRange(gap, 100, 400);
+
+            // The pin drives the hub's power line only as an output.
+            GpioConfig config = new GpioConfig(new Gpio(GpioPort.PORT_2, GpioPin.PIN_10));
+            Assert.Equal(0, GPIO.Instance.GetConfig(ref config));
+            Assert.Equal(GpioDir.DIR_OUT, config.Direction);
         }
 
         [Fact]
