@@ -31,7 +31,7 @@ namespace MiriTo.Common.Helpers
                             continue;
                         }
 
-                        string[] kvp = line.Split(':');
+                        string[] kvp = line.Split(new char[] { ':' }, 2);
                         if (kvp.Length == 2)
                             this.Add(kvp[0].Trim(), kvp[1].Trim());
                     }
