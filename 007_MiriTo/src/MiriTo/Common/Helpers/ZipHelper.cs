@@ -81,6 +81,7 @@ namespace MiriTo.Common.Helpers
                         }
                         catch (ZipException)
                         {
+                            return false;
                         }
                     }
                 }
