@@ -447,7 +447,7 @@ namespace MiriTo.Common
                     var backupFolder = Path.Combine(dataFolder, "Database");
                     var databaseFile = Path.Combine(backupFolder, @"mirito.kpd");
                     Directory.CreateDirectory(backupFolder);
-                    File.Copy(FlashFx.DatabasePath, databaseFile);
+                    File.Copy(FlashFx.DatabasePath, databaseFile, true);
                 }
                 catch (Exception)
                 {
