@@ -197,9 +197,9 @@ namespace ManagedWrappers.GPIO
             internalGpioConfig ptr = new internalGpioConfig();
             ptr.Direction = (uint)gpioConfig.Direction;
             ptr.Drive = (uint)gpioConfig.Drive;
-            // The caller's DriveHigh is never sent; 0 is always passed. On success the caller's
-            // DriveHigh is replaced by whatever the driver leaves in this field.
-            ptr.DriveHigh = 0;
+            // The caller's DriveHigh is sent as 1 or 0. On success the caller's DriveHigh is
+            // replaced by whatever the driver leaves in this field.
+            ptr.DriveHigh = gpioConfig.DriveHigh ? 1u : 0u;
             ptr.Function = (uint)gpioConfig.Function;
             ptr.Hysteresis = (uint)gpioConfig.Hysteresis;
             ptr.Interrupt = (uint)gpioConfig.Interrupt;
