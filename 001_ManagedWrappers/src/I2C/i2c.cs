@@ -8,7 +8,7 @@ namespace ManagedWrappers.I2C
     /// Wraps one handle from the native I2C library. Every property and transfer passes this
     /// handle, so the object only does useful work while Initialized is true.
     /// </summary>
-    public sealed class I2C
+    public sealed class I2C : IDisposable
     {
         #region Public Members
 
@@ -24,10 +24,22 @@ namespace ManagedWrappers.I2C
 
         ~I2C()
         {
-            // There is no Dispose, so the native handle stays open until the garbage collector
-            // finalizes this object.
+            // Runs when the object is collected if Dispose was not called first.
             I2CCloseHandle(i2cHandle);
             return;
+        }
+
+        /// <summary>
+        ///     Closes the channel handle
+        /// </summary>
+        public void Dispose()
+        {
+            if (IntPtr.Zero != i2cHandle)
+            {
+                I2CCloseHandle(i2cHandle);
+                i2cHandle = IntPtr.Zero;
+            }
+            GC.SuppressFinalize(this);
         }
 
         #endregion
