@@ -35,9 +35,9 @@ namespace MiriTo.Common.Helpers
 					while ((line = sr.ReadLine()) != null)
 						if (!line.TrimStart().StartsWith("#"))
 						{
-							// Lines with no colon or with more than one colon, such as times or
-							// paths, are skipped.
-							var token = line.Split(':');
+							// Lines with no colon are skipped; the first colon ends the key, so a
+							// value may hold more, such as a time or a path.
+							var token = line.Split(new char[] { ':' }, 2);
 							if (token.Length == 2)
 								base.Add(token[0].Trim(), token[1].Trim());
 						}
