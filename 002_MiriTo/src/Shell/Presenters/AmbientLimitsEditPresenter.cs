@@ -152,6 +152,10 @@ namespace MiriTo.Shell.Presenters
             {
                 MsgBox.ShowModal(Res.MsgWrongValueTyped, Res.BtnOK);
             }
+            catch (System.OverflowException)
+            {
+                MsgBox.ShowModal(Res.MsgWrongValueTyped, Res.BtnOK);
+            }
         }
 
         public override void OnExtra()

@@ -208,6 +208,10 @@ namespace MiriTo.Shell.Presenters
             {
                 MsgBox.ShowModal(Res.MsgWrongValueTyped, Res.BtnOK);
             }
+            catch (OverflowException)
+            {
+                MsgBox.ShowModal(Res.MsgWrongValueTyped, Res.BtnOK);
+            }
 
             // On rejection the original text is returned and the caller decides what to display.
             return text;
@@ -241,6 +245,10 @@ namespace MiriTo.Shell.Presenters
                 }
             }
             catch (FormatException)
+            {
+                MsgBox.ShowModal(Res.MsgWrongValueTyped, Res.BtnOK);
+            }
+            catch (OverflowException)
             {
                 MsgBox.ShowModal(Res.MsgWrongValueTyped, Res.BtnOK);
             }

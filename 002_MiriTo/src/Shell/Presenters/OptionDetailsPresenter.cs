@@ -80,6 +80,10 @@ namespace MiriTo.Shell.Presenters
             {
                 MsgBox.ShowModal(Res.MsgWrongValueTyped, Res.BtnOK);
             }
+            catch (OverflowException)
+            {
+                MsgBox.ShowModal(Res.MsgWrongValueTyped, Res.BtnOK);
+            }
         }
 
         public void SetNormTemp()

@@ -67,6 +67,10 @@ namespace MiriTo.Shell.Presenters
             {
                 MsgBox.ShowModal(Res.MsgWrongValueTyped, Res.BtnOK);
             }
+            catch (System.OverflowException)
+            {
+                MsgBox.ShowModal(Res.MsgWrongValueTyped, Res.BtnOK);
+            }
 
             return false;
         }

@@ -76,6 +76,10 @@ namespace MiriTo.Shell.ViewsModal
 			{
 				ButtonOKEnabled = false;
 			}
+			catch (OverflowException)
+			{
+				ButtonOKEnabled = false;
+			}
 		}
 
 		protected override void OnResize(System.EventArgs e)
