@@ -8,7 +8,7 @@ namespace ManagedWrappers.I2C
     /// Wraps one handle from the native I2C library. Every property and transfer passes this
     /// handle, so the object only does useful work while Initialized is true.
     /// </summary>
-    public sealed class I2C
+    public sealed class I2C : IDisposable
     {
         #region Public Members
 
@@ -24,10 +24,22 @@ namespace ManagedWrappers.I2C
 
         ~I2C()
         {
-            // There is no Dispose, so the native handle stays open until the garbage collector
-            // finalizes this object.
+            // Runs when the object is collected if Dispose was not called first.
             I2CCloseHandle(i2cHandle);
             return;
+        }
+
+        /// <summary>
+        ///     Closes the channel handle
+        /// </summary>
+        public void Dispose()
+        {
+            if (IntPtr.Zero != i2cHandle)
+            {
+                I2CCloseHandle(i2cHandle);
+                i2cHandle = IntPtr.Zero;
+            }
+            GC.SuppressFinalize(this);
         }
 
         #endregion
@@ -194,8 +206,8 @@ namespace ManagedWrappers.I2C
             // back in unmanaged memory. The managed array itself is never passed.
             i2cTransferBlock.packets = Marshal.AllocHGlobal(
                     Marshal.SizeOf(i2cPacket[0]) * i2cPacket.Length);
-            // Pointer arithmetic through ToInt32 relies on 32-bit addresses.
-            int ptr = i2cTransferBlock.packets.ToInt32();
+            // Pointer arithmetic through ToInt64 holds both 32-bit and 64-bit addresses.
+            long ptr = i2cTransferBlock.packets.ToInt64();
             for (int i = 0; i < i2cPacket.Length; i++)
             {
                 Marshal.StructureToPtr(i2cPacket[i], (IntPtr)ptr, false);
@@ -257,7 +269,7 @@ namespace ManagedWrappers.I2C
             internalI2CTransferBlock i2cTransferBlock = new internalI2CTransferBlock();
             i2cTransferBlock.packets = Marshal.AllocHGlobal(
                 Marshal.SizeOf(i2cPacket[0]) * i2cPacket.Length);
-            int ptr = i2cTransferBlock.packets.ToInt32();
+            long ptr = i2cTransferBlock.packets.ToInt64();
             for (int i = 0; i < i2cPacket.Length; i++)
             {
                 Marshal.StructureToPtr(i2cPacket[i], (IntPtr)ptr, false);
@@ -313,7 +325,7 @@ namespace ManagedWrappers.I2C
             internalI2CTransferBlock i2cTransferBlock = new internalI2CTransferBlock();
             i2cTransferBlock.packets = Marshal.AllocHGlobal(
                     Marshal.SizeOf(i2cPacket[0]) * i2cPacket.Length);
-            int ptr = i2cTransferBlock.packets.ToInt32();
+            long ptr = i2cTransferBlock.packets.ToInt64();
             for (int i = 0; i < i2cPacket.Length; i++)
             {
                 Marshal.StructureToPtr(i2cPacket[i], (IntPtr)ptr, false);
@@ -371,7 +383,7 @@ namespace ManagedWrappers.I2C
             internalI2CTransferBlock i2cTransferBlock = new internalI2CTransferBlock();
             i2cTransferBlock.packets = Marshal.AllocHGlobal(
                 Marshal.SizeOf(i2cPacket[0]) * i2cPacket.Length);
-            int ptr = i2cTransferBlock.packets.ToInt32();
+            long ptr = i2cTransferBlock.packets.ToInt64();
             for (int i = 0; i < i2cPacket.Length; i++)
             {
                 Marshal.StructureToPtr(i2cPacket[i], (IntPtr)ptr, false);
@@ -419,7 +431,7 @@ namespace ManagedWrappers.I2C
             internalI2CTransferBlock i2cTransferBlock = new internalI2CTransferBlock();
             i2cTransferBlock.packets = Marshal.AllocHGlobal(
                     Marshal.SizeOf(i2cPacket[0]) * i2cPacket.Length);
-            int ptr = i2cTransferBlock.packets.ToInt32();
+            long ptr = i2cTransferBlock.packets.ToInt64();
             for (int i = 0; i < i2cPacket.Length; i++)
             {
                 Marshal.StructureToPtr(i2cPacket[i], (IntPtr)ptr, false);
@@ -464,7 +476,7 @@ namespace ManagedWrappers.I2C
             internalI2CTransferBlock i2cTransferBlock = new internalI2CTransferBlock();
             i2cTransferBlock.packets = Marshal.AllocHGlobal(
                 Marshal.SizeOf(i2cPacket[0]) * i2cPacket.Length);
-            int ptr = i2cTransferBlock.packets.ToInt32();
+            long ptr = i2cTransferBlock.packets.ToInt64();
             for (int i = 0; i < i2cPacket.Length; i++)
             {
                 Marshal.StructureToPtr(i2cPacket[i], (IntPtr)ptr, false);

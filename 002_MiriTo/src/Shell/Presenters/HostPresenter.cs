@@ -120,9 +120,9 @@ namespace MiriTo.Shell.Presenters
                     }
                     catch (Exception)
                     {
-                        // The error is shown only when the stored values differ from the saved
+                        // The error is shown only when the typed values differ from the saved
                         // ones.
-                        if (AppConf.PCSyncLocalIP != ip || AppConf.PCSyncSubnet != subnet)
+                        if (base.view.LocalIPValue != ip || base.view.SubnetValue != subnet)
                         {
                             MsgBox.ShowModal(Res.MsgHostLocalIPError, Res.BtnOK);
                         }
@@ -208,6 +208,10 @@ namespace MiriTo.Shell.Presenters
             {
                 MsgBox.ShowModal(Res.MsgWrongValueTyped, Res.BtnOK);
             }
+            catch (OverflowException)
+            {
+                MsgBox.ShowModal(Res.MsgWrongValueTyped, Res.BtnOK);
+            }
 
             // On rejection the original text is returned and the caller decides what to display.
             return text;
@@ -241,6 +245,10 @@ namespace MiriTo.Shell.Presenters
                 }
             }
             catch (FormatException)
+            {
+                MsgBox.ShowModal(Res.MsgWrongValueTyped, Res.BtnOK);
+            }
+            catch (OverflowException)
             {
                 MsgBox.ShowModal(Res.MsgWrongValueTyped, Res.BtnOK);
             }
