@@ -213,7 +213,7 @@ namespace MiriTo.Common.BusinessObjects
 		{
 			// True from the 20th probe use after the filter was last changed, for example
 			// FilterCount 20 or more.
-			get { return 20 <= FilterCount; }
+			get { return FilterChangeCount <= FilterCount; }
 		}
 
 		/// <summary>
@@ -222,7 +222,7 @@ namespace MiriTo.Common.BusinessObjects
 		public static bool CheckFilterWarning
 		{
 			// The warning starts 5 uses before the change threshold, at FilterCount 15.
-			get { return 15 <= FilterCount; }
+			get { return FilterWarningCount <= FilterCount; }
 		}
 
 		/// <summary>
@@ -232,7 +232,7 @@ namespace MiriTo.Common.BusinessObjects
 		{
 			// Uses left before a change is due, for example FilterCount 17 gives 3. The value goes
 			// negative once the count passes 20.
-			get { return 20 - FilterCount; }
+			get { return FilterChangeCount - FilterCount; }
 		}
 
 		/// <summary>
@@ -245,12 +245,12 @@ namespace MiriTo.Common.BusinessObjects
 			get
 			{
 				// Strictly greater: 9500 uses do not trigger a service yet, 9501 do.
-				if (ProbeCount > 9500)
+				if (ProbeCount > ProbeServiceCount)
 					return true;
 
 				// Compares dates only. The service becomes due on the day after the fifth
 				// anniversary of ServiceDate.
-				return DateTime.UtcNow.Date > ServiceDate.AddYears(5);
+				return DateTime.UtcNow.Date > ServiceDate.AddYears(ProbeServiceYears);
 			}
 		}
 
@@ -1063,10 +1063,10 @@ namespace MiriTo.Common.BusinessObjects
 				// MaxId++ is a post-increment: the new item gets the old MaxId as its Id, and the
 				// stored MaxId grows by one. For example, MaxId 3 gives Id 3 and stores 4. The
 				// return value is the list position.
-				MoistSensor foo = new MoistSensor(path, MaxId++, name, kw, zw);
+				MoistSensor sensor = new MoistSensor(path, MaxId++, name, kw, zw);
 
-				items.Add(foo);
-				return items.IndexOf(foo);
+				items.Add(sensor);
+				return items.IndexOf(sensor);
 			}
 		}
 		#endregion
@@ -1084,7 +1084,7 @@ namespace MiriTo.Common.BusinessObjects
 			{
 				// Every gas is copied into the cache at creation, so these values no longer depend
 				// on later changes to the GasLimits defaults.
-				ResultLimit foo = new ResultLimit(path, MaxId++, name)
+				ResultLimit limit = new ResultLimit(path, MaxId++, name)
 				{
 					Caution =
 					{
@@ -1110,8 +1110,8 @@ namespace MiriTo.Common.BusinessObjects
 					}
 				};
 
-				items.Add(foo);
-				return items.IndexOf(foo);
+				items.Add(limit);
+				return items.IndexOf(limit);
 			}
 		}
 		#endregion
@@ -1365,22 +1365,22 @@ namespace MiriTo.Common.BusinessObjects
 
 			public int CreateNew(string name, OilType type)
 			{
-				ResultNorm foo = new ResultNorm(path, MaxId++, name, type);
+				ResultNorm norm = new ResultNorm(path, MaxId++, name, type);
 
-				items.Add(foo);
-				return items.IndexOf(foo);
+				items.Add(norm);
+				return items.IndexOf(norm);
 			}
 
 			public int CreateNew(string name, OilType type, GasNorm gain, GasNorm offset)
 			{
-				ResultNorm foo = new ResultNorm(path, MaxId++, name, type);
+				ResultNorm norm = new ResultNorm(path, MaxId++, name, type);
 				// Writes all eight gases of both sets, so the ester norms are stored in full when
 				// they are created.
-				foo.Gain.Init(gain);
-				foo.Offset.Init(offset);
+				norm.Gain.Init(gain);
+				norm.Offset.Init(offset);
 
-				items.Add(foo);
-				return items.IndexOf(foo);
+				items.Add(norm);
+				return items.IndexOf(norm);
 			}
 		}
 		#endregion
@@ -1409,10 +1409,10 @@ namespace MiriTo.Common.BusinessObjects
 
 			private int CreateNew(string name, OilType type, bool preDefined)
 			{
-				AmbientLimits foo = new AmbientLimits(path, MaxId++, name, type, preDefined);
+				AmbientLimits limits = new AmbientLimits(path, MaxId++, name, type, preDefined);
 
-				items.Add(foo);
-				return items.IndexOf(foo);
+				items.Add(limits);
+				return items.IndexOf(limits);
 			}
 
 
