@@ -111,17 +111,17 @@ namespace MiriTo.Host
             // if it's old, one of the next values could be missing, so add predefine values
             if (!unpacked.Any(x => x.Name.Equals(PointName.EXTR_TEMP)))
             {
-                unpacked.Add(new Point { Name = PointName.EXTR_TEMP, Path = PointPath.CALC, Value = 22f });
+                unpacked.Add(new Point { Name = PointName.EXTR_TEMP, Path = PointPath.CALC, Value = CalcData.DefaultExtrTemp });
             }
 
             if (!unpacked.Any(x => x.Name.Equals(PointName.NORM_TEMP)))
             {
-                unpacked.Add(new Point { Name = PointName.NORM_TEMP, Path = PointPath.CALC, Value = 293.15f });
+                unpacked.Add(new Point { Name = PointName.NORM_TEMP, Path = PointPath.CALC, Value = CalcData.DefaultNormTemp });
             }
 
             if (!unpacked.Any(x => x.Name.Equals(PointName.NORM_PRES)))
             {
-                unpacked.Add(new Point { Name = PointName.NORM_PRES, Path = PointPath.CALC, Value = 101.3f });
+                unpacked.Add(new Point { Name = PointName.NORM_PRES, Path = PointPath.CALC, Value = CalcData.DefaultNormPres });
             }
 
             // for transfomers limits are calculated by pre-defined polynom

@@ -95,7 +95,7 @@ namespace MiriTo.Host
                     {
                         Name = PointName.EXTR_TEMP,
                         Path = PointPath.CALC,
-                        Value = 22f
+                        Value = CalcData.DefaultExtrTemp
                     });
             }
 
@@ -105,7 +105,7 @@ namespace MiriTo.Host
                 {
                     Name = PointName.NORM_TEMP,
                     Path = PointPath.CALC,
-                    Value = 293.15f
+                    Value = CalcData.DefaultNormTemp
                 });
             }
 
@@ -115,7 +115,7 @@ namespace MiriTo.Host
                 {
                     Name = PointName.NORM_PRES,
                     Path = PointPath.CALC,
-                    Value = 101.3f
+                    Value = CalcData.DefaultNormPres
                 });
             }
 

@@ -1060,7 +1060,7 @@ namespace MiriTo.DAL.BusinessObjects
                                 output.acetylene, gcCaut.acetylene, gcWarn.acetylene,
                                 output.relat_sat,
                                 output.tdcg, gcCaut.tdcg, gcWarn.tdcg,
-                                output.tdh, calc.extr_temp, comment, trxserial, mfr, model, calc.norm_temp - 273.15f);
+                                output.tdh, calc.extr_temp, comment, trxserial, mfr, model, calc.norm_temp - Norm.Temp0);
         }
 
         #endregion

@@ -90,7 +90,7 @@ namespace MiriTo.Shell.Presenters
         {
             // Toggles between 273.15 K and 293.15 K, shown as 0 °C and 20 °C; any other stored
             // value switches to 273.15 K.
-            appData.calcData.norm_temp = appData.calcData.norm_temp.Equals(273.15f) ? 293.15f : 273.15f;
+            appData.calcData.norm_temp = appData.calcData.norm_temp.Equals(Norm.Temp0) ? Norm.Temp20 : Norm.Temp0;
             view.ButtonNormSmallText = ButtonNormTempText;
         }
 
@@ -103,7 +103,7 @@ namespace MiriTo.Shell.Presenters
         {
             // norm_temp is held in kelvin and shown in Celsius with no decimals, e.g. 293.15 -
             // 273.15 gives "20 °C".
-            get { return string.Format("{0:F0} °C", appData.calcData.norm_temp - 273.15f); }
+            get { return string.Format("{0:F0} °C", appData.calcData.norm_temp - Norm.Temp0); }
         }
 
         private string ButtonCommentText

@@ -98,7 +98,7 @@ namespace MiriTo.Shell.Presenters
 
             details.Add(new TextPairItem(Res.BtnExtrTemp, string.Format("{0:F1} °C", appData.calcData.extr_temp)));
             // norm_temp is held in kelvin and shown in °C; for example 293.15 becomes 20 °C.
-            details.Add(new TextPairItem(Res.BtnNormTemp, string.Format("{0:F0} °C", appData.calcData.norm_temp - 273.15f)));
+            details.Add(new TextPairItem(Res.BtnNormTemp, string.Format("{0:F0} °C", appData.calcData.norm_temp - Norm.Temp0)));
 
             view.Info = details;
         }
