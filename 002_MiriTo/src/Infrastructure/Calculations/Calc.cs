@@ -321,9 +321,9 @@ namespace MiriTo.Infrastructure.Calculations
             //Pressure
             //Pressure4/Pressure0*(Temperature0/Temperature4)
             //See sensor sheet and travel calculation sheet
-            res.conc.vapour = conc[ib].vapour * pressure(2) * temperature(2) - conc[ia].vapour * pressure(0) * temperature(0);
-            res.conc.ethanol = conc[ib].ethanol * pressure(2) * temperature(2) - conc[ia].ethanol * pressure(0) * temperature(0);
-            res.conc.blank = conc[ib].blank * pressure(2) * temperature(2) - conc[ia].blank * pressure(0) * temperature(0);
+            res.conc.vapour = conc[ib].vapour * pressure(ib) * temperature(ib) - conc[ia].vapour * pressure(ia) * temperature(ia);
+            res.conc.ethanol = conc[ib].ethanol * pressure(ib) * temperature(ib) - conc[ia].ethanol * pressure(ia) * temperature(ia);
+            res.conc.blank = conc[ib].blank * pressure(ib) * temperature(ib) - conc[ia].blank * pressure(ia) * temperature(ia);
         }
 
         /// <summary>
@@ -491,7 +491,7 @@ namespace MiriTo.Infrastructure.Calculations
                 float gamma = 1 + 1e6f * C_ppmm2fac * VP_H2O / (data.misc[ia].pi * s_vw[i]);
                 // Free water corrects the head-space reading for the exchange term C_ins, which
                 // scales with minutes elapsed and uses the carrier water conc[0].water.
-                tmpC_free[i] = (C_ppm[i] - C_ins * C_ppmm2fac * conc[0].water / gamma) / (1 - C_ins * (1 - 1 / gamma));
+                tmpC_free[i] = (C_ppm[i] - C_ins * C_ppmm2fac * conc[ia].water / gamma) / (1 - C_ins * (1 - 1 / gamma));
             }
 
             float C_free;

@@ -39,7 +39,7 @@ namespace MiriTo.Infrastructure.Measurements
             // direct-moisture phase (15+15+5+60+60+3), 189 before the interim cycle, 94 before the
             // main cycle, and 3 s between each later cycle. Changing a wait without changing this
             // sum makes the progress display drift.
-            int TotalTime = spareTime + 158
+            int TotalTime = spareTime + DIRECT_MOIST_TIME
                                       + 189 + INTERIM_TIME + 94
                                       + MAIN_MEAS_TIME + 3 + GAS_WASHOUT_TIME + 3
                                       + INTERFERENT_TIME + 3 + AvoidPresTime;
@@ -141,19 +141,19 @@ namespace MiriTo.Infrastructure.Measurements
             hw.VentValveOpen();
             hw.ChamberOpen();
 
-            // Delays and temperatures are matched by index and must keep the same length. Each
+            // Delays and elapsed times are matched by index and must keep the same length. Each
             // reading falls at a cumulative time of 35, 95 and 155 s after the stirrer started
             // (15+15+5, then +60, then +60), so t_min holds that elapsed time in minutes, for
             // example 95/60 ≈ 1.58.
             int[] delays = { 05 * 1000, 60 * 1000, 60 * 1000 };
-            float[] temperatures = { 35, 95, 155 };
+            float[] elapsedSeconds = { 35, 95, 155 };
             for (int i = 0; i < delays.Length; i++)
             {
                 if (meas.WaitCancelation(delays[i]))
                 { return; }
 
                 MoistData data = new MoistData();
-                data.t_min = temperatures[i] / 60;
+                data.t_min = elapsedSeconds[i] / 60;
                 data.t_oil_avg = hw.GetOilAvgTemperatureK();
                 data.hum_avg = hw.ReadRegister(351);
                 appData.Add(data);
