@@ -251,11 +251,11 @@ namespace MiriTo.Infrastructure.Measurements
             if (!temp_helper.IsOilTooHot(T_Oil, T_Cell))
                 return;
 
-            bool transientPuased = false;
+            bool hydrSensorOn = false;
             DateTime transientStartTime = DateTime.UtcNow;
             // Starts with the hydrogen sensor off; the loop switches it on for 60 seconds and off
             // for transientPeriod seconds in turn while waiting.
-            hw.SetHydrSensorPower(transientPuased);
+            hw.SetHydrSensorPower(hydrSensorOn);
 
             OilTooHotEvent();
             
@@ -295,23 +295,23 @@ namespace MiriTo.Infrastructure.Measurements
                 ReadAllTemp();
 
                 double elapsedTransient = (DateTime.UtcNow - transientStartTime).TotalSeconds;
-                if (transientPuased && elapsedTransient >= transientPeriod)
+                if (hydrSensorOn && elapsedTransient >= transientPeriod)
                 {
-                    transientPuased = false;
+                    hydrSensorOn = false;
                     transientStartTime = DateTime.UtcNow;
-                    hw.SetHydrSensorPower(transientPuased);
+                    hw.SetHydrSensorPower(hydrSensorOn);
                 }
-                else if (!transientPuased && elapsedTransient >= 60.0)
+                else if (!hydrSensorOn && elapsedTransient >= 60.0)
                 {
-                    transientPuased = true;
+                    hydrSensorOn = true;
                     transientStartTime = DateTime.UtcNow;
-                    hw.SetHydrSensorPower(transientPuased);
+                    hw.SetHydrSensorPower(hydrSensorOn);
                 }
             }
 
             if (!meas.IsCanceled)
             {
-                if (transientPuased)
+                if (hydrSensorOn)
                 {
                     double elapsed = (DateTime.UtcNow - transientStartTime).TotalSeconds;
                     spareTime = (int)(transientPeriod - elapsed);

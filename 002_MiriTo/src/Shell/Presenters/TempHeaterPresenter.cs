@@ -76,7 +76,7 @@ namespace MiriTo.Shell.Presenters
             if (value != null)
             {
                 AppConf.TempCtrlOilTooHot = value.Value;
-                view.OilTooHotValue = AppConf.TempCtrlOilTooHot.ToString("F0");
+                view.OilTooHotValue = AppConf.TempCtrlOilTooHot.ToString(F0);
             }
         }
 

@@ -294,25 +294,25 @@ namespace MiriTo.Shell.Workflows
             hw.BypassOpen();
             hw.SetPump(true);
             hw.SetCaseFan(true);
-            if (meas.WaitCancelation(2000))
+            if (meas.WaitCancelation(DELAY2_TIME * 1000))
             {
                 return;
             }
 
             hw.SetHydrSensorPower(true);
-            if (meas.WaitCancelation(2000))
+            if (meas.WaitCancelation(DELAY2_TIME * 1000))
             {
                 return;
             }
 
             hw.EnableHeatCleaning(true);
-            if (meas.WaitCancelation(2000))
+            if (meas.WaitCancelation(DELAY2_TIME * 1000))
             {
                 return;
             }
 
             hw.EnableHeatCleaning(false);
-            if (meas.WaitCancelation(2000))
+            if (meas.WaitCancelation(DELAY2_TIME * 1000))
             {
                 return;
             }
@@ -390,7 +390,7 @@ namespace MiriTo.Shell.Workflows
         {
             // The three 2 s waits here account for the 6 in STAGE2_TIME.
             PgaLog.AddComment("FlushingWithGas");
-            if (meas.WaitCancelation(2000))
+            if (meas.WaitCancelation(DELAY2_TIME * 1000))
             {
                 return;
             }
@@ -399,12 +399,12 @@ namespace MiriTo.Shell.Workflows
             hw.ChamberOpen();
             hw.BypassClose();
             hw.SetPump(true);
-            if (meas.WaitCancelation(2000))
+            if (meas.WaitCancelation(DELAY2_TIME * 1000))
             {
                 return;
             }
             hw.SetPump(false);
-            if (meas.WaitCancelation(2000))
+            if (meas.WaitCancelation(DELAY2_TIME * 1000))
             {
                 return;
             }
