@@ -100,9 +100,9 @@ namespace MiriTo.Common.BusinessObjects
             // as pump state, and WriteToFileStream reads udata[1] and udata[2] as status and aux.
             var data = new Dictionary<ushort, string>(regs.Length + 4)
             {
-                {243, "PumpState (reg:243)"}, // pump_state
-                {30, "SystemStatus (reg:30)"}, // system_status {Manual, IRSource, ChopperMotor, FilterMotor, H2Sensor, Chamber,	Bypass}
-                {25, "AuxInOut (reg:25)"}, // aux_in_out {AIN0, VentValve, WashoutValve, SMPChopperSync, nLoadSwitch, LPintFilter, AInOutMarker}
+                {PGAReg.PUMP_STATE, "PumpState (reg:243)"}, // pump_state
+                {PGAReg.SYSTEM_STATUS, "SystemStatus (reg:30)"}, // system_status {Manual, IRSource, ChopperMotor, FilterMotor, H2Sensor, Chamber,	Bypass}
+                {PGAReg.AUX_IN_OUT, "AuxInOut (reg:25)"}, // aux_in_out {AIN0, VentValve, WashoutValve, SMPChopperSync, nLoadSwitch, LPintFilter, AInOutMarker}
             };
 
             // custom registers from tokens {reg###}

@@ -108,18 +108,18 @@ namespace MiriTo.Infrastructure.Measurements
 
             // configuration registers
             SetCycleConf(mcd);
-            hw.WriteRegister32(0xAD0, mcd.pga_config);
-            hw.WriteRegister32(0x01E, 0x7C);
-            hw.WriteRegister32(0x0F3, 100f);
+            hw.WriteRegister32(PGAReg.CONFIGURATION, mcd.pga_config);
+            hw.WriteRegister32(PGAReg.SYSTEM_STATUS, 0x7C);
+            hw.WriteRegister32(PGAReg.PUMP_STATE, PGAReg.STATE_PUMP_RESET);
 
             // execute configuration
             hw.WriteRegister(0, 0);
             hw.WriteRegister(1, 0);
             hw.WriteRegister(2, 0xF3);
             hw.WriteRegister(3, 1);
-            // Register 0x01E is first set to 0x7C and then to 0x3C after the execute block; the
-            // configuration writes in between depend on this order.
-            hw.WriteRegister32(0x01E, 0x3C);
+            // The system status register is first set to 0x7C and then to 0x3C after the execute
+            // block; the configuration writes in between depend on this order.
+            hw.WriteRegister32(PGAReg.SYSTEM_STATUS, 0x3C);
 
             // start cycle
             hw.WriteRegister(0, mcd.pga_status_start);
@@ -147,9 +147,9 @@ namespace MiriTo.Infrastructure.Measurements
 
             // configuration registers
             SetCycleConf(mcd);
-            hw.WriteRegister32(0xAD0, mcd.pga_config);
-            hw.WriteRegister32(0x01E, 0x7C);
-            hw.WriteRegister32(0x0F3, 100f);
+            hw.WriteRegister32(PGAReg.CONFIGURATION, mcd.pga_config);
+            hw.WriteRegister32(PGAReg.SYSTEM_STATUS, 0x7C);
+            hw.WriteRegister32(PGAReg.PUMP_STATE, PGAReg.STATE_PUMP_RESET);
 
             // pga logging registers to read
             ushort regIndex = 2;
@@ -159,7 +159,7 @@ namespace MiriTo.Infrastructure.Measurements
             hw.WriteRegister(1, (ushort)(PgaLog.Period / 10));
 
             // execute configuration
-            hw.WriteRegister32(0x01E, 0x3C);
+            hw.WriteRegister32(PGAReg.SYSTEM_STATUS, 0x3C);
 
             // start pga cycle and pga logging execution
             hw.WriteRegister(0, (ushort)(0xB080 | PgaLog.Registers.Length));
@@ -186,10 +186,10 @@ namespace MiriTo.Infrastructure.Measurements
             hw.ClearSerialPort(500);
             data.misc.ti  = measTime.GetTiming();
             data.misc.toi = hw.GetOilTemperatureK();
-            data.misc.ani = hw.ReadRegister(50);
-            data.misc.irl = hw.ReadRegister(209);
-            data.misc.che = hw.ReadRegister(99);
-            data.misc.spv = hw.ReadRegister(53);
+            data.misc.ani = hw.ReadRegister(PGAReg.ANALOG_IN3);
+            data.misc.irl = hw.ReadRegister(PGAReg.IR_SOURCE_LOOP);
+            data.misc.che = hw.ReadRegister(PGAReg.CHOPPER_ERROR);
+            data.misc.spv = hw.ReadRegister(PGAReg.SUPPLY_VOLTAGE);
 
             uint[] regValues;
             if (PgaLog.Enabled)
@@ -241,13 +241,13 @@ namespace MiriTo.Infrastructure.Measurements
             }
 
             // temperature and pressure readings
-            data.misc.tki  = hw.ReadRegister(253);
-            data.misc.tmi  = hw.ReadRegister(254);
-            data.misc.twu  = hw.ReadRegister(255);
-            data.misc.rhowu= hw.ReadRegister(207);
-            data.misc.pki  = hw.ReadRegister(257);
-            data.misc.mic1 = hw.ReadRegister(348);
-            data.misc.mic2 = hw.ReadRegister(349);
+            data.misc.tki  = hw.ReadRegister(PGAReg.TKI);
+            data.misc.tmi  = hw.ReadRegister(PGAReg.TMI);
+            data.misc.twu  = hw.ReadRegister(PGAReg.TWU);
+            data.misc.rhowu= hw.ReadRegister(PGAReg.AMBIENT_WATER);
+            data.misc.pki  = hw.ReadRegister(PGAReg.PKI);
+            data.misc.mic1 = hw.ReadRegister(PGAReg.MIC1_AVG);
+            data.misc.mic2 = hw.ReadRegister(PGAReg.MIC2_AVG);
         }
 
         public void SetCycleConf(CycleConf mcd)
@@ -263,9 +263,9 @@ namespace MiriTo.Infrastructure.Measurements
             hw.WriteRegister32(0xAFD, mcd.time_filter09);
             hw.WriteRegister32(0xAFE, mcd.time_filter10);
             hw.WriteRegister32(0xAFF, mcd.time_filter11);
-            hw.WriteRegister32(0xB00,mcd.time_tube_flush);
-            hw.WriteRegister32(0xB04,mcd.time_chamber_flush);
-            hw.WriteRegister32(0xB09,mcd.time_meas_repeat);
+            hw.WriteRegister32(PGAReg.TUBE_FLUSH_TIME,mcd.time_tube_flush);
+            hw.WriteRegister32(PGAReg.CHAMBER_FLUSH_TIME,mcd.time_chamber_flush);
+            hw.WriteRegister32(PGAReg.MEAS_REP_TIME,mcd.time_meas_repeat);
         }
 
         //--------------------------------------------------------------------//
@@ -313,8 +313,8 @@ namespace MiriTo.Infrastructure.Measurements
         {
             logger.Debug("RepairStickedMicrophone");
             PgaLog.AddComment("RepairStickedMicrophone");
-            float mic1_before = hw.ReadRegister(348);
-            float mic2_before = hw.ReadRegister(349);
+            float mic1_before = hw.ReadRegister(PGAReg.MIC1_AVG);
+            float mic2_before = hw.ReadRegister(PGAReg.MIC2_AVG);
 
             hw.SetManual();
             hw.SetPump(false);
@@ -342,8 +342,8 @@ namespace MiriTo.Infrastructure.Measurements
             if (IsCanceled)
                 return false;
 
-            float mic1_after = hw.ReadRegister(348);
-            float mic2_after = hw.ReadRegister(349);
+            float mic1_after = hw.ReadRegister(PGAReg.MIC1_AVG);
+            float mic2_after = hw.ReadRegister(PGAReg.MIC2_AVG);
             // Logged at Error level so the before and after readings are recorded even when debug
             // logging is off.
             logger.Error(string.Format(

@@ -116,7 +116,7 @@ namespace MiriTo.Infrastructure.Measurements
         /// Register 353 takes the search duration in seconds, not milliseconds.
         /// </summary>
         private void StartHydrPeakSearch(int searchSec)
-        { hw.WriteRegister32(353, searchSec); }
+        { hw.WriteRegister32(PGAReg.H2MAX_SEARCH_SEC, searchSec); }
 
         /// <summary>
         /// These waits add up to 158 s (15+15+5+60+60+3), the constant used in the RunStageTwo
@@ -155,7 +155,7 @@ namespace MiriTo.Infrastructure.Measurements
                 MoistData data = new MoistData();
                 data.t_min = elapsedSeconds[i] / 60;
                 data.t_oil_avg = hw.GetOilAvgTemperatureK();
-                data.hum_avg = hw.ReadRegister(351);
+                data.hum_avg = hw.ReadRegister(PGAReg.HUM_AVG);
                 appData.Add(data);
             }
 

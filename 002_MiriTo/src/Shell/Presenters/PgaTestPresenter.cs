@@ -113,7 +113,7 @@ namespace MiriTo.Shell.Presenters
             var oilTemp = hw.IsTemperatureProbeConnected() ? hw.GetOilTemperature().ToString("F2") : "- -";
             var cellTemp = hw.GetCellTemperature().ToString("F2");
             var oilAvgTemp = hw.IsMoistureProbeConnected() ? hw.GetOilAvgTemperatureK().ToString("F2") : "- -";
-            var humAvg = hw.ReadRegister(351).ToString("F2");
+            var humAvg = hw.ReadRegister(PGAReg.HUM_AVG).ToString("F2");
             var caseTemp = hw.GetBoardTemperature().ToString("F2");
 
             view.TempOilValue = oilTemp;
