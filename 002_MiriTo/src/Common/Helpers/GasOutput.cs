@@ -71,17 +71,17 @@ namespace MiriTo.Common.Helpers
 			}
 
 			// Gas value initializing
-			hydrogen = concRound(res.conc.hydrogen, 5f, 5000f, gasFormat);
-			water = concRound(res.conc.water, 2f, 50000f, gasFormat);
-			carbon_dioxide = concRound(res.conc.carbon_dioxide, 40f, 50000f, gasFormat);
-			carbon_monoxide = concRound(res.conc.carbon_monoxide, 2f, 50000f, gasFormat);
-			ethylene = concRound(res.conc.ethylene, 2f, 50000f, gasFormat);
-			ethane = concRound(res.conc.ethane, 2f, 50000f, gasFormat);
-			methane = concRound(res.conc.methane, 2f, 50000f, gasFormat);
-			acetylene = concRound(res.conc.acetylene, 0.5f, 50000f, gasFormat, true);
-			vapour = concRound(res.conc.vapour, 2f, 50000f, gasFormat);
-			ethanol = concRound(res.conc.ethanol, 2f, 50000f, gasFormat);
-			blank = concRound(res.conc.blank, 2f, 50000f, gasFormat);
+			hydrogen = concRound(res.conc.hydrogen, GasRange.LDL.hydrogen, GasRange.UDL.hydrogen, gasFormat);
+			water = concRound(res.conc.water, GasRange.LDL.water, GasRange.UDL.water, gasFormat);
+			carbon_dioxide = concRound(res.conc.carbon_dioxide, GasRange.LDL.carbon_dioxide, GasRange.UDL.carbon_dioxide, gasFormat);
+			carbon_monoxide = concRound(res.conc.carbon_monoxide, GasRange.LDL.carbon_monoxide, GasRange.UDL.carbon_monoxide, gasFormat);
+			ethylene = concRound(res.conc.ethylene, GasRange.LDL.ethylene, GasRange.UDL.ethylene, gasFormat);
+			ethane = concRound(res.conc.ethane, GasRange.LDL.ethane, GasRange.UDL.ethane, gasFormat);
+			methane = concRound(res.conc.methane, GasRange.LDL.methane, GasRange.UDL.methane, gasFormat);
+			acetylene = concRound(res.conc.acetylene, GasRange.LDL.acetylene, GasRange.UDL.acetylene, gasFormat, true);
+			vapour = concRound(res.conc.vapour, GasRange.LDL.vapour, GasRange.UDL.vapour, gasFormat);
+			ethanol = concRound(res.conc.ethanol, GasRange.LDL.ethanol, GasRange.UDL.ethanol, gasFormat);
+			blank = concRound(res.conc.blank, GasRange.LDL.blank, GasRange.UDL.blank, gasFormat);
 			
 			var tmpRes = new ResultData() {
 				conc = {
@@ -111,27 +111,27 @@ namespace MiriTo.Common.Helpers
 			// values, not the rounded ones.
 			Text = new GasText() {
                 // res means None-rounded Values. use res value and format to set round value into GasText
-				hydrogen = concToString(res.conc.hydrogen, 5f, 5000f,
+				hydrogen = concToString(res.conc.hydrogen, GasRange.LDL.hydrogen, GasRange.UDL.hydrogen,
 					isGasSample, gasFormat.Equals(GasFormat.Factory)),
-				water = concToString(res.conc.water, 2f, 50000f,
+				water = concToString(res.conc.water, GasRange.LDL.water, GasRange.UDL.water,
 					isGasSample, gasFormat.Equals(GasFormat.Factory)),
-				carbon_dioxide = concToString(res.conc.carbon_dioxide, 40f, 50000f,
+				carbon_dioxide = concToString(res.conc.carbon_dioxide, GasRange.LDL.carbon_dioxide, GasRange.UDL.carbon_dioxide,
 					isGasSample, gasFormat.Equals(GasFormat.Factory)),
-				carbon_monoxide = concToString(res.conc.carbon_monoxide, 2f, 50000f,
+				carbon_monoxide = concToString(res.conc.carbon_monoxide, GasRange.LDL.carbon_monoxide, GasRange.UDL.carbon_monoxide,
 					isGasSample, gasFormat.Equals(GasFormat.Factory)),
-				ethylene = concToString(res.conc.ethylene, 2f, 50000f,
+				ethylene = concToString(res.conc.ethylene, GasRange.LDL.ethylene, GasRange.UDL.ethylene,
 					isGasSample, gasFormat.Equals(GasFormat.Factory)),
-				ethane = concToString(res.conc.ethane, 2f, 50000f,
+				ethane = concToString(res.conc.ethane, GasRange.LDL.ethane, GasRange.UDL.ethane,
 					isGasSample, gasFormat.Equals(GasFormat.Factory)),
-				methane = concToString(res.conc.methane, 2f, 50000f,
+				methane = concToString(res.conc.methane, GasRange.LDL.methane, GasRange.UDL.methane,
 					isGasSample, gasFormat.Equals(GasFormat.Factory)),
-				acetylene = acetyleneToString(res.conc.acetylene, 0.5f, 50000f,
+				acetylene = acetyleneToString(res.conc.acetylene, GasRange.LDL.acetylene, GasRange.UDL.acetylene,
 					isGasSample, gasFormat),
-				vapour = concToString(res.conc.vapour, 2f, 50000f,
+				vapour = concToString(res.conc.vapour, GasRange.LDL.vapour, GasRange.UDL.vapour,
 					isGasSample, gasFormat.Equals(GasFormat.Factory)),
-				ethanol = concToString(res.conc.ethanol, 2f, 50000f,
+				ethanol = concToString(res.conc.ethanol, GasRange.LDL.ethanol, GasRange.UDL.ethanol,
 					isGasSample, gasFormat.Equals(GasFormat.Factory)),
-				blank = concToString(res.conc.blank, 2f, 50000f,
+				blank = concToString(res.conc.blank, GasRange.LDL.blank, GasRange.UDL.blank,
 					isGasSample, gasFormat.Equals(GasFormat.Factory)),
 				tdcg = toString(tdcg),
 				tdh = toString(tdh),

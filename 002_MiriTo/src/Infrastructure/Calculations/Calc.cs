@@ -439,17 +439,17 @@ namespace MiriTo.Infrastructure.Calculations
                     return val < 0 ? 0 : (val > udl ? udl + 0.01f : val);
                 };
 
-            res.conc.hydrogen = accept(res.conc.hydrogen, 5, 5000);
-            res.conc.water = accept(res.conc.water, 2, 50000);
-            res.conc.carbon_dioxide = accept(res.conc.carbon_dioxide, 40, 50000);
-            res.conc.carbon_monoxide = accept(res.conc.carbon_monoxide, 2, 50000);
-            res.conc.ethylene = accept(res.conc.ethylene, 2, 50000);
-            res.conc.ethane = accept(res.conc.ethane, 2, 50000);
-            res.conc.methane = accept(res.conc.methane, 2, 50000);
-            res.conc.acetylene = accept(res.conc.acetylene, 0.5f, 50000);
-            res.conc.vapour = accept(res.conc.vapour, 2, 50000);
-            res.conc.ethanol = accept(res.conc.ethanol, 2, 50000);
-            res.conc.blank = accept(res.conc.blank, 2, 50000);
+            res.conc.hydrogen = accept(res.conc.hydrogen, GasRange.LDL.hydrogen, GasRange.UDL.hydrogen);
+            res.conc.water = accept(res.conc.water, GasRange.LDL.water, GasRange.UDL.water);
+            res.conc.carbon_dioxide = accept(res.conc.carbon_dioxide, GasRange.LDL.carbon_dioxide, GasRange.UDL.carbon_dioxide);
+            res.conc.carbon_monoxide = accept(res.conc.carbon_monoxide, GasRange.LDL.carbon_monoxide, GasRange.UDL.carbon_monoxide);
+            res.conc.ethylene = accept(res.conc.ethylene, GasRange.LDL.ethylene, GasRange.UDL.ethylene);
+            res.conc.ethane = accept(res.conc.ethane, GasRange.LDL.ethane, GasRange.UDL.ethane);
+            res.conc.methane = accept(res.conc.methane, GasRange.LDL.methane, GasRange.UDL.methane);
+            res.conc.acetylene = accept(res.conc.acetylene, GasRange.LDL.acetylene, GasRange.UDL.acetylene);
+            res.conc.vapour = accept(res.conc.vapour, GasRange.LDL.vapour, GasRange.UDL.vapour);
+            res.conc.ethanol = accept(res.conc.ethanol, GasRange.LDL.ethanol, GasRange.UDL.ethanol);
+            res.conc.blank = accept(res.conc.blank, GasRange.LDL.blank, GasRange.UDL.blank);
 
             // fixing calc issue, as total dissolved gases cant be negative
             if (res.tdcg < 0f)
