@@ -2,7 +2,6 @@ using Ionic.Zip;
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using NLog;
 using NLog.Config;
@@ -40,8 +39,8 @@ namespace MiriTo
             bool timeZoneIsAlreadySet = (localTime.Year >= 2021);
             // Only a bias of exactly 480 triggers the switch; any other zone is left alone even
             // when the clock was reset.
-            bool timeZoneIsGmt = localTimeZoneInfo.Bias == 480;
-            bool timeAndTimeZone = !timeZoneIsAlreadySet && timeZoneIsGmt;
+            bool timeZoneIsPacific = localTimeZoneInfo.Bias == 480;
+            bool timeAndTimeZone = !timeZoneIsAlreadySet && timeZoneIsPacific;
 
             if (timeAndTimeZone)
             {
@@ -78,9 +77,6 @@ namespace MiriTo
                     // it was not possible to set proper timezone, just keep running
                 }
             }
-
-            Assembly pluginAssembly = Assembly.GetExecutingAssembly();
-            string CodeBase = pluginAssembly.GetName().CodeBase;
 
             // Runs on every start, including the downgrade path, before any window opens.
             FlashFx.CheckFolders();

@@ -49,17 +49,17 @@ To change the memory split, you must specify the amount of storage memory at boo
             ulong TotalNumberOfFreeBytes00;
             ulong FreeBytesAvailable00;
             // Queries each of the three volumes by its root folder name.
-            NativeMethods.GetDiskFreeSpaceEx(@"\FlashFx Disk", out TotalNumberOfFreeBytes00, out TotalNumberOfBytes00, out FreeBytesAvailable00);
+            NativeMethods.GetDiskFreeSpaceEx(@"\FlashFx Disk", out FreeBytesAvailable00, out TotalNumberOfBytes00, out TotalNumberOfFreeBytes00);
 
             ulong TotalNumberOfBytes01;
             ulong TotalNumberOfFreeBytes01;
             ulong FreeBytesAvailable01;
-            NativeMethods.GetDiskFreeSpaceEx(@"\Hard Disk", out TotalNumberOfFreeBytes01, out TotalNumberOfBytes01, out FreeBytesAvailable01);
+            NativeMethods.GetDiskFreeSpaceEx(@"\Hard Disk", out FreeBytesAvailable01, out TotalNumberOfBytes01, out TotalNumberOfFreeBytes01);
 
             ulong TotalNumberOfBytes02;
             ulong TotalNumberOfFreeBytes02;
             ulong FreeBytesAvailable02;
-            NativeMethods.GetDiskFreeSpaceEx(@"\Storage Card", out TotalNumberOfFreeBytes02, out TotalNumberOfBytes02, out FreeBytesAvailable02);
+            NativeMethods.GetDiskFreeSpaceEx(@"\Storage Card", out FreeBytesAvailable02, out TotalNumberOfBytes02, out TotalNumberOfFreeBytes02);
         }
     }
 }

@@ -626,7 +626,7 @@ namespace MiriTo.DAL.SQLite
             var equipmentId = Convert.ToInt32(reader["EquipmentId"]);
             var serialId    = Convert.ToInt32(reader["SerialId"]);
             var locationId  = Convert.ToInt32(reader["LocationId"]);
-            var pointId     = Convert.ToInt32(reader["SampPointId"]);
+            var sampPointId = Convert.ToInt32(reader["SampPointId"]);
             var mfrModelId  = Convert.ToInt32(reader["MfrModelId"]);
             return new TableAsset
             {
@@ -634,7 +634,7 @@ namespace MiriTo.DAL.SQLite
                 id_equipment    = equipmentId,
                 id_serial       = serialId,
                 id_location     = locationId,
-                id_samp_point   = pointId,
+                id_samp_point   = sampPointId,
                 id_mfr_model    = mfrModelId
             };
         }

@@ -217,10 +217,10 @@ namespace MiriTo.Shell.Helpers
                         // The capture name's text before the first '_' is the description key; a
                         // name with no '_' uses the whole name. Screens sharing a prefix share one
                         // index, so several screens can map to the same description.
-                        var tH1 = item.CaptureName.Split(new char[] { '_' })[0];
+                        var descriptionKey = item.CaptureName.Split(new char[] { '_' })[0];
 
-                        if (namesDescr.Any(x => x == tH1) == false)
-                            namesDescr.Add(tH1);
+                        if (namesDescr.Any(x => x == descriptionKey) == false)
+                            namesDescr.Add(descriptionKey);
 
                         // The running presenter is stopped before the next starts so only one
                         // screen is live when the capture is taken.
@@ -230,7 +230,7 @@ namespace MiriTo.Shell.Helpers
                         // The index passed is the prefix's position in first-seen order across all
                         // groups, not within this group; reordering groups or screens renumbers
                         // every later description.
-                        item.CaptureScreen(typeGroup.Key, namesDescr.FindIndex(x => x == tH1));
+                        item.CaptureScreen(typeGroup.Key, namesDescr.FindIndex(x => x == descriptionKey));
                     }
                 }
             }
