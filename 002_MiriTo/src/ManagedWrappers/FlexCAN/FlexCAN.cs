@@ -812,7 +812,7 @@ namespace ManagedWrappers.FlexCAN
                 // it are meaningful.
                 _packets[index].canFrame.btData = new byte[8];
                 canPackets[index].canFrame.Data.CopyTo(_packets[index].canFrame.btData, 0);
-                _packets[index].canFrame.ui16DataLen = (byte)Math.Min((int)canPackets[index].canFrame.Data.Length, 8);
+                _packets[index].canFrame.ui16DataLen = (byte)Math.Min(canPackets[index].canFrame.Data.Length, 8);
                 Marshal.StructureToPtr(_packets[index], (IntPtr)offset, false);
                 offset += Marshal.SizeOf(_packets[index]);
             }

@@ -134,16 +134,15 @@ namespace MiriTo.Shell.Helpers
             // Negative offsets sort descending by name, so that "(UTC-12" comes before "(UTC-01".
             // Any zone whose name starts with none of the three prefixes is dropped from the list.
             var negB = tzA.Where(t => t.DisplayName.StartsWith("(UTC-"));
-            negB = negB.Cast<TimeZoneInformation>().OrderByDescending(t => t.DisplayName).ToArray();
+            negB = negB.OrderByDescending(t => t.DisplayName).ToArray();
             var posB = tzA.Where(t => t.DisplayName.StartsWith("(UTC+"));
-            posB = posB.Cast<TimeZoneInformation>().OrderBy(t => t.DisplayName).ToArray();
+            posB = posB.OrderBy(t => t.DisplayName).ToArray();
             var zeroB = tzA.Where(t => t.DisplayName.StartsWith("(UTC)"));
-            zeroB = zeroB.Cast<TimeZoneInformation>().OrderBy(t => t.DisplayName).ToArray();
+            zeroB = zeroB.OrderBy(t => t.DisplayName).ToArray();
 
             // Final order is west to east: negative offsets, then UTC, then positive. Indexes into
             // zones and zoneNames line up, and CurrentIndex refers to both.
-            IEnumerable<TimeZoneInformation> tzCat = negB.Cast<TimeZoneInformation>().Concat(zeroB).Concat(posB);
-            TimeZoneInformation[] tzInfo = tzCat.Cast<TimeZoneInformation>().ToArray();
+            TimeZoneInformation[] tzInfo = negB.Concat(zeroB).Concat(posB).ToArray();
             zones = tzInfo;
             // Display names can end in NUL characters, and TrimEnd(new char[1]) strips trailing
             // '\0'. "UTC" is then shown as "GMT" to match the keys of dictRegions.

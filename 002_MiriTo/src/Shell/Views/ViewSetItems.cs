@@ -311,8 +311,7 @@ namespace MiriTo.Shell.Views
 			{
 				set
 				{
-					bool b;
-					this.Label.Visible = b = this.BtnSet.Visible = this.BtnReset.Visible = value;
+					this.Label.Visible = this.BtnSet.Visible = this.BtnReset.Visible = value;
 				}
 			}
 		}
