@@ -150,8 +150,8 @@ namespace MiriTo.Common
             var dataFolder = Path.Combine(tempFolder, "AppData");
             var exeFolder = Path.Combine(tempFolder, "MiriTo");
             var i18nFolder = Path.Combine(tempFolder, "Locales");
-            var serverFolder = Path.Combine(tempFolder, "Startup");
-            var asiosFolder = Path.Combine(tempFolder, "USBReconn");
+            var startupFolder = Path.Combine(tempFolder, "Startup");
+            var usbReconnFolder = Path.Combine(tempFolder, "USBReconn");
 
             var potm = new Potm(Serial);
 
@@ -162,8 +162,8 @@ namespace MiriTo.Common
                 Directory.CreateDirectory(dataFolder);
                 Directory.CreateDirectory(exeFolder);
                 Directory.CreateDirectory(i18nFolder);
-                Directory.CreateDirectory(serverFolder);
-                Directory.CreateDirectory(asiosFolder);
+                Directory.CreateDirectory(startupFolder);
+                Directory.CreateDirectory(usbReconnFolder);
             }
             catch
             {
@@ -173,7 +173,7 @@ namespace MiriTo.Common
 
             // Copy Startup app. to backup
             ProgressReportLog(progress, log, 5, ">>> Backup of folder: 'Startup'");
-            try { DirectoryHelper.CopyAll(FlashFx.StartupFolder, serverFolder); }
+            try { DirectoryHelper.CopyAll(FlashFx.StartupFolder, startupFolder); }
             catch { ProgressReportLog(progress, log, 100, "Error: cannot backup 'Startup' folder!"); return null; }
             if (clearSource) FS.DeleteDirectory(FlashFx.StartupFolder, true);
 
@@ -185,7 +185,7 @@ namespace MiriTo.Common
 
             // Copy USBReconn folder to backup
             ProgressReportLog(progress, log, 10, ">>> Backup of folder: 'USBReconn'");
-            try { DirectoryHelper.CopyAll(FlashFx.USBReconnFolder, asiosFolder); }
+            try { DirectoryHelper.CopyAll(FlashFx.USBReconnFolder, usbReconnFolder); }
             catch { ProgressReportLog(progress, log, 100, "Error: cannot backup 'USBReconn' folder!"); return null; }
             if (clearSource) FS.DeleteDirectory(FlashFx.USBReconnFolder, true);
 
@@ -254,7 +254,7 @@ namespace MiriTo.Common
                 ProgressReportLog(progress, log, 40, ">>> Verify Backup File (md5 checksum)");
                 
                 if (File.Exists(md5FileName)) File.Delete(md5FileName);
-                using (var stream = File.CreateText(Path.Combine(baseFolder, backupFilename + ".md5")))
+                using (var stream = File.CreateText(md5FileName))
                 {
                     var md5Hash = MD5Helper.GetMD5Hash(zipFileName);
                     stream.WriteLine(md5Hash);
@@ -296,7 +296,7 @@ namespace MiriTo.Common
             {
                 Directory.Delete(exeFolder, true);
                 Directory.Delete(i18nFolder, true);
-                Directory.Delete(serverFolder, true);
+                Directory.Delete(startupFolder, true);
 
                 var serviceFileName = Path.Combine(baseFolder, backupFilename + ".service.zip");
                 var serviceFileDest = Path.Combine(FlashFx.BackupCsvFolder, backupFilename + ".service.zip");
@@ -411,8 +411,8 @@ namespace MiriTo.Common
             var dataFolder = Path.Combine(baseFolder, "AppData");
             var exeFolder = Path.Combine(baseFolder, "MiriTo");
             var i18nFolder = Path.Combine(baseFolder, "Locales");
-            var serverFolder = Path.Combine(baseFolder, "Startup");
-            var asiosFolder = Path.Combine(baseFolder, "USBReconn");
+            var startupFolder = Path.Combine(baseFolder, "Startup");
+            var usbReconnFolder = Path.Combine(baseFolder, "USBReconn");
 
             // Extract backup zip file to temporary directory
             ProgressReportLog(progress, log, 25, ">> Installation of selected firmware started");
@@ -444,9 +444,9 @@ namespace MiriTo.Common
             {
                 try
                 {
-                    var backupFolder = Path.Combine(dataFolder, "Database");
-                    var databaseFile = Path.Combine(backupFolder, @"mirito.kpd");
-                    Directory.CreateDirectory(backupFolder);
+                    var databaseFolder = Path.Combine(dataFolder, "Database");
+                    var databaseFile = Path.Combine(databaseFolder, @"mirito.kpd");
+                    Directory.CreateDirectory(databaseFolder);
                     File.Copy(FlashFx.DatabasePath, databaseFile, true);
                 }
                 catch (Exception)
@@ -481,7 +481,7 @@ namespace MiriTo.Common
 
             // Restore Startup folder
             ProgressReportLog(progress,log, 90, ">>> Install Folder: 'Startup'");
-            if (!RestoreFolder(serverFolder, FlashFx.StartupFolder, true))
+            if (!RestoreFolder(startupFolder, FlashFx.StartupFolder, true))
             {
                 ProgressReportLog(progress,log, 100, "Error: cannot restore Startup folder!");
                 return false;
@@ -489,7 +489,7 @@ namespace MiriTo.Common
 
             // Restore USBReconn folder
             ProgressReportLog(progress, log, 95, ">>> Install Folder: 'USBReconnFolder'");
-            if (!RestoreFolder(asiosFolder, FlashFx.USBReconnFolder, true))
+            if (!RestoreFolder(usbReconnFolder, FlashFx.USBReconnFolder, true))
             {
                 ProgressReportLog(progress, log, 100, "Error: cannot restore USBReconnFolder folder!");
             }
