@@ -117,26 +117,26 @@ namespace SerialPrinter
                 {
                     return;
                 }
-                Bitmap loki_bmp = new Bitmap(path);
-                int lokiWidth = loki_bmp.Width;
-                int lokiHeight = loki_bmp.Height;
+                Bitmap image = new Bitmap(path);
+                int imageWidth = image.Width;
+                int imageHeight = image.Height;
                 // An image that already matches the page width is stored as is. Any other width is
                 // centred on a white strip of page width.
-                if (_properties.PageWidth == lokiWidth)
+                if (_properties.PageWidth == imageWidth)
                 {
-                    _page.Insert(0, loki_bmp);
+                    _page.Insert(0, image);
                 }
                 else
                 {
                     // create paper
-                    Bitmap padding_bmp = new Bitmap(_properties.PageWidth, lokiHeight);
+                    Bitmap padding_bmp = new Bitmap(_properties.PageWidth, imageHeight);
                     using (Graphics pb = Graphics.FromImage(padding_bmp))
                     {
                         // fill white background like A4 paper
-                        pb.FillRectangle(new SolidBrush(Color.White), 0, 0, _properties.PageWidth, lokiHeight);
+                        pb.FillRectangle(new SolidBrush(Color.White), 0, 0, _properties.PageWidth, imageHeight);
                         // The left offset is half the spare width. For example, a 200-dot image on
                         // a 384-dot page starts at (384 - 200) / 2 = 92.
-                        pb.DrawImage(loki_bmp, (_properties.PageWidth - lokiWidth) / 2, 0);
+                        pb.DrawImage(image, (_properties.PageWidth - imageWidth) / 2, 0);
                     }
                     _page.Insert(0, padding_bmp);
                 }
@@ -214,7 +214,7 @@ namespace SerialPrinter
             int split = _properties.ColumnSplit;
             try
 			{
-				Bitmap bitmap = new Bitmap(_properties.PageWidth, height);
+				Bitmap bitmap = new Bitmap(width, height);
 				using (Graphics gb = Graphics.FromImage(bitmap))
 				{
 					// Far alignment right-aligns the second column against the page edge.
@@ -372,16 +372,16 @@ namespace SerialPrinter
 			int index = 0;
 			// The scale fits the image to the page width. For example, a 192-wide by 100-high
 			// bitmap gives scale 2, which yields 384 by 200 dots.
-			double scale = (double)(_properties.PageWidth / (double)bitmap.Width);
+			double scale = _properties.PageWidth / (double)bitmap.Width;
 
-			int yheight = (int)(bitmap.Height * scale);
-			int ywidth = (int)(bitmap.Width * scale);
+			int scaledHeight = (int)(bitmap.Height * scale);
+			int scaledWidth = (int)(bitmap.Width * scale);
             
-			BitArray dots = new BitArray(ywidth * yheight);
+			BitArray dots = new BitArray(scaledWidth * scaledHeight);
 
-			for (int y = 0; y < yheight; ++y)
+			for (int y = 0; y < scaledHeight; ++y)
 			{
-				for (int x = 0; x < ywidth; ++x)
+				for (int x = 0; x < scaledWidth; ++x)
 				{
 					// Nearest-neighbour sampling: each output dot reads the source pixel it maps
 					// back to.
@@ -399,8 +399,8 @@ namespace SerialPrinter
 			return new BitmapData()
 			{
 				Dots = dots,
-				Height = (int)(bitmap.Height * scale),
-				Width = (int)(bitmap.Width * scale)
+				Height = scaledHeight,
+				Width = scaledWidth
 			};
 		}
 
