@@ -24,7 +24,7 @@ namespace MiriTo.UI
     {
       // Does nothing when no modal has been shown; otherwise the open dialog returns
       // DialogResult.Abort.
-      ObtenexModalForm.ClodeModal();
+      ObtenexModalForm.CloseModal();
     }
 
     public static void ChangeModalText(string text)

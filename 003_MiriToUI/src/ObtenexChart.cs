@@ -279,10 +279,10 @@ namespace MiriTo.UI
             }
 
             // Ejes Y
-            RectangleF new_rect = new RectangleF(2, zero.Y - 9, LABEL_WIDTH, LABEL_HEIGHT);
+            RectangleF new_rect = new RectangleF(2, zero.Y - LABEL_HEIGHT / 2, LABEL_WIDTH, LABEL_HEIGHT);
             for (int n = 0; n < AxisY.Length; n++) {
-                // The -9 is half the label height, so the text is centered on its grid line.
-                new_rect.Y = zero.Y - 9 - (AxisY[n] * scale_y);
+                // Half the label height is taken off, so the text is centered on its grid line.
+                new_rect.Y = zero.Y - LABEL_HEIGHT / 2 - (AxisY[n] * scale_y);
                 g.DrawString(LabelsY[n], font, brush, new_rect, align_right);
             }
         }

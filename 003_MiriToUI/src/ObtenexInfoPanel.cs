@@ -65,7 +65,7 @@ namespace MiriTo.UI
             // One line height, measured on text with an ascender and a descender.
             int text_height = (int)Math.Ceiling(size.Height);
 
-            int x = 0;
+            int rowTop = 0;
             // In columns, the label gets HOffset and the value gets the rest minus a 10 px gap.
             int width_one = ViewColumns ? HOffset : width_control;
             int width_two = ViewColumns ? width_control - HOffset - OFFSET : width_control - HOffset;
@@ -79,9 +79,9 @@ namespace MiriTo.UI
                 float height_two = (size.Width >= width_two && pair.Item2.Text.Contains(" ")) ? 2.2f * text_height : 1.1f * text_height;
 
                 // Stacked mode puts the value under the label with a 0.2-line gap.
-                int y = ViewColumns ? x : (int)(x + height_one + 0.2f * text_height);
+                int y = ViewColumns ? rowTop : (int)(rowTop + height_one + 0.2f * text_height);
 
-                RectangleF rect_one = new RectangleF(0, x, width_one, height_one);
+                RectangleF rect_one = new RectangleF(0, rowTop, width_one, height_one);
                 RectangleF rect_two = new RectangleF(0 + (width_control - width_two), y, width_two, height_two);
 
                 Color color_one = pair.Item1.Color.IsEmpty ? Parent.ForeColor : pair.Item1.Color; 
@@ -92,8 +92,8 @@ namespace MiriTo.UI
 
                 // The next row starts below the taller cell, or below the value when stacked, plus
                 // VOffset and a 0.2-line gap.
-                x = ViewColumns ? 
-                    (int)(x + VOffset + 0.2f * text_height + Math.Max(height_one, height_two)) : 
+                rowTop = ViewColumns ? 
+                    (int)(rowTop + VOffset + 0.2f * text_height + Math.Max(height_one, height_two)) : 
                     (int)(y + VOffset + 0.2f * text_height + height_two);
             }
         }

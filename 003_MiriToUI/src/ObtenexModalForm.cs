@@ -9,7 +9,7 @@ namespace MiriTo.UI
   class ObtenexModalForm : Form
   {
     /// <summary>
-    /// Holds the last modal form shown; it is not cleared after the dialog closes, so ClodeModal
+    /// Holds the last modal form shown; it is not cleared after the dialog closes, so CloseModal
     /// and ChangeModalText may reach a closed form.
     /// </summary>
     private static ObtenexModalForm dlgModal;
@@ -24,7 +24,7 @@ namespace MiriTo.UI
       return dlgModal.ShowDialog();
     }
 
-    public static void ClodeModal()
+    public static void CloseModal()
     {
       if (dlgModal != null)
         dlgModal.Abort();
