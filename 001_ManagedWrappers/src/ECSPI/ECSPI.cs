@@ -65,12 +65,12 @@ namespace ManagedWrappers.ECSPI
         {
             get
             {
-                Boolean error = false;
+                Boolean succeeded = false;
                 Boolean enabled;
-                error = ECSPILoopbackEnabled(index, out enabled);
+                succeeded = ECSPILoopbackEnabled(index, out enabled);
                 // Returns true only when the native call succeeds and loopback is on. A failing
                 // call reads as false, never as an error.
-                return error && enabled;
+                return succeeded && enabled;
             }
             set
             {

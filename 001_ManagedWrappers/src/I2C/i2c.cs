@@ -280,7 +280,7 @@ namespace ManagedWrappers.I2C
             // Read data
             retVal = (0 != I2CTransfer(i2cHandle, ref i2cTransferBlock));
             if (retVal)
-                regValue = (byte)Marshal.ReadByte(i2cPacket[1].buffer);
+                regValue = Marshal.ReadByte(i2cPacket[1].buffer);
 
             // Cleanup
             handleAddr.Free();
