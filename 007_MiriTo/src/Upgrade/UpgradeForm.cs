@@ -56,7 +56,7 @@ namespace Upgrade
 
             btnRestart.Text = "Home";
             btnRestart.Visible = MiriTo.Common.Upgrade.IsFirmwareInstalled;
-            btnRestart.MouseDown += (e, f) =>
+            btnRestart.MouseDown += (sender, args) =>
             {
                 // Home is only acted on when the launcher executable exists; otherwise the press
                 // does nothing and this tool keeps running.
@@ -71,7 +71,7 @@ namespace Upgrade
 
             btnBack.Text = "Back";
             btnBack.Visible = false;
-            btnBack.MouseDown += (e, f) =>
+            btnBack.MouseDown += (sender, args) =>
             {
                 btnBack.Visible = false;
                 // Home is offered only when a firmware is installed, since there would be no
@@ -84,7 +84,7 @@ namespace Upgrade
             // Polls every 1.5 seconds so inserting or pulling the stick updates the buttons; it
             // runs only while the main or restore view is shown.
             timer = new System.Windows.Forms.Timer { Interval = 1500, Enabled = false };
-            timer.Tick += (e, f) =>
+            timer.Tick += (sender, args) =>
             {
                 ucMain.EnableButtons = IsUsbStickInserted;
                 ucRestore.EnableButtons = IsUsbStickInserted;

@@ -26,9 +26,9 @@ namespace Upgrade
             btnBackup.Text = "Restore Transport X² firmware and data from backup file";
 
             // Actions run on MouseDown, so they fire on touch without waiting for release.
-            btnUpgrade.MouseDown += (e, f) => form.BtnUpgrade();
-            btnDowngrade.MouseDown += (e, f) => form.BtnDowngrade();
-            btnBackup.MouseDown += (e, f) => form.BtnRestore();
+            btnUpgrade.MouseDown += (sender, args) => form.BtnUpgrade();
+            btnDowngrade.MouseDown += (sender, args) => form.BtnDowngrade();
+            btnBackup.MouseDown += (sender, args) => form.BtnRestore();
         }
 
         /// <summary>

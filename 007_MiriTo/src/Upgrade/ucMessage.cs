@@ -26,13 +26,13 @@ namespace Upgrade
             btnYes.Text = "Yes";
             btnNo.Text = "No";
 
-            btnYes.MouseDown += (e, f) =>
+            btnYes.MouseDown += (sender, args) =>
             {
                 Result = DialogResult.Yes;
                 form.MessageButtonClick();
             };
 
-            btnNo.MouseDown += (e, f) =>
+            btnNo.MouseDown += (sender, args) =>
             {
                 Result = DialogResult.No;
                 form.MessageButtonClick();

@@ -21,7 +21,7 @@ namespace Upgrade
             InitializeComponent();
 
             btnRestore.Text = string.Empty;
-            btnRestore.MouseDown += (e, f) =>
+            btnRestore.MouseDown += (sender, args) =>
             {
                 // With nothing selected, an empty string is passed to ConfirmRestore.
                 var item = listView.SelectedIndices.Count > 0 ? listView.Items[listView.SelectedIndices[0]].Text : string.Empty;
@@ -33,7 +33,7 @@ namespace Upgrade
             // -2 is the ListView auto-size width for this single, header-less column.
             listView.Columns.Add("", -2, HorizontalAlignment.Left);
 
-            listView.SelectedIndexChanged += (e, f) =>
+            listView.SelectedIndexChanged += (sender, args) =>
                 {
                 };
         }
