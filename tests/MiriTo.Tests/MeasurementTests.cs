@@ -22,8 +22,8 @@ using static MiriTo.Tests.Screens;
 namespace MiriTo.Tests
 {
     /// <summary>
-    /// A new measurement from the main menu's flow (jobs M1, M31) and the result hub of a saved
-    /// result (M3): its diagnosis screens and its printed page.
+    /// A new measurement from the main menu's flow and the result hub of a saved result: its
+    /// diagnosis screens and its printed page.
     /// </summary>
     [Collection("Device")]
     public class MeasurementTests

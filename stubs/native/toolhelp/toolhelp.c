@@ -2,7 +2,7 @@
  * Stand-in for Windows CE's toolhelp.dll: the process snapshot that ProcessCE walks. Loaded
  * through the <dllmap> of "toolhelp.dll" in the config file of each program that lists processes.
  * The device's processes are this machine's processes that share our root folder (a private
- * device made by devrun has a root of its own), read from /proc. A process that Mono runs is
+ * root, e.g. an overlay mount in `unshare -m`, has a root of its own), read from /proc. A process that Mono runs is
  * listed by the .exe it runs, in CE form (\eMMC3\MiriTo\MiriTo.exe); any other by its binary.
  */
 #include <dirent.h>
