@@ -361,9 +361,8 @@ namespace MiriTo.UI
 
         private static void SetDefaultKeyboard()
         {
-            var g1 = new Guid("42429667-ae04-11d0-a4f8-00aa00a749b9");
-            var g2 = new Guid("a523dfc7-1a7e-4af6-991a-510e75847828");
-            SipSetCurrentIM(g1.ToByteArray());
+            var keyboardIm = new Guid("42429667-ae04-11d0-a4f8-00aa00a749b9");
+            SipSetCurrentIM(keyboardIm.ToByteArray());
             SipShowIM(0);
         }
 

@@ -111,11 +111,11 @@ namespace MiriTo.UI {
                 g.DrawString (result, Font, ObtenexStyle.Brush (Parent.ForeColor), new RectangleF (0, vertical_offset, text_width, res_height));
                 vertical_offset += res_height + horizontal_space;
 
-                var color = ObtenexStyle.Brush (Parent.ForeColor);
+                var textBrush = ObtenexStyle.Brush (Parent.ForeColor);
                 var res_pos = new RectangleF (color_left + height + right_space, vertical_offset, content_width, (int)g.MeasureString (selected_color.Value, Font, content_width).Height);
 
                 g.FillRectangle (ObtenexStyle.Brush (selected_color.Key), color_left, vertical_offset, height, height);
-                g.DrawString (selected_color.Value, Font, color, res_pos);
+                g.DrawString (selected_color.Value, Font, textBrush, res_pos);
             }
         }
     }
