@@ -19,13 +19,15 @@ namespace MiriTo.Tests
 {
     /// <summary>
     /// The PC-sync host started as the program starts it, over the device's database, asked by the
-    /// example client on 127.0.0.1.
+    /// example client on the address of the device's link (the RNDIS stand-in's: this machine's
+    /// first IPv4 address).
     /// </summary>
     [Collection("Device")]
     public class HostTests : IDisposable
     {
         private const string Folder = @"\Temp\HostTests";
         private readonly bool temp = Directory.Exists(@"\Temp");
+        private static readonly string Address = MiriTo.Host.Helpers.Rndis.CurrentIpAddress;
 
         public HostTests()
         {
@@ -47,7 +49,7 @@ namespace MiriTo.Tests
             Command cmd = new Command2 { { "Get", method }, { "TaskId", "7" } };
             for (int i = 0; i < keys.Length; i += 2)
                 cmd[keys[i]] = keys[i + 1];
-            Command ack = Client.Request("127.0.0.1", cmd);
+            Command ack = Client.Request(Address, cmd);
             Assert.Equal("2", ack["Protocol"]);
             Assert.Equal("7", ack["TaskId"]);
             return ack;
@@ -57,7 +59,7 @@ namespace MiriTo.Tests
         {
             Assert.True(ack.IsSuccess);
             T dto = new T();
-            dto.Read(new BinaryReader(new MemoryStream(Client.Download("127.0.0.1", ack.TcpPort)), Encoding.Unicode));
+            dto.Read(new BinaryReader(new MemoryStream(Client.Download(Address, ack.TcpPort)), Encoding.Unicode));
             return dto;
         }
 
@@ -77,6 +79,9 @@ namespace MiriTo.Tests
             Command status = Ask("DeviceStatus");
             Assert.Equal("Success", status["Ack"]);
             Assert.Equal(AppConf.Guid, status["Guid"]);
+            // Commands are taken on the link's address alone, not from another interface.
+            if (Address != "127.0.0.1")
+                Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", NetConfig.TcpCmdPort));
 
             Command info = Ask("FileInfo", "FileName", Folder + @"\a.txt");
             Assert.Equal(MD5Helper.GetMD5Hash(Folder + @"\a.txt"), info["MD5"]);
@@ -94,13 +99,13 @@ namespace MiriTo.Tests
             string name = Folder + @"\pc.bin";
 
             Command to = Ask("CopyFileToDevice", "FileName", name);
-            Client.Upload("127.0.0.1", to.TcpPort, data);
+            Client.Upload(Address, to.TcpPort, data);
             WaitFor(() => File.Exists(name) && new FileInfo(name).Length == data.Length);
             Assert.False(Ask("CopyFileToDevice", "FileName", name).IsSuccess);
 
             Command from = Ask("CopyFileFromDevice", "FileName", name);
             Assert.Equal(MD5Helper.GetMD5Hash(new MemoryStream(data)), from["MD5"]);
-            Assert.Equal(data, Client.Download("127.0.0.1", from.TcpPort));
+            Assert.Equal(data, Client.Download(Address, from.TcpPort));
         }
 
         [Fact]
@@ -143,7 +148,7 @@ namespace MiriTo.Tests
             Calc.Oil();
             Database.Instance.SaveAppData();
             Command ack = Ask("ProbeAssetPage", "DateTime", "1");
-            byte[] page = Client.Download("127.0.0.1", ack.TcpPort);
+            byte[] page = Client.Download(Address, ack.TcpPort);
             float hydrogen = AppData.Instance.resultData.conc.hydrogen;
             Device.Reset();
             Device.Open(false);
@@ -158,7 +163,7 @@ namespace MiriTo.Tests
         private static string Import(string type, byte[] dto)
         {
             Command ack = Ask("ImportDto", "Type", type);
-            Client.Upload("127.0.0.1", ack.TcpPort, dto);
+            Client.Upload(Address, ack.TcpPort, dto);
             string state = null;
             WaitFor(() => (state = Ask("StatusDto", "Id", ack["Id"])["Ack"]) != "None" && state != "Progress");
             return state;
@@ -173,7 +178,7 @@ namespace MiriTo.Tests
             Assert.Equal("Failure", Ask("AssetPage")["Ack"]);
             Assert.Equal("Failure", Ask("ImportDto", "Type", "Other")["Ack"]);
             Assert.Equal("None", Ask("StatusDto", "Id", "-1")["Ack"]);
-            Assert.Equal("Unknown", Client.Request("127.0.0.1", new Command2())["Ack"]);
+            Assert.Equal("Unknown", Client.Request(Address, new Command2())["Ack"]);
         }
 
         [Fact]
@@ -184,7 +189,7 @@ namespace MiriTo.Tests
             AppConf.PCSyncMode = PCSyncMode.Udp;
             PCSyncHost.Start();
             Assert.True(PCSyncHost.IsReady);
-            Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", NetConfig.TcpCmdPort));
+            Assert.Throws<SocketException>(() => new TcpClient(Address, NetConfig.TcpCmdPort));
 
             Task<Command> listen = Task.Run(() => Client.Listen(5));
             Thread.Sleep(500);

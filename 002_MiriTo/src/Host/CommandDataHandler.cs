@@ -26,7 +26,7 @@ namespace MiriTo.Host
             {
                 stream.Position = 0;
 
-                TcpListener l = new TcpListener(IPAddress.Any, TcpPort);
+                TcpListener l = new TcpListener(IPAddress.Parse(Rndis.CurrentIpAddress), TcpPort);
                 l.Start();
                 try
                 {
@@ -61,7 +61,7 @@ namespace MiriTo.Host
 
             try
             {
-                TcpListener l = new TcpListener(IPAddress.Any, TcpPort);
+                TcpListener l = new TcpListener(IPAddress.Parse(Rndis.CurrentIpAddress), TcpPort);
                 l.Start();
                 try
                 {

@@ -60,7 +60,7 @@ namespace MiriTo.Host
 			{
 				try
 				{
-					listener = new TcpListener(IPAddress.Any, NetConfig.TcpCommand);
+					listener = new TcpListener(IPAddress.Parse(Rndis.CurrentIpAddress), NetConfig.TcpCommand);
 					listener.Start();
 					client = listener.AcceptTcpClient();
 					client.GetStream().Send(file);
@@ -148,7 +148,7 @@ namespace MiriTo.Host
 			{
 				try
 				{
-					listener = new TcpListener(IPAddress.Any, NetConfig.TcpCommand);
+					listener = new TcpListener(IPAddress.Parse(Rndis.CurrentIpAddress), NetConfig.TcpCommand);
 					listener.Start();
 					client = listener.AcceptTcpClient();
 					client.GetStream().Receive(file);

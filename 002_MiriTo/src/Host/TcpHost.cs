@@ -146,7 +146,7 @@ namespace MiriTo.Host
             try
             {
                 logger.Debug("StartTcpListener");
-                listener = new TcpListener(IPAddress.Any, NetConfig.TcpCmdPort);
+                listener = new TcpListener(IPAddress.Parse(Rndis.CurrentIpAddress), NetConfig.TcpCmdPort);
                 listener.Start();
 
                 while (true)
