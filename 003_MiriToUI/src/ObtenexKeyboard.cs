@@ -103,6 +103,11 @@ namespace MiriTo.UI
 
 		private void Keyboard_MouseDown(object sender, MouseEventArgs e)
 		{
+			// While a press is still pending, a new touch is dropped, so the pending key is the
+			// one sent and erased.
+			if (responseTimer != null && responseTimer.Enabled)
+				return;
+
 			// The first button whose rectangle contains the point wins; overlapping keys resolve
 			// in layout order.
 			button = LayoutManager.Buttons.SelectMany(x => x).FirstOrDefault(b => b.Contains(e.X, e.Y));
@@ -111,12 +116,6 @@ namespace MiriTo.UI
 				DrawKeyButton(button, true);
 			}
 
-
-			// While a press is still pending, a new touch only redraws the key and is not sent
-			// again.
-			if (responseTimer != null && responseTimer.Enabled)
-				return;
-			
 			responseTimer = new Timer();
 			mouseDownEventHandler = (a, b) =>
             {

@@ -21,7 +21,8 @@ namespace MiriTo.UI.Tests
 
             var result = RunModal(() => Keyboard.ShowModal(kb),
                 () => Touch(keyboard, Key(b => b is ITextKeyButton && ((ITextKeyButton)b).Text == "a")),
-                () => Touch(keyboard, Key(b => b is ITextKeyButton && ((ITextKeyButton)b).Text == "b")),
+                // A second key touched while the first is pending is dropped.
+                () => { Touch(keyboard, Key(b => b is ITextKeyButton && ((ITextKeyButton)b).Text == "b")); Touch(keyboard, Key(b => b is ITextKeyButton && ((ITextKeyButton)b).Text == "c")); },
                 () => Touch(keyboard, Key(b => b is KeySwitchNumeric)),
                 () => Touch(keyboard, Key(b => b is KeyCharButton && ((KeyCharButton)b).Char == '1')),
                 () => Assert.Equal("ab1", kb.Box.Text),
