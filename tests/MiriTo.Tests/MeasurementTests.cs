@@ -187,6 +187,15 @@ namespace MiriTo.Tests
                 Touch(Res.BtnNext);
                 Assert.IsType<ViewETRADiagram>(Page);
                 pattern = AppData.Instance.resultData.etra_pattern;
+
+                // Acetylene off the chart's scale against ethylene lies in no region, so no entry is the diagnosis.
+                Touch(Res.BtnBack);
+                conc.acetylene = 0.002f;
+                conc.ethylene = 100f;
+                Touch(Res.BtnDiagETRADiagram);
+                Touch(Res.BtnNext);
+                legend = Find<ObtenexLegenda>(Page, x => true);
+                Assert.Equal(-1, (int)typeof(ObtenexLegenda).GetField("selected", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(legend));
                 Touch(Res.BtnHome);
             });
             Database.Instance.SelectAppData(id);

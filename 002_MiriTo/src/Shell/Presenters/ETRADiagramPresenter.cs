@@ -281,8 +281,8 @@ namespace MiriTo.Shell.Presenters
         }
 
         /// <summary>
-        /// Returns the first region containing the point. When no region does, it returns 0, which
-        /// highlights the first legend entry.
+        /// Returns the first region containing the point. When no region does, it returns -1, which
+        /// highlights no legend entry.
         /// </summary>
         static int ActivePolygonIndex(IEnumerable<PointF[]> diagramm, PointF testPoint)
         {
@@ -296,7 +296,7 @@ namespace MiriTo.Shell.Presenters
                 index++;
             }
 
-            return 0;
+            return -1;
         }
 
         /// <summary>
