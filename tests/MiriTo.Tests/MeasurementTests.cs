@@ -140,6 +140,21 @@ namespace MiriTo.Tests
         }
 
         /// <summary>
+        /// The control on a bitmap of its size, painted as a repaint of that rectangle paints it.
+        /// </summary>
+        private static Bitmap Paint(Control control, Rectangle clip)
+        {
+            Bitmap bitmap = new Bitmap(control.Width, control.Height);
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                g.SetClip(clip);
+                typeof(Control).GetMethod("OnPaint", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(control, new object[] { new PaintEventArgs(g, clip) });
+            }
+            return bitmap;
+        }
+
+        /// <summary>
         /// The values of the page's info panel of that many rows.
         /// </summary>
         private static string[] Values(int rows)
@@ -171,6 +186,11 @@ namespace MiriTo.Tests
                 var legend = Find<ObtenexLegenda>(Page, x => true);
                 int selected = (int)typeof(ObtenexLegenda).GetField("selected", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(legend);
                 Assert.Equal(new Duval().DiagnosisText, legend.Items.Values.ElementAt(selected));
+                // A repaint of the lower right quarter alone draws what a whole one draws there.
+                Panel chart = Find<Panel>(Page, x => x.Name == "pChart");
+                Rectangle quarter = new Rectangle(chart.Width / 2, chart.Height / 2, chart.Width / 2, chart.Height / 2);
+                Bitmap whole = Paint(chart, chart.ClientRectangle), part = Paint(chart, quarter);
+                Assert.Equal(whole.GetPixel(quarter.X + 20, quarter.Bottom - 60), part.GetPixel(quarter.X + 20, quarter.Bottom - 60));
 
                 // The key gas and the ETRA pattern chosen are stored with the result when the hub is left.
                 Touch(Res.BtnBack);

@@ -16,8 +16,9 @@ namespace MiriTo.Shell.Views
             
             #region Binds
 
-            // The chart panel draws nothing itself; every Paint is passed to the presenter.
-            this.pChart.Paint += (object o, PaintEventArgs e) => { this.presenter.OnPaint(e); };
+            // The chart panel draws nothing itself; every Paint is passed to the presenter, with the
+            // whole panel as its rectangle, so a partial repaint sizes the triangle as a full one.
+            this.pChart.Paint += (object o, PaintEventArgs e) => { this.presenter.OnPaint(new PaintEventArgs(e.Graphics, this.pChart.ClientRectangle)); };
 
             #endregion
         }
