@@ -62,11 +62,11 @@ namespace MiriTo.Common.Helpers
 				}
 			}
 
-			// When all shared parts are equal, the string with more parts sorts first.
+			// When all shared parts are equal, the string with more parts sorts last.
 			if (y1.Length > x1.Length)
-				returnVal = 1;
-			else if (x1.Length > y1.Length)
 				returnVal = -1;
+			else if (x1.Length > y1.Length)
+				returnVal = 1;
 			else
 				returnVal = 0;
 
